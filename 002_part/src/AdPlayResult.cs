@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AdPlayResult
+{
+    public AdPlayResult()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using GameEvents;
+using Protocol;
+using GameUtil;
+
+/// <summary>
+/// Interval bounds and price for one call entry; init does nothing.
+/// </summary>
+public class CallsItem
+{
+    public int ID;
+    public int minInterval;
+    public int maxInterval;
+    public int price;
+    public void init()
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Serializable so the row object and its label can be assigned in the Inspector.
+/// </summary>
+[Serializable]
+public class PlayerInfo
+{
+    public GameObject PlayInfoObj;
+    public UILabel playerId;
+}
