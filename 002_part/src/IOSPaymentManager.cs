@@ -197,7 +197,7 @@ public class IOSPaymentManager : MonoBehaviour
 		if(Application.isEditor){
 			for(int i=0;i< productIdentifiers.Length ;i++){
 				if(mResult!=null){
-					mResult(true,1,productIdentifiers[i]);
+					mResult(true,i+1,productIdentifiers[i]);
 				}
 			}
 		}else{
@@ -205,13 +205,13 @@ public class IOSPaymentManager : MonoBehaviour
 			StoreKitBinding.restoreCompletedTransactions(delegate(string productIdentifier, string receipt, int quantity) {
 				if(payLoadingUI!=null)payLoadingUI.gameObject.SetActive(false);
 				if(mResult!=null){
-					mResult(true,quantity,productIdentifier);
+					mResult(true,getPurchaseIdByProduct(productIdentifier),productIdentifier);
 				}
 			}, 
 			delegate(string error) {
 				if(payLoadingUI!=null)payLoadingUI.gameObject.SetActive(false);
 				if(mResult!=null){
-					mResult(false,-1,"");
+					mResult(false,-1,error);
 				}
 			}
 			);

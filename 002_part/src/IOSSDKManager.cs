@@ -285,6 +285,7 @@ public class IOSSDKManager : MonoBehaviour
         friends = new List<GameCenterUserInfoVO>();
         if (data.Length < 1)
         {
+            if (onGotFriendsCallback != null) onGotFriendsCallback(data);
             return;
         }
         Debug.Log(data);

@@ -1,7 +1,6 @@
 using LitJson;
 
 using UnityEngine;
-using PaySDK;
 
 [RequireComponent(typeof(AldeniaSDK),typeof(LogSender))]
 public class AldeniaManager : MonoBehaviour {

@@ -2,12 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public delegate void OnLoadResult();
-
-public delegate void OnPayResult(int requestCode, int resultCode, int chargeId, bool appended);
-
-public delegate void OnPayEvent(bool isShowing);
-
 
 [RequireComponent(typeof(PaymentSDK))]
 public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
@@ -943,7 +937,7 @@ public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
 	{
 		bool flag = FileUtil.loadConfig<PayInfo>(FILE_NAME, ref mPayInfo, null, false);
 		Debug.Log("onLoadPayLogResult");
-		if( flag || mPayInfo == null || mPayInfo.items == null )
+		if( !flag || mPayInfo == null || mPayInfo.items == null )
 		{	
 			mPayInfo = new PayInfo();
 			

@@ -1,5 +1,4 @@
 using System;
-using xy;
 using UnityEngine;
 //支付结果
 public class PaymentResultCode

@@ -1,0 +1,33 @@
+/// <summary>
+/// Item ids (the inventory's keys; ints in the config tables). The code spells one item in
+/// several ways; all spellings of an item share its value.
+/// DIAMOND is 1 and COIN is 2: PaymentManager takes items 1 and 2 as the virtual currencies,
+/// PrivilegeUI counts item 1 as diamonds and 2 as coins, GameRunUI notes "1 钻石", and
+/// TaskCardsUI's case 2 ("金币") grants SYS_Gold. Gold/GOLD are coins (UpgradeInGame prices coins in
+/// Gold, VIPUI logs GOLD as the coin count), while ITEM_ID_GOLD is the diamond price
+/// (RiderUpgradeManager pays priceInDiamond with it).
+/// Other parts add their own members here.
+/// </summary>
+public enum ItemID
+{
+	DIAMOND = 1,
+	Diamond = DIAMOND,
+	diamond = DIAMOND,
+	DIAMON = DIAMOND,
+	ITEM_DIAMOND = DIAMOND,
+	item_diamond = DIAMOND,
+	ITEM_ID_GOLD = DIAMOND,
+	钻石 = DIAMOND,
+
+	COIN = 2,
+	Coin = COIN,
+	coin = COIN,
+	COINS = COIN,
+	coin_gold = COIN,
+	ITEM_COIN = COIN,
+	ITEM_ID_COIN = COIN,
+	Gold = COIN,
+	GOLD = COIN,
+	SYS_Gold = COIN,
+	金币 = COIN,
+}
