@@ -10,7 +10,14 @@ namespace Launcher
 			string line;
 			while (!session.Ended && (line = Console.In.ReadLine()) != null)
 			{
-				Console.Out.Write(session.Do(line));
+				try
+				{
+					Console.Out.Write(session.Do(line));
+				}
+				catch (ArgumentException e)
+				{
+					Console.Out.WriteLine(e.Message);
+				}
 			}
 			return 0;
 		}

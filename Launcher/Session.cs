@@ -27,32 +27,41 @@ namespace Launcher
 		/// <summary>Carries out one command and returns what it prints.</summary>
 		public string Do(string line)
 		{
-			string[] words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length == 0 || words[0].StartsWith("#"))
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
 				return "";
-			switch (words[0])
+			int space = line.IndexOf(' ');
+			string command = space < 0 ? line : line.Substring(0, space);
+			string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+			string after;
+			switch (command)
 			{
 				case "wait":
-					Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+					Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
 					break;
 				case "click":
-					NGUIStandIn.Tap(Find(words[1]));
+					NGUIStandIn.Tap(Find(rest, out after));
 					Engine.Frame();
 					break;
 				case "send":
-					Find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null, SendMessageOptions.RequireReceiver);
+					GameObject target = Find(rest, out after);
+					int argAt = after.IndexOf(' ');
+					if (argAt < 0)
+						target.SendMessage(after, null, SendMessageOptions.RequireReceiver);
+					else
+						target.SendMessage(after.Substring(0, argAt), after.Substring(argAt + 1), SendMessageOptions.RequireReceiver);
 					Engine.Frame();
 					break;
 				case "type":
-					NGUIStandIn.Type(Find(words[1]), words.Length > 2 ? line.Substring(line.IndexOf(words[1]) + words[1].Length + 1) : "");
+					NGUIStandIn.Type(Find(rest, out after), after);
 					Engine.Frame();
 					break;
 				case "key":
-					InputFeed.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+					InputFeed.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
 					Engine.Run(0.2f);
 					break;
 				case "swipe":
-					Swipe(words[1]);
+					Swipe(rest);
 					Engine.Run(0.5f);
 					break;
 				case "show":
@@ -61,19 +70,31 @@ namespace Launcher
 					Ended = true;
 					break;
 				default:
-					return "unknown command: " + words[0] + "\n";
+					return "unknown command: " + command + "\n";
 			}
 			if (Engine.QuitRequested)
 				Ended = true;
 			return "";
 		}
 
-		static GameObject Find(string path)
+		/// <summary>
+		/// The active object named by the longest leading words of the text (paths may hold spaces,
+		/// as "UI Root/Camera" does); the words after it are returned in rest.
+		/// </summary>
+		static GameObject Find(string text, out string rest)
 		{
-			GameObject go = GameObject.Find(path);
-			if (go == null)
-				throw new ArgumentException("no active object at " + path);
-			return go;
+			int end = text.Length;
+			while (end > 0)
+			{
+				GameObject go = GameObject.Find(text.Substring(0, end));
+				if (go != null)
+				{
+					rest = text.Substring(end).Trim();
+					return go;
+				}
+				end = text.LastIndexOf(' ', end - 1);
+			}
+			throw new ArgumentException("no active object at " + text);
 		}
 
 		static void Swipe(string direction)

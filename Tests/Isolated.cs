@@ -38,7 +38,8 @@ namespace Tests
 			MethodInfo method = body.Method;
 			if (method.DeclaringType.Name.Contains("DisplayClass"))
 				throw new ArgumentException("an isolated test body must capture nothing");
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataDir ?? NewDataDir());
+			string dir = dataDir ?? NewDataDir();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 			Isolated context = new Isolated();
 			try
 			{
@@ -58,6 +59,8 @@ namespace Tests
 			finally
 			{
 				context.Unload();
+				if (dataDir == null)
+					Directory.Delete(dir, true);
 			}
 		}
 	}
