@@ -12,6 +12,7 @@ namespace Launcher
 		public static void Register()
 		{
 			Engine.RegisterScene(0, "Loader", BuildLoader);
+			Engine.RegisterScene(5, "Boss", BossScene.Build);
 		}
 
 		/// <summary>The first scene: the SDK and payment objects the game keeps for its whole run, and the UI root.</summary>
@@ -23,7 +24,23 @@ namespace Launcher
 			Engine.CreateSceneObject("AldeniaManager", null, typeof(AldeniaManager));
 			Engine.CreateSceneObject("IOSSDKManager", null, typeof(IOSSDKManager), typeof(IOSSDK));
 			Engine.CreateSceneObject("StoreKitManager", null, typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager));
-			BuildUIRoot();
+			Engine.CreateSceneObject("PetManager", null, typeof(PetManager), typeof(PetModelManager));
+			// The guess game's and the prize wheel's managers, with their Inspector values.
+			UIGuessManager guess = Engine.CreateSceneObject("UIGuessManager", null, typeof(UIGuessManager)).GetComponent<UIGuessManager>();
+			guess.isUseBroadCast = true;
+			guess.BroadCast_MaxTime = 5;
+			UIBigWheelManager wheel = Engine.CreateSceneObject("UIBigWheelManager", null, typeof(UIBigWheelManager)).GetComponent<UIBigWheelManager>();
+			wheel.isUseBroadCast = true;
+			wheel.BroadCast_MaxTime = 5;
+			GuessTheSizeAudioManager sounds = Engine.CreateSceneObject("GuessTheSizeAudioManager", null, typeof(AudioSource), typeof(GuessTheSizeAudioManager)).GetComponent<GuessTheSizeAudioManager>();
+			sounds.mGuessGameOverOgg = Resources.Load<AudioClip>("Sounds/guess_gameover");
+			sounds.mGuessButtonOgg = Resources.Load<AudioClip>("Sounds/guess_button");
+			sounds.mGuessWinOgg = Resources.Load<AudioClip>("Sounds/guess_win");
+			sounds.mGuessLoseOgg = Resources.Load<AudioClip>("Sounds/guess_lose");
+			sounds.mGuessTouchDownOgg = Resources.Load<AudioClip>("Sounds/guess_touchdown");
+			GameObject uiRoot = BuildUIRoot();
+			// The debug panel (004 Test, "TestPanel"): the way into the guess game and the wheel.
+			Engine.CreateSceneObject(Test.Name, uiRoot.transform, typeof(UIPanel), typeof(Test));
 		}
 
 		static GameObject BuildUIRoot()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 /// <summary>
 /// Short-lived blast area from an exploding bullet: damages only within hurtTimeLife, removed after
 /// lifeTime.

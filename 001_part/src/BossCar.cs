@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 
 /// <summary>
 /// Boss vehicle that plays its engine sound and, when asked, releases one jumping enemy from

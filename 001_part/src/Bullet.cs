@@ -1,6 +1,4 @@
 using UnityEngine;
-using ItemManger;
-using GameData;
 /// <summary>
 /// Thrown projectile that drifts toward a lane's fire point while moving backward and falling, then
 /// is recycled after its lifetime.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 /// <summary>
 /// Haystack projectile that hurts or grass-kills enemies; it is not recycled on hit and keeps
 /// flying.

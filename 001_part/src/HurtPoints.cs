@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameData;
 /// <summary>
 /// Tracks enemies clinging to the left (0) and right (1) of the player's vehicle and whether each
 /// side can be tapped.

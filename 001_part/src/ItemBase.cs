@@ -1,6 +1,4 @@
 using UnityEngine;
-using ItemManger;
-using GameData;
 
 /// <summary>
 /// Base for pooled items: curAtt is a fresh copy of itemAtt each time the object is enabled, so

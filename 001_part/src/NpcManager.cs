@@ -187,9 +187,8 @@ public class NpcManager : MonoBehaviour
 	/// npc生成的入口
 	/// </summary>
 	IEnumerator GeneratMain(){
-		// EnterNextPart reads curLevel right after this, so the first wave loaded is the one just
-		// below the value held on entry.
-		curLevel--;
+		// EnterNextPart reads curLevel right after this, so every start loads wave 0 first.
+		curLevel = 0;
 		while (curNpcBathManagerObj == null)
 		{
 			yield return new WaitForSeconds(0.1f);

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ItemManger;
-using GameData;
 
 /// <summary>
 /// NONE comes last, so STONE, BOOM and GRASS take values 0 to 2.
@@ -10,7 +8,10 @@ public enum Weapon
     STONE,
     BOOM,
     GRASS,
-    NONE
+    NONE,
+    Boom = STONE,
+    DoubleBullet = BOOM,
+    SmallAtom = GRASS
 }
 public interface IPortUI
 {
@@ -38,7 +39,9 @@ public enum BloodBarType
 {
     NONE,
     NPC,
-    NPCBULLET
+    NPCBULLET,
+    NpcEnermy = NPC,
+    BossBullet = NPCBULLET
 }
 public enum NpcAI
 {
@@ -90,7 +93,9 @@ public enum GameState
     PREPARE,
     START,
     PAUSE,
-    END
+    END,
+    RUN = START,
+    GameReady = START
 }
 /// <summary>
 /// 物品的种类划分

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 /// <summary>
 /// Thrown rock whose damage is scaled by the global bullet bonus and which can knock enemies into a
 /// grass death.

@@ -3,7 +3,7 @@ using UnityEngine;
 public class WeaponUI : MonoBehaviour {
 	public static WeaponUI instance;
     public WeaponButton[] weaponButton;
-	private Weapon weaponKind;
+	private Weapon weaponKind = Weapon.DoubleBullet;
 	public ModelControl model;
 	public GameObject ChooseParticle;
 	
@@ -145,8 +145,8 @@ public class WeaponUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// weaponKind is never assigned in this class, so these SDK callbacks act on its default Weapon
-	/// value.
+	/// A purchase buys DoubleBullet (chooseWeapon selects it on success), so these SDK callbacks add
+	/// to that slot.
 	/// </summary>
 	public void SdkSucceedAddCount(int count)
 	{	

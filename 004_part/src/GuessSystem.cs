@@ -1,7 +1,5 @@
 using UnityEngine;
-using CustomLitJson;
 using UnityEngine;
-using CustomLitJson;
 
 /// <summary>
 /// Values are explicit, so reordering members keeps any stored or compared integers stable.

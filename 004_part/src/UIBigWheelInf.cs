@@ -1,6 +1,12 @@
 using UnityEngine;
 
-public class UIBigWheelInf : BaseUI {
+/// <summary>
+/// The prize wheel view the manager holds (mInf); the wheel panel is one. OpenShop, from the
+/// interface copy in UIBigWheelInf.2.cs, opens the shop for an item the player lacks.
+/// </summary>
+public abstract class UIBigWheelInf : BaseUI {
+
+	public abstract void OpenShop(int itemId);
 
 	void OnDestroy()
 	{

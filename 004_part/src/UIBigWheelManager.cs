@@ -243,6 +243,25 @@ public class UIBigWheelManager : MonoBehaviour {
 			
 		}
 	
+	/// <summary>
+	/// The callers' form (AllStarUI, SelectModelUI, UICalls, GameOverUI, ModelLevelResultHelper):
+	/// the version, a tier id and whether that tier replaces the saved one (false or 0 keeps the
+	/// saved tier, or the version's first). Either way the free items are loaded as above.
+	/// </summary>
+	public void init(int cv,int bwcondigId,bool useTier)
+	{
+		init(cv,bwcondigId,useTier?1:0);
+	}
+	public void init(int cv,int bwcondigId,int useTier)
+	{
+		if(useTier==0)
+		{
+			init(cv);
+			bwcondigId = bigWheelCfgId;
+		}
+		init(cv,bwcondigId);
+	}
+
 	void MakeCurCompetitionVersionBigWheelConfigList(int competition_version)
 	{
 		// Rebuilt from scratch and kept in table order, so index 0 is the first row listed for

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.ixdelor.Command;
 using System;
-using UIJson;
 
 [System.Serializable]
 public class RewardInfo

@@ -24,4 +24,7 @@ public enum PetAnimState
 	Jump, //在水里向上窜
 	Down, //鱼被抓上岸后掉到水里
 	Die,
+
+	Tap_01 = BeTap1,  //PetAnimsCtrl 的叫法
+	Feed_01 = Feed1,
 }

@@ -469,6 +469,8 @@ public class PetManager : MonoBehaviour {
         // The pet configs must be deserialized first, because the list loaders write into
         // m_PetConfigs.
         LoadPetConfigList();
+        loadPetFootList();
+        LoadPetBuffList();
         loadLevelConfig();
         PetModelManager.SharedPetModelManager().Initialize();
         PetRewardManager.SharedPetRewardManager().Initialize();
@@ -755,12 +757,12 @@ public class PetManager : MonoBehaviour {
         int newPetId = -1;
         for (int i = 0; i < count; i++)
         {
-            // The loop tests item ids, but newPetId stores the zero-based index, matching
-            // TryConvertToPetId. It stays -1 if no owned pet has a model.
+            // newPetId is an item id, as every other writer of m_OnBoatPetId stores. It stays -1 if
+            // no owned pet has a model.
             petId = i + PET_ITEM_ID_BASE;
             if (PetModelManager.SharedPetModelManager().HasPetModel(petId) && ItemManager.instance.GetItem(petId).Count > 0)
             {
-                newPetId = i;
+                newPetId = petId;
                 break;
             }
         }

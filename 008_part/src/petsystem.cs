@@ -16,6 +16,8 @@ public class PetAttribute
 		// The key is the fixed prefix followed by the pet id, e.g. "PetAttribute.m_IsOnBoat7" for
 		// pet 7. Save writes the same key, so both strings must stay identical.
 		m_IsOnBoat = PlayerUtils.GetInt("PetAttribute.m_IsOnBoat"+config.m_PetId, 0) == 1;
+		m_EvoLevel = PlayerUtils.GetInt("PetAttribute.m_EvoLevel"+config.m_PetId, 1);
+		m_Exp = PlayerUtils.GetInt("PetAttribute.m_Exp"+config.m_PetId, 0);
 	}
 	public float GetBuffBonus(int evoLevel)
 	{
@@ -63,6 +65,8 @@ public class PetAttribute
 	public void Save()
 	{
 		PlayerUtils.Save("PetAttribute.m_IsOnBoat" + m_Config.m_PetId, m_IsOnBoat ? 1 : 0);
+		PlayerUtils.Save("PetAttribute.m_EvoLevel" + m_Config.m_PetId, m_EvoLevel);
+		PlayerUtils.Save("PetAttribute.m_Exp" + m_Config.m_PetId, m_Exp);
 		// Forces the preference store to disk now instead of waiting for a normal application
 		// quit.
 		PlayerPrefs.Save();
@@ -264,7 +268,7 @@ public class OpenEggUI : MonoBehaviour
 		GameEventDispatcher.removeListener("ItemCountChangeEvent", OnItemCountChanged);
 	}
 	
-	public static void Show(OpenEggFrom from, int itemId, int requireFragmentId, int requireFragmentNum, int depth = 0)
+	public static void Show(OpenEggFrom from, int itemId = -1, int requireFragmentId = -1, int requireFragmentNum = -1, int depth = 0)
 	{
 		if (depth <= 0)
 			depth = 3000;

@@ -30,4 +30,23 @@ public enum ItemID
 	GOLD = COIN,
 	SYS_Gold = COIN,
 	金币 = COIN,
+
+	// The VIP card: its level is the VIP level (VIPManager); 803 is the item the VIP purchase
+	// charges (VIPPayManager) and the one UI_ModelLevelResultPanel watches.
+	VIP = 803,
+
+	// The boss game's two ammunition items: GameManager gives, shows and watches PLASTIC (the
+	// bomb, Weapon.BOOM) and GRASS (the haystack, Weapon.GRASS); FireManager loads and spends the
+	// same stock as MACHINE_GUN_BULLET and GRASS_BULLET.
+	PLASTIC = 301,
+	MACHINE_GUN_BULLET = PLASTIC,
+	GRASS = 302,
+	GRASS_BULLET = GRASS,
+
+	// No item: below every real id (OpenEggUI tests id > None before spending a currency).
+	None = 0,
+	NONE = None,
+
+	// The egg a real-money egg purchase grants and OpenEggUI spends at once (pay/item id 1160).
+	TenCieldEgg = 1160,
 }

@@ -85,11 +85,11 @@ public class UIGuessMainPanel : MonoBehaviour
 		paomadengcount = 0;
 		pukepaicount = 0;
 		gamePause = false;
-		guessConfigId = m_UIGuessMgr.guessCfgId;
+		guessConfigId = m_UIGuessMgr.guessConfigList.FindIndex(c => c.id == m_UIGuessMgr.guessCfgId);//配置id在配置表中的index
 		string[] tempArr = m_UIGuessMgr.guessConfigList[guessConfigId].chances.Split(',');
 		guesschanceList = new List<int>();//为猜大小成功的概率容器初始化
 		for(int i = 0;i < tempArr.Length;i++){//把猜对大小的概率存储容器构造好
-			guesschanceList.Add(int.Parse(tempArr[i]));
+			guesschanceList.Add(int.Parse(tempArr[i].Substring(tempArr[i].IndexOf(':') + 1)));//每段是"星级:概率"
 		}
 		CreateFiveStars(guesschanceList.Count,fivestarsDir);//创建星星预设物
 		if(m_UIGuessMgr.guessConfigList[guessConfigId].ifsavestars.Equals("Y")){//如果猜大小成功后，星星是跳到下一个级别的
@@ -435,7 +435,7 @@ public class UIGuessMainPanel : MonoBehaviour
 			yield return null;
 		}
 		
-		int curGuessId = guessConfigId;//当前公测猜大小游戏的配置号
+		int curGuessId = m_UIGuessMgr.guessCfgId;//当前公测猜大小游戏的配置号
 		int rndIndex;//随机出来的游戏配置号
 		// tempOffSetList holds positions in curcompetition_version_guessconfigList, not config
 		// ids. It leaves out the current config and any single-run config whose reward item is
@@ -451,7 +451,7 @@ public class UIGuessMainPanel : MonoBehaviour
 			tempOffSetList.Add(i);
 		}
 		if(tempOffSetList.Count == 0){
-			tempOffSetList.Add(curGuessId);
+			tempOffSetList.Add(m_UIGuessMgr.curcompetition_version_guessconfigList.FindIndex(c => c.id == curGuessId));
 		}
 		rndIndex = Random.Range(0,tempOffSetList.Count);
 		// The pick is written to storage first, because m_UIGuessMgr.init reads it back and init
@@ -515,6 +515,7 @@ public class UIGuessMainPanel : MonoBehaviour
 				return;//如果道具不够就不给操作了
 			}
 			ItemManager.instance.UseItem((ItemID)cost_itemid,cost_count);
+			PlayerUtils.Save("GuessManager."+ guessConfigId + "." + curlevel, "");//付了继续的费用，清掉这一级别的失败标记
 			RefreshTopInfo();
 		}
 		gamePause = false;

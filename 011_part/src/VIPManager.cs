@@ -100,6 +100,10 @@ public class VIPManager
     public static bool levelUp()
     {
         Item vip = ItemManager.instance.GetItem(ItemID.VIP);
+        if (vip.Count <= 0)
+        {
+            ItemManager.instance.AddItem(ItemID.VIP, 1);
+        }
         ItemManager.instance.UpgradeItem(ItemID.VIP, 1);
         return true;
     }
@@ -118,7 +122,7 @@ public class VIPManager
     /// 是否有下一等级的VIP可以升级
     /// </summary>
     /// <returns></returns>
-    public static bool hasNextLevel(int level)
+    public static bool hasNextLevel(int level = -1)
     {
         Item vip = ItemManager.instance.GetItem(ItemID.VIP);
         if (level < 0)
@@ -175,9 +179,7 @@ public class VIPManager
         if (vip.Count > 0)
         {
             DateTime date = DateTime.Now;
-            string today = date.Year + "_" + date.Month + "_" + date.Day;
-            // The counter key is the bare date string, with no prefix, so it is shared with any
-            // other use of that key.
+            string today = "vip_resurrect_" + date.Year + "_" + date.Month + "_" + date.Day;
             int i = PlayerUtils.GetInt(today);
             if (i < vip.Level)
             {
@@ -190,7 +192,7 @@ public class VIPManager
     public static void AddResurrectd()
     {
         DateTime date = DateTime.Now;
-        string today = date.Year + "_" + date.Month + "_" + date.Day;
+        string today = "vip_resurrect_" + date.Year + "_" + date.Month + "_" + date.Day;
         int i = PlayerUtils.GetInt(today);
         PlayerUtils.Save(today, i + 1);
     }

@@ -17,7 +17,7 @@ public class VIPUI : MonoBehaviour
     /// </summary>
     /// <param name="level"></param>
     /// <param name="depth"></param>
-    public static void Show(int level, int depth = -1)
+    public static void Show(int level = -1, int depth = -1)
     {
         if (depth < 0)
         {
@@ -448,7 +448,7 @@ public class VIPUI : MonoBehaviour
 
             if (ItemManager.instance.GetItem(mShowMessage.bindItemId).Level < mShowMessage.bindItemLevel)
             {
-                ItemManager.instance.UpgradeItem(mShowMessage.bindItemId, mShowMessage.bindItemLevel);
+                ItemManager.instance.UpgradeItemTo(mShowMessage.bindItemId, mShowMessage.bindItemLevel);
             }
 
 

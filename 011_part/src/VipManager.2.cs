@@ -175,8 +175,8 @@ public class VipManager2 : MonoBehaviour
     public void Initialize()
     {
         vipLevelMessages = new List<VipLevelMessage>();
-        LoadConfig();
         Load();
+        LoadConfig();
     }
 
     public void LoadConfig()

@@ -14,4 +14,15 @@ public class AldeniaSDK : MonoBehaviour
 		initialized = true;
 		Calls.Add("initSDK");
 	}
+
+	// The operator channel of this device: neither China Mobile (IsCX) nor its MM store (IsCMMM).
+	public bool IsCX()
+	{
+		return false;
+	}
+
+	public bool IsCMMM()
+	{
+		return false;
+	}
 }

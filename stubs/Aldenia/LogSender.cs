@@ -13,4 +13,22 @@ public class LogSender : MonoBehaviour
 		initialized = true;
 		Sent.Add("Initialize");
 	}
+
+	// A page view (isPage) or a button press, by its id.
+	public void SendDebugLog(bool isPage, int id)
+	{
+		Sent.Add("SendDebugLog " + isPage + " " + id);
+	}
+
+	// The intent to pay: why, for which item and how many, from where.
+	public static void SaveIntentPayInfo(PayReason reason, int itemId, int num, int extra, PayPos pos, string info = "")
+	{
+		Sent.Add("SaveIntentPayInfo " + reason + " " + itemId + " " + num + " " + extra + " " + pos + " " + info);
+	}
+
+	// What the player collected (an opened egg's rewards) and the source's log type.
+	public void SendCollectInfo(List<Item> items, int type)
+	{
+		Sent.Add("SendCollectInfo " + type + " " + string.Join(",", items.ConvertAll(item => item.itemId + "x" + item.Count)));
+	}
 }

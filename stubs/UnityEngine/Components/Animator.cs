@@ -34,7 +34,7 @@ namespace UnityEngine
 
     /// <summary>Keeps its parameters and one current state per Animator. Play/CrossFade set the state; a
     /// SetTrigger, or SetBool(true), whose name is a known state (one named in an event, or played before)
-    /// plays that state. normalizedTime is the time in the state over its length (1 s) and keeps growing.
+    /// plays that state, and SetBool(false) leaves it. normalizedTime is the time in the state over its length (1 s) and keeps growing.
     /// Events from the prefab stand-in (AddStateEvent) are queued when their state starts and sent to the
     /// object's components by name in this Animator's next Update (the frame loop's Update pass).</summary>
     public class Animator : Behaviour
@@ -133,6 +133,7 @@ namespace UnityEngine
         {
             m_Bools[name] = value;
             if (value && m_Known.ContainsKey(name) && m_State != name) Enter(name, 0f);
+            else if (!value && m_State == name) Enter("", 0f); // a state a bool plays is left when the bool clears
         }
         public bool GetBool(string name) => m_Bools.TryGetValue(name, out var v) && v;
 

@@ -25,7 +25,8 @@ namespace UnityEngine
 		public static bool isEditor => false;
 		public static bool isPlaying => true;
 		public static bool isMobilePlatform => true;
-		public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+		// Reachable only when WWW answers from a local folder (WWW_LOCAL_ROOT): the stand-in's network.
+		public static NetworkReachability internetReachability => string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_LOCAL_ROOT")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string version => "1.0";
 		public static string bundleIdentifier => "com.standin.game";
 		public static int targetFrameRate { get; set; } = -1;

@@ -19,7 +19,8 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(path)) return null;
 			var type = systemTypeInstance ?? typeof(Object);
 			path = path.Replace('\\', '/').Trim('/');
-			if (type == typeof(Object)) return LoadPrefab(path) ?? (Object)LoadText(path);
+			// Untyped: a prefab, a text asset, else art that is missing here (a blank texture).
+			if (type == typeof(Object)) return LoadPrefab(path) ?? (Object)LoadText(path) ?? Placeholder(typeof(Texture2D), Path.GetFileName(path));
 			if (type == typeof(GameObject)) return LoadPrefab(path);
 			if (typeof(Component).IsAssignableFrom(type)) { var p = LoadPrefab(path); return p is null ? null : p.GetComponent(type); }
 			if (type == typeof(TextAsset)) return LoadText(path);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Test : MonoBehaviour {
+public class BossRoleSkinTest : MonoBehaviour {
 
     public GameObject test;
 	// Use this for initialization

@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// The host of the boss war. The runner's GameControl starts a boss-war level through Init once its
+/// scene is loaded; the host builds the BossInitVo from the player's role, skin and model, the
+/// level and the sound setting, and hands it to GameManager.Init. GameManager calls the callback
+/// when play begins and sends this object the game's messages (hurt, death, level complete, hide
+/// the loading screen).
+/// </summary>
+public class BossWarTest : MonoBehaviour
+{
+    public static BossWarTest instance;
+
+    /// <summary>Index into GameManager.npcBathManager.</summary>
+    public int level = 1;
+    /// <summary>The wave table played: the NpcBathManager whose curNum it is.</summary>
+    public int levelSelect = 1;
+    public int playerLife = 100;
+    public bool musicSound = true;
+    public float bulletAddition = 0f;
+
+    /// <summary>What the game has told its host so far.</summary>
+    public int playerHealth;
+    public bool isPlayerDead = false;
+    public bool isLastBossDead = false;
+    public bool isLevelComplete = false;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (instance == this)
+            instance = null;
+    }
+
+    public void Init(GameManager.OnPlayerInitCallback callback)
+    {
+        BossInitVo initVO = new BossInitVo();
+        initVO._callback = callback;
+        initVO.messageTarget = gameObject;
+        initVO.playerId = GameDataManager.getCurrentRoleIndex();
+        initVO.skinId = GameDataManager.getVali(G_DataType.ROLE_SKIN);
+        initVO.roleModel = Instantiate(Resources.Load<GameObject>("Boss/Role" + initVO.playerId)) as GameObject;
+        initVO.level = level;
+        initVO._levelSelect = levelSelect;
+        initVO.playerlife = playerLife;
+        initVO.musicSound = musicSound;
+        initVO._bulletAddition = bulletAddition;
+        playerHealth = playerLife;
+        GameManager.instence.Init(initVO);
+    }
+
+    void onPlayerHurt(int health)
+    {
+        playerHealth = health;
+    }
+
+    void onPlayerDeadth()
+    {
+        isPlayerDead = true;
+    }
+
+    void onLevelCompletePrev()
+    {
+        isLastBossDead = true;
+    }
+
+    void onLevelCompete()
+    {
+        isLevelComplete = true;
+    }
+
+    /// <summary>The runner keeps its loading panel up for a boss war until the game is ready.</summary>
+    void hideLoadUI()
+    {
+        if (UIManager.instance != null)
+            UIManager.instance.HidePanel("LoadGameScenePanel", false);
+    }
+}

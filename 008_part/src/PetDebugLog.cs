@@ -1,0 +1,16 @@
+public class PetDebugLog
+{
+    /// <summary>
+    /// Button clicks are sent with the flag false, and page views below are sent with true. The
+    /// numeric enum value is the id that gets logged.
+    /// </summary>
+    public static void SendButtonLog(PetButtonID btnId)
+    {
+        AldeniaManager.instance.logSender.SendDebugLog(false, (int)btnId);
+    }
+
+    public static void SendPageLog(PetPageID pageId)
+    {
+        AldeniaManager.instance.logSender.SendDebugLog(true, (int)pageId);
+    }
+}
