@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -85,7 +84,6 @@ namespace Launcher
 			RoadManager road = Add<RoadManager>("RoadManager", r);
 			SoundManager sound = Add<SoundManager>("SoundManager", r);
 			GameObjectDiction pool = Add<GameObjectDiction>("GameObjectDiction", r);
-			Add<PortMgr>("PortMgr", r);
 
 			PreMovie movie = Add<PreMovie>("GameScene", r);
 			movie.gameObject.SetActive(false);
@@ -410,7 +408,8 @@ namespace Launcher
 			e.avaAtt.health = health;
 			e.model.ani = e.model.GetComponent<Animator>();
 			// The loader gave the unset charControl a controller of its own; the enemy moves by the one on it.
-			UnityEngine.Object.DestroyImmediate(e.charControl.gameObject, true);
+			if (e.charControl.gameObject != enemy)
+				Object.DestroyImmediate(e.charControl.gameObject, true);
 			e.charControl = e.GetComponent<CharacterController>();
 		}
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -11,7 +10,7 @@ namespace Tests
 	public class BossTests
 	{
 		/// <summary>Stands in for 010's DataController, the BossInf not in the build yet: asked to sell
-		/// ammunition, it charges for it through the billing SDK.</summary>
+		/// ammunition, it charges for the prop gift as DataController does.</summary>
 		class Shop : BossInf
 		{
 			public List<string> asked = new List<string>();
@@ -19,7 +18,7 @@ namespace Tests
 			public void OnPayByBossBuyBullet(int _count, bool _isEmpty)
 			{
 				asked.Add(_count + " " + _isEmpty);
-				PaymentManager.instance.StartBuyItem(1, ItemID.PLASTIC, 10);
+				PaymentManager.instance.StartPayByTag(-1, "propgift", 1);
 			}
 
 			public bool IsPushSDK(int num) { return true; }
@@ -161,19 +160,153 @@ namespace Tests
 			});
 		}
 
+		static bool WaitFor(Session game, System.Func<bool> condition, float seconds)
+		{
+			for (float t = 0; t < seconds && !condition(); t += 0.1f)
+				game.Do("wait 0.1");
+			return condition();
+		}
+
 		[Fact]
-		public void Explore()
+		public void The_rock_bosss_volley_starts_a_QTE_that_blows_the_rocks_up_or_lets_them_hurt()
 		{
 			Isolated.Run(() =>
 			{
 				Session game = StartBoss(true, 2);
-				for (int k = 0; k < 40; k++)
+				Assert.True(WaitFor(game, () => GameObject.Find("BossUI/QTE/QTEList1") != null, 10));
+				NpcEnermy boss = NpcManager.instance.curRockBoss.GetComponent<NpcEnermy>();
+				Assert.Equal(0.5f, Time.timeScale);
+				Assert.Single(Object.FindObjectsOfType<BossRockBullet>());
+				game.Do("send BossUI/QTE/QTEList1/Key0/QTEButton(Clone) HitKeyEnable");
+				game.Do("wait 0.1");
+				Assert.Equal(1f, Time.timeScale);
+				Assert.Empty(Object.FindObjectsOfType<BossRockBullet>());
+				Assert.Equal(40, boss.curAtt.health);
+				game.Do("wait 2");
+				Assert.Equal(100, AvatarPlayer.instance.curAtt.health);
+
+				Assert.True(WaitFor(game, () => Time.timeScale < 1, 10));
+				game.Do("wait 3");
+				Assert.Equal(80, AvatarPlayer.instance.curAtt.health);
+				Assert.Equal(80, BossWarTest.instance.playerHealth);
+				Assert.Equal(40, boss.curAtt.health);
+			});
+		}
+
+		static readonly string[] HitBoxes = { "BossWar/Player_Root/HitBoxLeft", "BossWar/Player_Root/HitBoxRight" };
+
+		/// <summary>One move of a player: a finger tap on a clinging monkey, else a throw at an enemy coming.</summary>
+		static void PlayOneMove(Session game)
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				if (NpcManager.instance.NpcOnHurtPoint[i] != null && !AvatarPlayer.instance.curModel.isHammer)
 				{
-					game.Do("wait 0.25");
-					NpcEnermy boss = NpcManager.instance.curRockBoss ? NpcManager.instance.curRockBoss.GetComponent<NpcEnermy>() : null;
-					GameObject list = GameObject.Find("BossUI/QTE/QTEList1");
-					System.Console.WriteLine(Time.time + " ts " + Time.timeScale + " boss " + (boss ? boss.npcState + " " + boss.curAtt.health + " " + (boss.transform.position - AvatarPlayer.instance.transform.position) + " act " + boss.gameObject.activeInHierarchy : "-") + " list " + (list != null) + " hp " + AvatarPlayer.instance.curAtt.health + " qte " + QTE.instance.hitKeyCount);
+					Tap(GameObject.Find(HitBoxes[i]).transform.position);
+					game.Do("wait 0.2");
+					return;
 				}
+			}
+			foreach (NpcEnermy npc in Enemies(EnermyState.NORMOL))
+			{
+				float z = npc.transform.position.z - AvatarPlayer.instance.transform.position.z;
+				if (npc.curAtt.health > 0 && z > -25 && z < -3)
+				{
+					Tap(npc.transform.position);
+					break;
+				}
+			}
+			game.Do("wait 0.2");
+		}
+
+		[Fact]
+		public void The_waves_of_the_level_table_come_in_turn_and_the_last_ends_the_level()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = StartBoss(true, 1, 1000);
+				game.Do("wait 2");
+				List<int> waves = new List<int>();
+				bool bossBanner = false;
+				for (float t = 0; t < 60 && !BossWarTest.instance.isLevelComplete; t += 0.2f)
+				{
+					PlayOneMove(game);
+					int wave = NpcManager.instance.curNpcGenBath.bathNum;
+					if (waves.Count == 0 || waves[waves.Count - 1] != wave)
+						waves.Add(wave);
+					bossBanner |= ProvideBathLable.instance.bossProvide.activeSelf;
+				}
+				Assert.Equal(new[] { 1, 2, 3 }, waves);
+				Assert.Equal(5, NpcManager.instance.npcTotal);
+				Assert.True(bossBanner);
+				Assert.Equal(1f, BathNum.instance.bossSlider.value);
+				Assert.True(BossWarTest.instance.isLastBossDead);
+				Assert.True(BossWarTest.instance.isLevelComplete);
+				Assert.Equal(GameState.PAUSE, GameManager.gameState);
+			});
+		}
+
+		[Fact]
+		public void Choosing_a_stocked_weapon_selects_it_and_an_empty_one_asks_to_buy()
+		{
+			Isolated.Run(() =>
+			{
+				ItemManager.instance.AddItem(ItemID.PLASTIC, 1);
+				Session game = StartBoss(true);
+				game.Do("wait 2.5");
+				game.Do("click BossUI/WeaponUI/Weapon1");
+				Assert.Equal(1, FireManager.instance.weaponIndex);
+				Assert.Equal(WeaponUI.instance.weaponButton[1].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
+
+				game.Do("click BossUI/WeaponUI/Weapon2");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { "1 False" }, shop.asked);
+				Assert.Equal(new[] { "12" }, AndroidStubs.PaymentJoy.Charges);
+				Assert.Equal(1, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.GRASS).Count);
+				Assert.Equal(1, FireManager.instance.weaponIndex);
+
+				// Throwing the last bomb offers more, and unpaid falls back to the stone.
+				game.Do("wait 1.5");
+				Tap(Enemies(EnermyState.NORMOL)[0].transform.position);
+				game.Do("wait 0.2");
+				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(new[] { "1 False", "1 True" }, shop.asked);
+				Assert.Equal(0, FireManager.instance.weaponIndex);
+				Assert.Equal(WeaponUI.instance.weaponButton[0].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
+
+				// A purchase the host reports adds to the bomb's slot.
+				GameManager.instence.SucceedSdkBuy(5);
+				Assert.Equal(5, PlayerPrefs.GetInt("BulletCount"));
+			});
+		}
+
+		[Fact]
+		public void Pause_stops_the_game_resume_goes_on_and_the_sound_setting_mutes()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = StartBoss(true);
+				game.Do("wait 3");
+				Assert.Equal(1f, AvatarPlayer.instance.playSound.volume);
+				game.Do("key Space");
+				Assert.Equal(GameState.PAUSE, GameManager.gameState);
+				float z = AvatarPlayer.instance.transform.position.z;
+				NpcEnermy monkey = Enemies(EnermyState.NORMOL)[0];
+				Vector3 at = monkey.transform.position;
+				game.Do("wait 1");
+				Assert.Equal(z, AvatarPlayer.instance.transform.position.z);
+				Assert.Equal(at, monkey.transform.position);
+
+				GameManager.instence.GameResume();
+				game.Do("wait 0.5");
+				Assert.Equal(GameState.START, GameManager.gameState);
+				Assert.True(AvatarPlayer.instance.transform.position.z > z);
+				Assert.NotEqual(at, monkey.transform.position);
+
+				GameManager.instence.CheckSound(SoundState.CLOSE);
+				game.Do("wait 0.1");
+				Assert.Equal(0f, AvatarPlayer.instance.playSound.volume);
 			});
 		}
 	}

@@ -9,6 +9,7 @@ public enum Weapon
     BOOM,
     GRASS,
     NONE,
+    // The UI (003_part) names the same three weapons Boom, DoubleBullet and SmallAtom.
     Boom = STONE,
     DoubleBullet = BOOM,
     SmallAtom = GRASS
@@ -40,6 +41,7 @@ public enum BloodBarType
     NONE,
     NPC,
     NPCBULLET,
+    // The UI's (003_part) names for the same two.
     NpcEnermy = NPC,
     BossBullet = NPCBULLET
 }
@@ -94,6 +96,7 @@ public enum GameState
     START,
     PAUSE,
     END,
+    // The UI (003_part) calls the state of play RUN and GameReady.
     RUN = START,
     GameReady = START
 }
