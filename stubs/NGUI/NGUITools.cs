@@ -38,14 +38,7 @@ public static class NGUITools
     {
         GameObject go = new GameObject();
         if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
+            Attach(go, parent);
         return go;
     }
 
@@ -54,15 +47,19 @@ public static class NGUITools
     {
         GameObject go = (GameObject)Object.Instantiate(prefab);
         if (go != null && parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
+            Attach(go, parent);
         return go;
+    }
+
+    // Makes go a child of parent at its origin, unrotated, unscaled, on its layer.
+    static void Attach(GameObject go, GameObject parent)
+    {
+        Transform t = go.transform;
+        t.parent = parent.transform;
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
+        go.layer = parent.layer;
     }
 
     /// <summary>A new child carrying a new T, named after T.</summary>

@@ -191,14 +191,7 @@ namespace UnityEngine
         void Update()
         {
             Advance();
-            if (m_Pending.Count == 0) return;
-            var due = m_Pending.ToArray();
-            m_Pending.Clear();
-            foreach (var m in due)
-            {
-                if (!this || !gameObject.activeInHierarchy) break;
-                gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
-            }
+            Animator.SendPending(this, m_Pending);
         }
 
         void OnEnable() { m_Mark = Time.time; if (playAutomatically && m_Clip != null) Play(); }

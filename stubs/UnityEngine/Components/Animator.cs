@@ -87,6 +87,19 @@ namespace UnityEngine
         }
 
         /// <summary>Stand-in control (the prefab loader's `event` line): send method when state starts playing.</summary>
+        // Sends the events of states that started (Animator and Animation), until the object goes inactive.
+        internal static void SendPending(Component owner, List<string> pending)
+        {
+            if (pending.Count == 0) return;
+            var due = pending.ToArray();
+            pending.Clear();
+            foreach (var m in due)
+            {
+                if (!owner || !owner.gameObject.activeInHierarchy) break;
+                owner.gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
         internal void AddStateEvent(string state, string method)
         {
             m_Events.Add((state, method));
@@ -97,14 +110,7 @@ namespace UnityEngine
         void Update()
         {
             Advance();
-            if (m_Pending.Count == 0) return;
-            var due = m_Pending.ToArray();
-            m_Pending.Clear();
-            foreach (var m in due)
-            {
-                if (!this || !gameObject.activeInHierarchy) break;
-                gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
-            }
+            SendPending(this, m_Pending);
         }
 
         // ---- states ----
