@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -15,7 +16,7 @@ namespace Launcher
 			Engine.RegisterScene(5, "Boss", BossScene.Build);
 		}
 
-		/// <summary>The first scene: the SDK and payment objects the game keeps for its whole run, and the UI root.</summary>
+		/// <summary>The first scene: the SDK and payment objects the game keeps for its whole run, the level mode's managers, and the UI root.</summary>
 		static void BuildLoader()
 		{
 			Engine.CreateSceneObject("DevieceLogManager", null, typeof(DevieceLogManager));
@@ -38,6 +39,15 @@ namespace Launcher
 			sounds.mGuessWinOgg = Resources.Load<AudioClip>("Sounds/guess_win");
 			sounds.mGuessLoseOgg = Resources.Load<AudioClip>("Sounds/guess_lose");
 			sounds.mGuessTouchDownOgg = Resources.Load<AudioClip>("Sounds/guess_touchdown");
+			// The level manager and the level map's manager, with its pages (panel prefabs and the level
+			// each starts after): both kept for the whole run (UIMapManager's Awake). The map manager's
+			// current page is unset in the scene (ShowMap sets it), so it is added without a filled one.
+			GameObject levelMode = Engine.CreateSceneObject("UIMapManager", null, typeof(ModelLevelManager));
+			levelMode.AddComponent<UIMapManager>().maps = new List<MapInfo>
+			{
+				new MapInfo { Name = "LevelMap1", fromLevel = 0 },
+				new MapInfo { Name = "LevelMap2", fromLevel = 10 },
+			};
 			GameObject uiRoot = BuildUIRoot();
 			// The debug panel (004 Test, "TestPanel"): the way into the guess game and the wheel.
 			Engine.CreateSceneObject(Test.Name, uiRoot.transform, typeof(UIPanel), typeof(Test));

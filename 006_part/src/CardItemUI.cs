@@ -147,7 +147,7 @@ public class CardItemUI : MonoBehaviour
         {
             if (!VIPManager.HasVip())
             {
-                chargeConfig money = PaymentManager.instance.getChargeConfig(ChargeType.VIP, BuyID.VIP, VIPManager.getVipLevel());
+                chargeConfig money = PaymentManager.instance.getChargeConfig(ChargeType.ITEM, BuyID.VIP, VIPManager.getVipLevel());
                 PayConfigItem item = new PayConfigItem();
                 // The charge money is cast to int, so any fractional part is dropped from the
                 // displayed price.

@@ -381,7 +381,7 @@ public class CardUI : MonoBehaviour
 
                             }, timeToDelay);
                         };
-                    }, false);
+                    }, false, 1f, 0);
                 }
                 animationCount--;
             }
@@ -397,7 +397,7 @@ public class CardUI : MonoBehaviour
     /// </summary>
     public void OnVIP()
     {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.VIP卡牌);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.VIP卡牌);
         LogSender.SaveIntentPayInfo(PayReason.VIP奖励, 803, VIPManager.getVipLevel() + 1, -1, PayPos.翻牌领取);
         // Buying VIP leads back here through onBuyVipResult. Each pass logs the pay intent again.
         if (VIPManager.HasVip())
@@ -427,7 +427,7 @@ public class CardUI : MonoBehaviour
     {
         // The price comes from the config for the current VIP level, while the purchase asks for
         // the next level.
-        chargeConfig pcInfo = PaymentManager.instance.getChargeConfig(ChargeType.VIP, 803, VIPManager.getVipLevel());
+        chargeConfig pcInfo = PaymentManager.instance.getChargeConfig(ChargeType.ITEM, 803, VIPManager.getVipLevel());
         PayConfigItem configItem = new PayConfigItem();
         configItem.priceInMoney = (int)pcInfo.money;
         string anootate = ModelLevelUIController.ModelLevelImpl.GetPayItemAnnotate(configItem);
@@ -453,7 +453,7 @@ public class CardUI : MonoBehaviour
     /// </summary>
     public void CollectionAll()
     {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.领取全部按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.领取全部按钮);
         //统计
         LogSender.SaveIntentPayInfo(PayReason.VIP奖励, 3002, -1, -1, PayPos.翻牌领取);
         // UseItem both checks and deducts the cost. Every success path therefore charges mCost

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PritetroModule;
 
 /// <summary>
 /// Keeps the per-level gift lists loaded from the levelGiftCfg config file, keyed by level number.

@@ -301,10 +301,10 @@ public class LevelMapUI : MonoBehaviour
         }
         else
         {
-            // This index can be negative when the level is below fromLevel. Only the upper bound
-            // is checked here.
+            // The index is negative when the level is below fromLevel (a later page): no node
+            // of this page is current then.
             int index = ItemManager.instance.GetItem(ItemID.item_level).Count - fromLevel;
-            if (index < items.Count)
+            if (index >= 0 && index < items.Count)
             {
                 MapItem mi = items[index];
                 if (mi != null)
@@ -372,7 +372,7 @@ public class LevelMapUI : MonoBehaviour
 			if (rlGuid.rlContent.activeSelf)
 			{
                 preLevel = ItemManager.instance.GetItem(ItemID.item_level).Count - fromLevel;
-                if (preLevel < items.Count)
+                if (preLevel >= 0 && preLevel < items.Count)
                 {
                     MapItem mi = items[preLevel];
                     if (mi != null)
@@ -420,13 +420,13 @@ public class LevelMapUI : MonoBehaviour
         {
             return;
         }
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.选关界面十连抽按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.选关界面十连抽按钮);
         OpenEggUI.Show(OpenEggFrom.FromLevelMap);
 	}
 
 	public void ShowLevelGift()
 	{
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.星级奖励按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.星级奖励按钮);
 		// Gift pages are numbered per block of ten stages. For example, fromLevel 20 gives page 3.
 		LevelGiftUI.Show((fromLevel / 10) + 1);
 	}
@@ -441,7 +441,7 @@ public class LevelMapUI : MonoBehaviour
         {
             return;
         }
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.选关界面无尽按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.选关界面无尽按钮);
         UIMapManager.instance.Hide(false);
         ModelLevelUIController.ModelLevelImpl.EndEndless();
 	}

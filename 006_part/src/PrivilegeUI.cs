@@ -546,7 +546,7 @@ public class PrivilegeUI : MonoBehaviour
         else
         {
             UI_ModelLevelShowPanel.instance.OnClose();
-            UIMapManager.instance.Hide();
+            UIMapManager.instance.Hide(false);
             UIManager.instance.HidePanel(c_name);
             UI_ModelLevelShowPanel.instance.showGamePanel();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameUtil;
 using System;
 
 public partial class UI_ModelLevelGamePanel : MonoBehaviour {
@@ -95,11 +94,11 @@ public partial class UI_ModelLevelGamePanel : MonoBehaviour {
             mUI.mProgress.rlTime.SetActive(false);
         }
 
-        switch ((levelTypeInUI)levelMessage.levelType)
+        switch ((LevelType)levelMessage.levelType)
         {
-            case levelTypeInUI.CatchNPC:
-            case levelTypeInUI.BuffPropMatch:
-            case levelTypeInUI.BossWar:
+            case LevelType.CatchNPC:
+            case LevelType.BuffPropMatch:
+            case LevelType.BossWar:
                 mUI.mTopProgress.rlTopInfo.SetActive(false);                                          
                 break;
             default:
@@ -145,22 +144,22 @@ public partial class UI_ModelLevelGamePanel : MonoBehaviour {
             UpdateTime(point);
         }
 
-        switch ((levelTypeInUI)levelMessage.levelType)
+        switch ((LevelType)levelMessage.levelType)
         {
-            case levelTypeInUI.BuffPropMatch:
+            case LevelType.BuffPropMatch:
                 RefreshLeftAsBufferRaceDistance(point);
                 break;
-            case levelTypeInUI.BossWar:
+            case LevelType.BossWar:
                 break;
-            case levelTypeInUI.CatchNPC:
+            case LevelType.CatchNPC:
                 break;
-            case levelTypeInUI.GetPickup:
-            case levelTypeInUI.GetProp:
-            case levelTypeInUI.GetObstacle:
-            case levelTypeInUI.GetCoin:
+            case LevelType.GetPickup:
+            case LevelType.GetProp:
+            case LevelType.GetObstacle:
+            case LevelType.GetCoin:
                 RefreshLeftAsPickup(point);
                 break;
-            case levelTypeInUI.RunTime:
+            case LevelType.RunTime:
                 RefreshLeftAsTime(point);
                 break;
             
@@ -418,22 +417,22 @@ public partial class UI_ModelLevelGamePanel : MonoBehaviour {
                 // Only RunDistance asks the manager for a real star result here. Types not listed
                 // keep points at 0 and show the fail banner.
                 int points = 0;
-                switch ((levelTypeInUI)levelMessage.levelType)
+                switch ((LevelType)levelMessage.levelType)
                 {
-                    case levelTypeInUI.RunDistance:
+                    case LevelType.RunDistance:
                         points = ModelLevelManager.instance.gameOverAndGetReward((int)DynamicData.RunDistance, m_endless == 3, true).starNumber;
                         break;
-                    case levelTypeInUI.CatchNPC:
-                    case levelTypeInUI.CatchRide:
+                    case LevelType.CatchNPC:
+                    case LevelType.CatchRide:
                         points =0;
                         break;
-                    case levelTypeInUI.GetPickup:
-                    case levelTypeInUI.GetProp:
-                    case levelTypeInUI.GetObstacle:
-                    case levelTypeInUI.RunTime:
-                    case levelTypeInUI.KillBoss:
-                    case levelTypeInUI.BuffPropMatch:
-                    case levelTypeInUI.BossWar:
+                    case LevelType.GetPickup:
+                    case LevelType.GetProp:
+                    case LevelType.GetObstacle:
+                    case LevelType.RunTime:
+                    case LevelType.KillBoss:
+                    case LevelType.BuffPropMatch:
+                    case LevelType.BossWar:
                         points = 1;
                         break;
                 } 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LevelInfoInGame;
 
 public class UI_ModelLevelResultPanel : MonoBehaviour {
 	public const string Name = "ModelLevelResultPanel";
@@ -187,7 +186,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
     }
 
     public void OnClickUpdate() {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.关卡结算领取VIP按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.关卡结算领取VIP按钮);
         if (VIPManager.hasNextLevel())
         {
             VIPUI.Show();
@@ -195,7 +194,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
     }
 
     public void OnUpgrade() {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.关卡结算升级按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.关卡结算升级按钮);
 		ModelLevelUIController.ModelLevelImpl.UpdatePlayer ();
 	}
     

@@ -77,7 +77,7 @@ public class UI_ModelLevelShowPanel : MonoBehaviour
         }
         message.vipReward = levelMessage.getVIPRewardByVIPLevel(vipLevel); 
 
-        bool isEndless = levelMessage.levelType == LevelType.EndlessBoss;
+        bool isEndless = levelMessage.levelType == (int)LevelType.EndlessBoss;
 
         #region 关卡标题
         CalcTitle(levelMessage.levelID);
@@ -169,7 +169,7 @@ public class UI_ModelLevelShowPanel : MonoBehaviour
 
     public void ShowUpgrade()
     {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.关卡描述我要变强按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.关卡描述我要变强按钮);
         ModelLevelUIController.ModelLevelImpl.ShowUpgradeAll();
     }
 
@@ -230,7 +230,7 @@ public class UI_ModelLevelShowPanel : MonoBehaviour
 
         // isFree is forced to false here, so the free-prop path below is never taken.
         isFree = false;
-        EnterGameResult er = ModelLevelManager.instance.CheckCanGame();
+        EnterGameResult er = ModelLevelManager.instance.CheckCanGame(false);
         if (er == EnterGameResult.Success)
         {
             canClickEnterGameButton = false;
@@ -307,7 +307,7 @@ public class UI_ModelLevelShowPanel : MonoBehaviour
 
     public void OnClickShowVIPButton()
     {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.关卡描述领取VIP按钮);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.关卡描述领取VIP按钮);
         tweenScale.enabled = false;
         // Stops the VIP attention pulse and snaps its scale back to 1; Flush starts it again.
         tweenScale.transform.localScale = Vector3.one;
@@ -362,7 +362,7 @@ public class UI_ModelLevelShowPanel : MonoBehaviour
     {
         ItemUpgradeEvent itemUpgradeEvt = (ItemUpgradeEvent)evt;
         // Only upgrades of item 803 trigger a refresh.
-        if (itemUpgradeEvt.itemId == 803)
+        if ((int)itemUpgradeEvt.itemId == 803)
         {
             Flush();
         }

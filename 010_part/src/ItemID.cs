@@ -49,4 +49,21 @@ public enum ItemID
 
 	// The egg a real-money egg purchase grants and OpenEggUI spends at once (pay/item id 1160).
 	TenCieldEgg = 1160,
+
+	// The level mode (006_part): stamina, spent 8 a level (ModelLevelManager, PhysicalSystem), and
+	// the player's progress, the count of levels opened past level 1, held four times over as the
+	// screens read it (ModelLevelCompleteManager writes all four).
+	PHYSICAL = 900,
+	item_level = 901,
+	LevelUnlock = 902,
+	CUR_OPEN_LEVEL_ID = 903,
+	CHAPTER = 904,
+	// Passes that make the online reward offer the balloon package (Online_Reward_Mananger).
+	PassCard = 905,
+	// The props the map's drop box gives (DropBoxUI).
+	PETBOOK = 311,
+	Skull = 312,
+	doubleFireForce = 313,
+	doubleCoin = 314,
+	depthBomb = 315,
 }

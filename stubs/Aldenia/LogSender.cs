@@ -31,4 +31,9 @@ public class LogSender : MonoBehaviour
 	{
 		Sent.Add("SendCollectInfo " + type + " " + string.Join(",", items.ConvertAll(item => item.itemId + "x" + item.Count)));
 	}
+
+	public void SendCollectInfo(Item item, int type)
+	{
+		SendCollectInfo(new List<Item> { item }, type);
+	}
 }
