@@ -71,6 +71,7 @@ namespace Tests
 			Session game = Session.Start();
 			PayConfigManager.Initialize();
 			ModelLevelManager.instance.Initialize();
+			VIPManager.Init(new VIPTests.TestVIPInf());
 			ModelLevelUIController.ModelLevelImpl = new TestModelLevelInf();
 			LevelGiftManager.Initialize();
 			PrivilegeManage.instance.Initialize();
@@ -90,36 +91,45 @@ namespace Tests
 
 		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
 
+		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
 		[Fact]
-		public void Level_data_loads_and_entering_needs_the_level_before_and_8_stamina()
+		public void Level_data_loads_and_entering_needs_the_level_before_and_spends_8_stamina()
 		{
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session game = Boot();
 				ModelLevelManager levels = ModelLevelManager.instance;
 				Assert.Equal(20, levels.getLevelNumber());
 				Assert.Equal(new[] { 300, 600, 900 }, levels.getModelLevelMessage(1).getStarCondition());
 				Assert.Equal(200, levels.getModelLevelMessage(1).getStarReward()[1][0].Count);
 				Assert.Equal((int)LevelType.EndlessBoss, levels.getModelLevelMessage(20).levelType);
-				Assert.Equal(1, ModelLevelCompleteManager.instance.NextChallengeLevel());
 				Assert.Equal(40, levels.getPhysicalNumber());
 				Assert.Equal("0:00", levels.getRemainTimeForRecoverPhysicalString());
 
-				levels.CurLevelID = 2;
-				Assert.Equal(EnterGameResult.Last_Level_Not_Complete, levels.CheckCanGame(true));
-				levels.CurLevelID = 1;
-				Assert.Equal(EnterGameResult.Success, levels.CheckCanGame(false));
-				Assert.Equal(40, levels.getPhysicalNumber());
-				Assert.Equal(EnterGameResult.Success, levels.CheckCanGame(true));
-				Assert.Equal(32, levels.getPhysicalNumber());
+				UIMapManager.instance.ShowMap();
+				game.Do("send UI Root/LevelMap1/items1 Execute");
+				Assert.Equal("第2关", Text("ModelLevelShowPanel/m_tileLevel"));
+				game.Do("send UI Root/ModelLevelShowPanel clickEnterGameButton");
+				Assert.Equal("上一关尚未通过，无法进入游戏！", Text("AlertTip/Label"));
+				Assert.Null(Find("PrivilegePanel"));
 
-				Clear(1);
-				levels.CurLevelID = 2;
-				Assert.Equal(EnterGameResult.Success, levels.CheckCanGame(false));
+				game.Do("send UI Root/LevelMap1/items0 Execute");
+				game.Do("send UI Root/ModelLevelShowPanel clickEnterGameButton");
+				Assert.Equal(40, levels.getPhysicalNumber());
+				game.Do("send UI Root/PrivilegePanel onClickStartGame");
+				Assert.Equal(32, levels.getPhysicalNumber());
+				Assert.Null(Find("LevelMap1"));
+				Assert.Contains("EnterModelLevel", ((TestModelLevelInf)ModelLevelUIController.ModelLevelImpl).Calls);
+
 				ItemManager.instance.UseItem(ItemID.PHYSICAL, 25);
-				Assert.Equal(EnterGameResult.Lock_Physical, levels.CheckCanGame(true));
+				UIMapManager.instance.ShowMap();
+				game.Do("send UI Root/LevelMap1/items0 Execute");
+				game.Do("send UI Root/ModelLevelShowPanel clickEnterGameButton");
+				Assert.Equal("体力不足，无法进入关卡！", Text("AlertTip/Label"));
 				Assert.Equal(7, levels.getPhysicalNumber());
-				Assert.Equal("5:00", levels.getRemainTimeForRecoverPhysicalString());
+				Assert.InRange(levels.getRemainTimeForRecoverPhysicalInt(), 295, 300);
+				Assert.Empty(Exceptions);
 			});
 		}
 

@@ -9,7 +9,7 @@ namespace Tests
 	public class VIPTests
 	{
 		// Stands in for VIPInfImp (010_part, not in the build), the VIPInf that DataController.Start hands to VIPManager.Init.
-		class TestVIPInf : VIPInf
+		internal class TestVIPInf : VIPInf
 		{
 			public bool GetShowFingerInButton() { return true; }
 			public bool GetCloseAllColliderInVIPUI() { return false; }

@@ -60,10 +60,11 @@ public enum ItemID
 	CHAPTER = 904,
 	// Passes that make the online reward offer the balloon package (Online_Reward_Mananger).
 	PassCard = 905,
-	// The props the map's drop box gives (DropBoxUI).
+	// The props the map's drop box gives (DropBoxUI); double coins is also a privilege wheel prize
+	// (PrivilegeUI's item 4), with the shield (3) and the magnet (20).
 	PETBOOK = 311,
 	Skull = 312,
 	doubleFireForce = 313,
-	doubleCoin = 314,
+	doubleCoin = 4,
 	depthBomb = 315,
 }

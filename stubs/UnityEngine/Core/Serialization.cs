@@ -170,12 +170,14 @@ namespace UnityEngine
 					v = MakeDefault(f.FieldType, f.Name, owner, depth);
 					if (v != null) f.SetValue(target, v);
 				}
-				else if (depth < FillDepth) FillInside(v, owner, depth + 1);
+				else if (depth < FillDepth) FillInside(v, owner, depth + 1, f.Name);
 			}
 		}
 
-		// Fields inside [Serializable] class values (and their arrays/lists) are filled the same way.
-		static void FillInside(object v, GameObject owner, int depth)
+		// Fields inside [Serializable] class values (and their arrays/lists) are filled the same way;
+		// the i-th element of a list field `name` looks its objects up under the child name+i (made if
+		// missing), so groups that share field names each get their own.
+		static void FillInside(object v, GameObject owner, int depth, string name = null)
 		{
 			var t = v.GetType();
 			if (v is Object || t.IsPrimitive || t.IsEnum || v is string) return;
@@ -186,7 +188,7 @@ namespace UnityEngine
 				for (int i = 0; i < list.Count; i++)
 				{
 					if (list[i] == null) list[i] = NewInstance(et);
-					FillInside(list[i], owner, depth);
+					FillInside(list[i], name == null ? owner : (GameObject)ChildCarrying(owner, name + i, typeof(GameObject), depth, false), depth);
 				}
 				return;
 			}
@@ -200,6 +202,9 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
+				// A field of an abstract type takes the component a descendant named after it carries.
+				if (depth < FillDepth && !CanAdd(t) && typeof(Component).IsAssignableFrom(t))
+					return FindDescendant(owner.m_Transform, fieldName)?.m_GameObject.GetComponent(t);
 				if (depth >= FillDepth || !CanAdd(t)) return null;
 				return ChildCarrying(owner, fieldName, t, depth + 1, true);
 			}
