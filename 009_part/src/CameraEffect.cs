@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alromex;
 
 public class CameraEffect : MonoBehaviour
 {

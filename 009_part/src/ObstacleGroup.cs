@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Utils;
-using GlobalDefine;
 
 /// <summary>
 /// Drives the player character each frame while the game is Running or LevelComplete, and runs the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Alromex;
 
 ///<summary>船的控制</summary>
 public class ShipsControl : MonoBehaviour

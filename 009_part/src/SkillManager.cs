@@ -1,5 +1,4 @@
 using UnityEngine;
-using Priveza;
 
 /// <summary>
 /// Singleton entry point for skills and props. Every skill call is ignored until canUseSkill is set

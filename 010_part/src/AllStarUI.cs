@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameUtil;
 
 /// <summary>
 /// 全明星界面

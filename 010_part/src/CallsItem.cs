@@ -1,7 +1,4 @@
 using UnityEngine;
-using GameEvents;
-using Protocol;
-using GameUtil;
 
 /// <summary>
 /// Interval bounds and price for one call entry; init does nothing.

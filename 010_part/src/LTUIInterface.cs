@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DataTable;
 
 /// <summary>
 /// 这里为ui当前操作接口

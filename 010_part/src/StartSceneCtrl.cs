@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LTAnima;
-using pet;
 
 public class StartSceneCtrl : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MissionSystem;
-using VIPSystem;
 
 public class UpgradeInGame : MonoBehaviour
 {

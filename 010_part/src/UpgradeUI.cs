@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameData;
 
 //升级界面基础信息
 [System.Serializable]

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameUtils;
 
 public class WorldTourUI : MonoBehaviour {
 
