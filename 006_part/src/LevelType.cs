@@ -16,5 +16,6 @@ public enum LevelType
     GetCoin = 9,        //收集金币
     RunDistance = 10,   //跑距离（圈数）
     KillBoss = 11,      //击杀BOSS
+    PlotTypeMap = 12,   //剧情地图（在场景 4）
     EndlessBoss = 20,   //无尽BOSS
 }

@@ -10,6 +10,7 @@ using System.Collections;
 public class PetModelManager : MonoBehaviour
 {
     public const string PET_MODEL_PATH = "Pets/Model/";
+    private const string PET_DEFAULT_MODEL = "Pets/default/DefaultPet";
     private const int PET_ITEM_ID_BASE = 31;
 
     public WWW m_PetAssetFromWWW = null;
@@ -191,6 +192,44 @@ public class PetModelManager : MonoBehaviour
     {
         int index = ToIndex(petId);
         return index >= 0 && index < m_PetModels.Length && m_PetModels[index] != null;
+    }
+
+    /// <summary>
+    /// A new model of the pet (item id or index) at its level, sized at once when quick (else it
+    /// grows to its size); the logo placeholder while the pet has no model (or for no pet, -1).
+    /// </summary>
+    public PetModelItem loadPetModel(int petId, bool quick = true)
+    {
+        PetModelItem pet = new PetModelItem();
+        if (HasPetModel(petId))
+        {
+            pet.isPrefab = true;
+            pet.prefab = Instantiate(m_PetModels[ToIndex(petId)]) as GameObject;
+            PetModelCtrl ctrl = pet.prefab.GetComponent<PetModelCtrl>();
+            if (ctrl != null)
+            {
+                ctrl.petID = ToIndex(petId) + PET_ITEM_ID_BASE;
+                ctrl.UpdatePetModel(quick);
+            }
+        }
+        else
+        {
+            GameObject fodder = Instantiate(Resources.Load(PET_DEFAULT_MODEL, typeof(GameObject))) as GameObject;
+            pet.defaultObj = fodder.GetComponent<DefaultRiderModel>();
+            pet.defaultObj.BindPet(petId < 0 ? petId : ToIndex(petId) + PET_ITEM_ID_BASE);
+        }
+        return pet;
+    }
+
+    /// <summary>A new model of the pet showing its next evolution (what an upgrade offer gives).</summary>
+    public PetModelItem loadPetModel2(int petId)
+    {
+        PetModelItem pet = loadPetModel(petId, true);
+        if (pet.isPrefab)
+        {
+            pet.prefab.SendMessage("ShowNextModel", SendMessageOptions.DontRequireReceiver);
+        }
+        return pet;
     }
 
     private int ToIndex(int petId)

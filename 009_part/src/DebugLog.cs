@@ -4,7 +4,7 @@ using UnityEngine;
 /// Debug log. use for show player's single state.
 /// </summary>
 // 测试用脚本。
-public class DebugLog : MonoBehaviour
+public partial class DebugLog : MonoBehaviour
 {
 
     private GroundManager groundManager;

@@ -275,9 +275,8 @@ public class DataController : MonoBehaviour, UIInf, BossInf
         GameDataManager.setVal<int>(GlobalConfigID.RandomPetID, PetManager.SharedPetManager().m_OnBoatPetId);
         GameDataManager.setVal<int>(GlobalConfigID.RandomRoleLifeValue, roleLevelAttr.blood);
         GameDataManager.setVal<int>(GlobalConfigID.RandomRoleLifeMaxValue, roleLevelAttr.blood);
-        // SelectedSkin is used as an index into skinIds, so it must be within range here.
-        // OnItmeAdded sets it only when it is below zero.
-        GameDataManager.setVal<int>(GlobalConfigID.RandomRoleSKinId, roleAttr.skinIds[roleAttr.SelectedSkin]);
+        // The worn skin: the chosen one, the first while none is chosen (SelectedSkin -1).
+        GameDataManager.setVal<int>(GlobalConfigID.RandomRoleSKinId, roleAttr.skinIds[RoleManager.instance.getSkinIDWithRoleID(roleAttr.roleId)]);
         GameDataManager.setVal<int>(GlobalConfigID.RandomRoiderId, RiderManager.instance.curRiderId);
         LTUIInterface.instance.SelectRole(roleAttr.roleId);
     }
@@ -378,12 +377,12 @@ public class DataController : MonoBehaviour, UIInf, BossInf
                 {
                     // Top-up hint: shows the money cost of buying priceInLess units of the
                     // currency when the balance is too low.
-                    chargeConfig config = PaymentManager.instance.getChargeConfig(ChargeType.POINT, (int)ItemID.Coin, payItem.priceInLess);
+                    chargeConfig config = PaymentManager.instance.getChargeConfig(ChargeType.ITEM, (int)ItemID.Coin, payItem.priceInLess);
                     btnDesc = btnDesc + "(若金币不足，则花费" + config.money + "元购买" + payItem.priceInLess + "金币)";
                 }
                 else if (payItem.priceInDiamond > 0)
                 {
-                    chargeConfig config = PaymentManager.instance.getChargeConfig(ChargeType.POINT, (int)ItemID.Diamond, payItem.priceInLess);
+                    chargeConfig config = PaymentManager.instance.getChargeConfig(ChargeType.ITEM, (int)ItemID.Diamond, payItem.priceInLess);
                     btnDesc = btnDesc + "(若钻石不足，则花费" + config.money + "元购买" + payItem.priceInLess + "钻石)";
                 }
             }

@@ -67,4 +67,78 @@ public enum ItemID
 	doubleFireForce = 313,
 	doubleCoin = 4,
 	depthBomb = 315,
+
+	// Money paid through the payment SDK: never held, it names the price in real money.
+	人民币 = 10,
+	Money = 人民币,
+	BlueCoin = 人民币,
+	BUY_GIFT_BAG = 人民币,
+	// ButtonPayInfo names the diamond price so.
+	MONEY = DIAMOND,
+	// The store's flying rewards: diamond packs and coin packs.
+	BOOK_1 = DIAMOND,
+	JEWELRY_2 = COIN,
+	// The coins of a run, added at its end; the VIP card's default reward.
+	musicticket = COIN,
+	P2 = COIN,
+	// No item (EquipmentUpgradeManager, PayItemManager); bullet sorts below every currency
+	// (UISkillManager tests itemType > bullet for a coin or diamond price).
+	INVALID_ID = -1,
+	NULL_ITEM = INVALID_ID,
+	bullet = None,
+
+	// The run's props (their ids are PropType's values): the shield, the magnet, double coins
+	// (PropManger's moss) and the shark dash.
+	SHIELD = 3,
+	shield = SHIELD,
+	MAGNET = 20,
+	magnet = MAGNET,
+	DOUBLE_COIN = doubleCoin,
+	moss = doubleCoin,
+	SHARK = 21,
+	// Pet fragments, spent to unlock and level pets.
+	DEBRIS = 80,
+	// The toy cards a run gives (GameRunUI, ToyExchangeUI).
+	TOY_1 = 201,
+	TOY_2 = 202,
+	TOY_3 = 203,
+	TOY_4 = 204,
+	// The score and coin doubling skills, cleared at each start (DataController).
+	CoinDoubleSkill = 170,
+	SocreDoubleSkill = 171,
+	// The revive item: a free revive on the revive page.
+	RESURRECT_SKILL = 806,
+	ITEM_RESURRECT = RESURRECT_SKILL,
+	// The endless mode's phone calls and red envelopes, cleared after each run.
+	CALLS = 2007,
+	RED_PAPER = 2008,
+
+	// Roles are 100 and up (RoleManager's table): the first role, the all-star race's free role and
+	// the two swimsuit roles.
+	GIRL = 100,
+	EmmyBear = GIRL,
+	Tifflyra = 103,
+	Swinsuit = 104,
+	Swinsuit1 = 105,
+	// Pets are 31 and up (PetManager), riders 930 and up (RiderManager).
+	BEAR_1 = 31,
+	HORSE = 930,
+	// A skin's item is SKIN plus its id in RoleAttr.skinIds; the shipped skins are numbered from 10,
+	// clear of the level mode's items 900 to 905.
+	SKIN = 900,
+
+	// Counters and flags kept as items: runs played, roles unlocked, the guide's step on the ship
+	// button, the level-two style trial, a random role's turn on the home stage and the friendship
+	// value the speeches unlock by.
+	PlayTimes = 3001,
+	UnlockRole3 = 3002,
+	GUIDE_2 = 3003,
+	LevelTwoStyleTrial = 3004,
+	RANDOM_ROLE_ITEM = 3005,
+	ITEMID_MONEY = 3006,
+	// The gift sets, as pay intents name them.
+	GIFT_ROLE = 3011,
+	GIFT_PET = 3012,
+	GIFT_RIDER = 3013,
+	GIFT_ZXJ = 3014,
 }

@@ -308,7 +308,7 @@ public class LTUIInterface : MonoBehaviour
 		UIManager.instance.ShowPanel("LoadGameScenePanel");
 		DebugLog.SendButtonLog(ButtonID.开始游戏, "" + GameDataManager.getVali(G_DataType.G_level, false));
 		// Plot-type levels load scene 4, other level-mode levels scene 3.
-		async = Application.LoadLevelAsync (ModelLevelManager.instance.getModelLevelMessage ().levelType == (int)LevelTypeEnum.PlotTypeMap? 4 : 3);
+		async = Application.LoadLevelAsync (ModelLevelManager.instance.getModelLevelMessage ().levelType == (int)LevelType.PlotTypeMap? 4 : 3);
 		yield return async;
 		
 		yield return new WaitForSeconds(1.0f);

@@ -79,7 +79,7 @@ public class ModelLevelHelper : MonoBehaviour
         if (m_item.tag.Equals("role"))
         {
             RoleAttr roleChartlet = RoleManager.instance.getRoleAttr(m_item.itemId);
-            Skin temp = RoleManager.instance.getSkin(roleChartlet.skinIds[roleChartlet.SelectedSkin]) ;
+            Skin temp = RoleManager.instance.getSkin(roleChartlet.skinIds[RoleManager.instance.getSkinIDWithRoleID(m_item.itemId)]) ;
             m_spriteGrade.spriteName = temp.gradeSpriteName;
             refreshRole();
         }
@@ -225,7 +225,7 @@ public class ModelLevelHelper : MonoBehaviour
         }
 
         id = 930;//皮卡车
-        for (; id < 31 + RiderManager.instance.RiderCount; id++)
+        for (; id < 930 + RiderManager.instance.RiderCount; id++)
         {
             tmp = ItemManager.instance.GetItem(id);
             if (tmp.Count <= 0)
@@ -290,7 +290,7 @@ public class ModelLevelHelper : MonoBehaviour
             }
             else if (m_item.Level < role.maxLevel)
             {
-                UpgradeInGame.Show(m_item.itemId);
+                UpgradeInGame.Show(m_item.itemId, false);
             }
         }
         else if (m_item.tag.Equals("rider"))
@@ -298,7 +298,7 @@ public class ModelLevelHelper : MonoBehaviour
             Rider rider = RiderManager.instance.getRider(m_item.itemId);
             PayConfigItem payConfigItem = PayConfigManager.getPayConfig(rider.unlockPayItemId);
 
-            RiderUpgradeManager.dealPay( payConfigItem, (ItemID)m_item.itemId, rider.minLevel, DealRiderReason.Unlock);
+            RiderUpgradeManager.dealPay( payConfigItem, (ItemID)m_item.itemId, rider.minLevel, DealRiderReason.Unlock, false);
         }
         else if (m_item.tag.Equals("equipment"))
         {
@@ -308,7 +308,7 @@ public class ModelLevelHelper : MonoBehaviour
             PayConfigItem payConfigItem = PayConfigManager.getPayConfig(equip.unlockPayConfigId);
 
             // Gear always unlocks at level 1.
-            EquipmentUpgradeManager.dealPay(payConfigItem, (ItemID)m_item.itemId, 1, DealEquipmentReason.Unlock);
+            EquipmentUpgradeManager.dealPay(payConfigItem, (ItemID)m_item.itemId, 1, DealEquipmentReason.Unlock, false);
 
             role11 = GameDataManager.getVali(G_DataType.vip, false);
             Debug.Log("当前人物:" + role11);

@@ -33,14 +33,26 @@ public class RoleAttr : System.IComparable
     public int showIndex;
 
     private static OnRoleSkinChangeEvent mOnSkinChangeEvent = new OnRoleSkinChangeEvent(-1,-1,-1);
+    /// <summary>
+    /// The index in skinIds of the skin the role wears, saved per role; -1 while none is chosen.
+    /// A change is saved and raised as OnRoleSkinChangeEvent.
+    /// </summary>
     public int SelectedSkin
     {
         get
         {
-            return 0;
+            return PlayerUtils.GetInt("role_selected_skin_" + roleId, -1);
         }
         set
         {
+            int preSkin = SelectedSkin;
+            if (preSkin == value)
+                return;
+            PlayerUtils.Save("role_selected_skin_" + roleId, value);
+            mOnSkinChangeEvent.roleId = roleId;
+            mOnSkinChangeEvent.preSkin = preSkin;
+            mOnSkinChangeEvent.curSkin = value;
+            GameEventDispatcher.dispatcherEvent(this, mOnSkinChangeEvent);
         }
     }
 

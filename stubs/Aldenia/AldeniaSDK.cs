@@ -15,7 +15,12 @@ public class AldeniaSDK : MonoBehaviour
 		Calls.Add("initSDK");
 	}
 
-	// The operator channel of this device: neither China Mobile (IsCX) nor its MM store (IsCMMM).
+	// The operator channel of this device: neither China Mobile (IsCX, IsCM) nor its MM store (IsCMMM).
+	public bool IsCM()
+	{
+		return false;
+	}
+
 	public bool IsCX()
 	{
 		return false;

@@ -14,10 +14,21 @@ public class LogSender : MonoBehaviour
 		Sent.Add("Initialize");
 	}
 
-	// A page view (isPage) or a button press, by its id.
-	public void SendDebugLog(bool isPage, int id)
+	// A page view (isPage) or a button press, by its id, with a detail (the level played).
+	public void SendDebugLog(bool isPage, int id, string info = "")
 	{
-		Sent.Add("SendDebugLog " + isPage + " " + id);
+		Sent.Add("SendDebugLog " + isPage + " " + id + (string.IsNullOrEmpty(info) ? "" : " " + info));
+	}
+
+	// A free-form event (its id and two values) and a finished run (won or not).
+	public void SendTmpLog(int id, int value1, int value2, string info)
+	{
+		Sent.Add("SendTmpLog " + id + " " + value1 + " " + value2 + " " + info);
+	}
+
+	public void sendPlayLog(bool isWin)
+	{
+		Sent.Add("sendPlayLog " + isWin);
 	}
 
 	// The intent to pay: why, for which item and how many, from where.

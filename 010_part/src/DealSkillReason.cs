@@ -1,0 +1,5 @@
+/// <summary>What SkillUpgradeManager.dealPay pays for.</summary>
+public enum DealSkillReason
+{
+	Upgrade,
+}

@@ -1,0 +1,5 @@
+/// <summary>What SkinUpgradeManager.dealPay pays for.</summary>
+public enum DealSkinReason
+{
+	Unlock,
+}

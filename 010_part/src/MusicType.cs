@@ -1,0 +1,6 @@
+/// <summary>Sounds played by name through MusicManager.PlayerSound.</summary>
+public enum MusicType
+{
+	UpgradeMax,
+	RunCat_Die,
+}
