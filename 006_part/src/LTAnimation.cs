@@ -11,6 +11,10 @@ public abstract class LTAnimation : MonoBehaviour
     public delegate void AnimaCallback(LTAnimation target, bool intro, bool finish);
     public AnimaCallback callback;
 
+    /// <summary>Which way it was last played (Outro: at or back to its start).</summary>
+    public enum AnimaStatus { Intro, Outro }
+    public AnimaStatus mStatus = AnimaStatus.Outro;
+
     public float duration = 0.3f;
     public float timeToShow = 0f;
 
@@ -37,12 +41,14 @@ public abstract class LTAnimation : MonoBehaviour
     {
         playing = false;
         progress = 0;
+        mStatus = AnimaStatus.Outro;
         Apply(0);
     }
 
     private void Play(bool isIntro, float delay)
     {
         intro = isIntro;
+        mStatus = isIntro ? AnimaStatus.Intro : AnimaStatus.Outro;
         wait = delay;
         playing = true;
         // A disabled animation (as the screens leave it) comes back to life when played.

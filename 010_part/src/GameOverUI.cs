@@ -764,7 +764,7 @@ public class GameOverUI : MonoBehaviour, IOpenTresureBox
         if (this.gameObject.activeSelf)
         {
             // The last argument tells the popup whether this is the final reward in the queue.
-            LevelOverRewardUI.Show(m_rewardList, CheckRewardResult, m_showItem >= m_itemList.Count);
+            LevelOverRewardUI.Show(m_rewardList, CheckRewardResult, m_showItem >= m_itemList.Count, 1f, 0f);
         }
     }
 

@@ -1162,7 +1162,7 @@ public class MainUI : MonoBehaviour {
         else
         {
 			clikcButtonIndex = 3;
-			LockRoleViewUI.Show((ItemID)role.itemId, new CallBack_Void_B(BackFromLockRoleView), false);
+			LockRoleViewUI.Show(role.itemId, new CallBack_Void_B(BackFromLockRoleView), false);
         }
 	}
     
@@ -1373,7 +1373,7 @@ public class MainUI : MonoBehaviour {
 		{
 			clikcButtonIndex = 2;
 			
-			LockRoleViewUI.Show((ItemID)role.itemId, new CallBack_Void_B(BackFromLockRoleView), false);
+			LockRoleViewUI.Show(role.itemId, new CallBack_Void_B(BackFromLockRoleView), false);
 		}
 	}
         public void OnBuyResult(bool result, int param1, int param2)

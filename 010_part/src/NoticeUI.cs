@@ -21,7 +21,7 @@ public class NoticeUI : MonoBehaviour
     /// instead of opening a second panel; the depth argument is always overwritten, 100 above the
     /// top panel.
     /// </summary>
-    public static void Show(string message,CallBack_Void_B callback,float timeToClose,int depth = 0)
+    public static void Show(string message,CallBack_Void_B callback = null,float timeToClose = -1f,int depth = 0)
     {
         if (instance != null && instance.gameObject.activeSelf)
         {

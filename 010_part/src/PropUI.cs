@@ -451,7 +451,7 @@ public class PropUI : MonoBehaviour
 		}
 		
 		Hide();
-		UIMapManager.instance.Hide();
+		UIMapManager.instance.Hide(false);
 		
 		if (GameDataManager.getVali(G_DataType.LAST_LEVEL_TYPE) == (int)RunMapType.normal)
 		{

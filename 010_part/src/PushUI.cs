@@ -122,7 +122,7 @@ public class PushUI : MonoBehaviour {
     /// <summary>
     /// 显示ui界面
     /// </summary>
-	public static void Show(PushPageType pageType, PushType type, int itemId, bool isWin = false, int depth = -1) {
+	public static void Show(PushPageType pageType, PushType type, int itemId = -1, bool isWin = false, int depth = -1) {
         // Without an explicit depth the panel is placed 500 above the topmost panel, so it covers
         // whatever is open.
         if (depth < 0)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Game.UI;
 
 public class LogoItem:MonoBehaviour
 {

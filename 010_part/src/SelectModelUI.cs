@@ -27,7 +27,7 @@ public class SelectModelUI : MonoBehaviour
         // panel is hidden.
         GameEventDispatcher.addListener("OnMailCountChangeEvent", this.OnEmailChanged);
         // Requests the unread count right after subscribing so the reply reaches OnEmailChanged.
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.GetNeverReadMailNum();
+        AldeniaManager.instance.aldeniaSDK.GetNeverReadMailNum();
         s_instance = this;
     }
 
@@ -60,7 +60,7 @@ public class SelectModelUI : MonoBehaviour
 
     void InitAd()
     {
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.showInitAd();
+        AldeniaManager.instance.aldeniaSDK.showInitAd();
     }
 
 
@@ -71,12 +71,12 @@ public class SelectModelUI : MonoBehaviour
 
     public void OnTask()
     {
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.openOldRank("", "normal");
+        AldeniaManager.instance.aldeniaSDK.openOldRank("", "normal");
     }
 
     public void GetNewActivity()
     {
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.openOldRank("", "normal");
+        AldeniaManager.instance.aldeniaSDK.openOldRank("", "normal");
     }
 
     public void ShowGameCenter()
@@ -85,7 +85,7 @@ public class SelectModelUI : MonoBehaviour
     }
     public void OpenKefu()
     {
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.openKefu();
+        AldeniaManager.instance.aldeniaSDK.openKefu();
     }
 
     public void OnSetupButtonClick()
@@ -132,7 +132,7 @@ public class SelectModelUI : MonoBehaviour
 
     public void GetGiftReward()
     {
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.openOldRank("giftReward", "normal");
+        AldeniaManager.instance.aldeniaSDK.openOldRank("giftReward", "normal");
     }
 
 
@@ -143,7 +143,7 @@ public class SelectModelUI : MonoBehaviour
 
     void OnEnable()
     {
-        labPlayerID.text = "ID:" + JoymentSDK.AldeniaManager.instance.aldeniaSDK.getUid();
+        labPlayerID.text = "ID:" + AldeniaManager.instance.aldeniaSDK.getUid();
         // Null when no "Start" object exists, which makes StartGame fall back to MainUI.
         sceneCtrl = GameObject.Find("Start").GetComponent<StartSceneCtrl>();
         // Listeners are cleared before adding because OnEnable runs every time the panel is shown;
@@ -215,11 +215,11 @@ public class SelectModelUI : MonoBehaviour
             rlMoreGame.SetActive(PaymentManager.instance.paymentSdk.haveMoreGame());
         else
             rlMoreGame.SetActive(false);
-        Debug.LogError("isCm == " + JoymentSDK.AldeniaManager.instance.aldeniaSDK.IsCM());
-        if (JoymentSDK.AldeniaManager.instance.aldeniaSDK != null)
+        Debug.LogError("isCm == " + AldeniaManager.instance.aldeniaSDK.IsCM());
+        if (AldeniaManager.instance.aldeniaSDK != null)
         {
-            rlActivity.SetActive(!JoymentSDK.AldeniaManager.instance.aldeniaSDK.IsCM());
-            rlKefu.SetActive(!JoymentSDK.AldeniaManager.instance.aldeniaSDK.IsCM());
+            rlActivity.SetActive(!AldeniaManager.instance.aldeniaSDK.IsCM());
+            rlKefu.SetActive(!AldeniaManager.instance.aldeniaSDK.IsCM());
         }
         else
         {
@@ -253,7 +253,7 @@ public class SelectModelUI : MonoBehaviour
             spLogin.spriteName = "360_login";
             if (rlLogin != null)
             {
-                rlLogin.SetActive(JoymentSDK.AldeniaManager.instance.aldeniaSDK.getIs360Channel());
+                rlLogin.SetActive(AldeniaManager.instance.aldeniaSDK.getIs360Channel());
             }
         }
         else if ((GameDataManager.getVali(G_DataType.SHOW_TENCENT_BTN) == 1) && (GameDataManager.getCurrentChannel() == GameChannel.ChTencent || GameDataManager.getCurrentChannel() == GameChannel.ChTencentRepair))
@@ -288,7 +288,7 @@ public class SelectModelUI : MonoBehaviour
 
     public void ShowEmail()
     {
-        JoymentSDK.AldeniaManager.instance.aldeniaSDK.showMailDialogT("normal");
+        AldeniaManager.instance.aldeniaSDK.showMailDialogT("normal");
     }
 
     public void OnEmailChanged(System.Object sender, GameEvent evt)

@@ -297,7 +297,7 @@ public class SkinUI : BasicSelectItemUI
             else
             {
 				LogSender.SaveIntentPayInfo(PayReason.解锁变身, skinItemId, 1, 10, PayPos.变身界面, "");
-				PaymentManager.instance.StartPayByTag(-1, "skingift_" + (skinItemId-900));
+				PaymentManager.instance.StartPayByTag(-1, "skingift_" + (skinItemId-900), -1);
             }
         }
     }

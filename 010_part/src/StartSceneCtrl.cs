@@ -980,7 +980,14 @@ public class StartSceneCtrl : MonoBehaviour
 
     public GameObject CreatePet(int id, int level = 0)
     {
-        return null;
+        GameObject.Destroy(Pet);
+        PetModelItem item = PetModelManager.SharedPetModelManager().loadPetModel(id);
+        this.Pet = item.isPrefab ? item.prefab : item.defaultObj.gameObject;
+        this.AddChildToParent(this.Pet.transform, PetPos.transform);
+        SetPetPosition();
+        this.Pet.SendMessage("UpdateSkin", level, SendMessageOptions.DontRequireReceiver);
+        StartCoroutine(ChangeDress(id));
+        return this.Pet;
     }
 
 

@@ -47,7 +47,7 @@ public class UICalls : MonoBehaviour
         ExcitingEventsUI.s_eventUI = false;
         GameDataManager.setVal(G_DataType.GAME_START_FROM, 1);
         CallsManager.instance.setCountryID(2007);
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.BUTTON_CALL);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.BUTTON_CALL);
         UIManager.instance.HidePanel("SelectModelUI", false);
         UIMapManager.instance.Hide(false);
         GameDataManager.setVal(G_DataType.ST_SELECT_ROLE, 4);

@@ -16,7 +16,7 @@ public class UpgradeInGame : MonoBehaviour
     /// ShowPage goes through the static instance, which is set only in Awake. The panel is
     /// therefore shown first, so that its object has woken before the page is filled.
     /// </summary>
-    public static void Show(int roleId, bool isGuid)
+    public static void Show(int roleId, bool isGuid = false)
     {
         UIManager.instance.ShowPanel(Name);
         instance.ShowPage(roleId, isGuid);

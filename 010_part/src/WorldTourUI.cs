@@ -171,13 +171,13 @@ public class WorldTourUI : MonoBehaviour {
     }
     void goToGame()
     {
-        ModelLeveLDebugLog.SendButtonLog(ModelLevelButtonID.WorldTour);
+        ModelLeveLDebugLog.SendButtonLog(ButtonID.WorldTour);
 
         UIManager.instance.HidePanel("MainPanel");
         UIManager.instance.HidePanel(c_name);
 
         UIManager.instance.HidePanel("SelectModelUI");
-        UIMapManager.instance.Hide();
+        UIMapManager.instance.Hide(false);
 
         // If SelectModelUI is active, the event flow starts from it. Otherwise endless mode is
         // ended.

@@ -36,4 +36,10 @@ public class LogSender : MonoBehaviour
 	{
 		SendCollectInfo(new List<Item> { item }, type);
 	}
+
+	// The log of a play that ended.
+	public void sendPlayLog(bool isWin)
+	{
+		Sent.Add("sendPlayLog " + isWin);
+	}
 }

@@ -1,0 +1,25 @@
+using System;
+
+/// <summary>
+/// A task of the task panel (TaskManager's main, daily and achievement lists): its text and icon,
+/// its progress toward targetNum, and its reward taskRewardStr ("itemId_count"), claimed once.
+/// </summary>
+[Serializable]
+public class MainTaskModel
+{
+	public int id;
+	public int taskType;
+	public string taskDescript = "";
+	public string taskIconSpriteName = "";
+	public string taskRewardStr = "";
+	public int targetNum;
+	public int curNum;
+	public bool isComplete;
+	public bool isGotAward;
+
+	/// <summary>The reward: the item with the count the task gives.</summary>
+	public Item getItem()
+	{
+		return WordConfig.ParseReward(taskRewardStr);
+	}
+}
