@@ -98,7 +98,14 @@ public enum GameState
     END,
     // The UI (003_part) calls the state of play RUN and GameReady.
     RUN = START,
-    GameReady = START
+    GameReady = START,
+    // The runner (009_part, Master.GameState) calls the wait before the run Start, the run Running
+    // and the pause Pause; a death and a won level are its own.
+    Start = PREPARE,
+    Running = START,
+    Pause = PAUSE,
+    Die = END + 1,
+    LevelComplete = END + 2
 }
 /// <summary>
 /// 物品的种类划分

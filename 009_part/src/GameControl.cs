@@ -77,6 +77,8 @@ public class GameControl : MonoBehaviour
 
 		// The field is static and outlives the previous scene, so it is cleared here.
 		CharacterState.speedMultiplier = 0f;
+		// So are the run's measures.
+		DynamicData.RunTime = DynamicData.RunDistance = DynamicData.RunScore = 0f;
     }
 
 

@@ -342,7 +342,7 @@ public class PlayerControl : CharacterControl
 					if (GameControl.instance.isLevelMode) {
 						LevelModelManager.Instance.OnPlayerDie();
 					} else {
-						PushUI.Show (PushPageType.GameFail, PushType.OpenPanel);
+						PushUI.Show (PushPageType.GameFail, PushType.OpenPanel, -1);
 					}
 				}
 			}

@@ -18,7 +18,7 @@ public class ShipsControl : MonoBehaviour
     public GameObject PlayerContainer = null;
     public GameObject PetContainer = null;
     [HideInInspector]
-    public PetModelController petModelCtrl;
+    public PetModelCtrl petModelCtrl;
     [HideInInspector]
     public DriverModelController driverModelCtrl;
 

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// A prop lying on the road (SpawnType.道具): the player who runs through it gets its prop for its
+/// duration (SkillManager.UseProp), and it goes back to the pool.
+/// </summary>
+public class PropSpawn : SpawnBase
+{
+	public PropType propType = PropType.Magnet;
+
+	void Awake()
+	{
+		type = SpawnType.道具;
+	}
+
+	public PropSpawnInfo Serialize()
+	{
+		PropSpawnInfo info = new PropSpawnInfo();
+		info.spawnID = spawnID;
+		info.showRate = showRate;
+		info.localPosition = transform.localPosition;
+		info.localRotation = transform.localRotation;
+		info.localScale = transform.localScale;
+		return info;
+	}
+
+	public void DeSerialize(PropSpawnInfo info)
+	{
+		spawnID = info.spawnID;
+		showRate = info.showRate;
+		transform.localPosition = info.localPosition;
+		transform.localRotation = info.localRotation;
+		transform.localScale = info.localScale;
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		CharacterControl ctrl = other.GetComponentInParent<CharacterControl>();
+		if (ctrl == null || !ctrl.IsPlayer() || SkillManager.Instance == null)
+			return;
+		SkillManager.Instance.UseProp(propType, duration > 0f ? duration : 10f);
+		if (SpawnManager.Instance != null)
+			SpawnManager.Instance.PutbackSpawnObject(gameObject);
+		else
+			gameObject.SetActive(false);
+	}
+}

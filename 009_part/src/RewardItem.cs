@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// The reward activity of a level (GroundManager's activity 2): every minDistance .. maxDistance
+/// metres one of an obstacle group's buff props is a reward of minMoney .. maxMoney red envelope,
+/// added to the run's amount (EndlessRun) when picked up.
+/// </summary>
+public class RewardItem : MonoBehaviour
+{
+	public float minDistance = 300f;
+	public float maxDistance = 600f;
+	public int minMoney = 1;
+	public int maxMoney = 5;
+
+	private float nextDistance;
+
+	public void Init()
+	{
+		Reset(true);
+	}
+
+	public bool CheckRewardCreated()
+	{
+		return DynamicData.RunDistance >= nextDistance;
+	}
+
+	public int GetMoney()
+	{
+		return Random.Range(minMoney, maxMoney + 1);
+	}
+
+	/// <summary>Waits for the next reward: from the run's start (isRunStart), else from here.</summary>
+	public void Reset(bool isRunStart)
+	{
+		nextDistance = (isRunStart ? 0f : DynamicData.RunDistance) + Random.Range(minDistance, maxDistance);
+	}
+
+	public void Collect(int money)
+	{
+		GameDataManager.addVal(G_DataType.EndlessRun, 0, money);
+	}
+}
