@@ -7,8 +7,12 @@ using System;
 [Serializable]
 public class MainTaskModel
 {
-	public int id;
+	public int taskId;
+	/// <summary>0 main, 1 daily, 2 achievement.</summary>
+	public int taskKind;
 	public int taskType;
+	public int taskParam;
+	public int taskMode;
 	public string taskDescript = "";
 	public string taskIconSpriteName = "";
 	public string taskRewardStr = "";

@@ -111,6 +111,8 @@ public enum ButtonID
 
     领取全部按钮,
 
+    BUTTON_CALL,
+    WorldTour,
 }
 public enum ExcitEnterFrom
 {

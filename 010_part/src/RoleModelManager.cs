@@ -115,6 +115,16 @@ public class RoleModelManager : MonoBehaviour
         }
     }
 
+    /// <summary>Stops the role's download that LoadRoleAsset started (the player left the download).</summary>
+    public void CancelDownLoadRoleAsset()
+    {
+        if (m_RoleAssetFromWWW != null)
+        {
+            m_RoleAssetFromWWW.Dispose();
+        }
+        StopCoroutine("LoadRoleAsset");
+    }
+
     /// <summary>Whether the role (item id or index) has a model here.</summary>
     public bool HasRoleModel(int roleId)
     {

@@ -16,11 +16,6 @@ public class AldeniaSDK : MonoBehaviour
 	}
 
 	// The operator channel of this device: neither China Mobile (IsCX, IsCM) nor its MM store (IsCMMM).
-	public bool IsCM()
-	{
-		return false;
-	}
-
 	public bool IsCX()
 	{
 		return false;

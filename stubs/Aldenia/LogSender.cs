@@ -37,6 +37,11 @@ public class LogSender : MonoBehaviour
 		Sent.Add("SaveIntentPayInfo " + reason + " " + itemId + " " + num + " " + extra + " " + pos + " " + info);
 	}
 
+	public static void SaveIntentPayInfo(PayReason reason, ItemID itemId, int num, int extra, PayPos pos, string info = "")
+	{
+		SaveIntentPayInfo(reason, (int)itemId, num, extra, pos, info);
+	}
+
 	// What the player collected (an opened egg's rewards) and the source's log type.
 	public void SendCollectInfo(List<Item> items, int type)
 	{
@@ -46,11 +51,5 @@ public class LogSender : MonoBehaviour
 	public void SendCollectInfo(Item item, int type)
 	{
 		SendCollectInfo(new List<Item> { item }, type);
-	}
-
-	// The log of a play that ended.
-	public void sendPlayLog(bool isWin)
-	{
-		Sent.Add("sendPlayLog " + isWin);
 	}
 }
