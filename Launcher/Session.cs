@@ -52,6 +52,14 @@ namespace Launcher
 						target.SendMessage(after.Substring(0, argAt), after.Substring(argAt + 1), SendMessageOptions.RequireReceiver);
 					Engine.Frame();
 					break;
+				case "drag":
+					GameObject dragged = Find(rest, out after);
+					string[] delta = after.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					if (delta.Length != 2)
+						throw new ArgumentException("drag <path> <dx> <dy>");
+					NGUIStandIn.Drag(dragged, new Vector2(float.Parse(delta[0], CultureInfo.InvariantCulture), float.Parse(delta[1], CultureInfo.InvariantCulture)));
+					Engine.Frame();
+					break;
 				case "type":
 					NGUIStandIn.Type(Find(rest, out after), after);
 					Engine.Frame();
