@@ -12,7 +12,7 @@ namespace Tests
 	public class PetTests
 	{
 		// Stands in for PetInfImpl (010_part, not in the build), the PetInf that DataController.Start hands to PetManager.Initialize.
-		class TestPetInf : PetInf
+		internal class TestPetInf : PetInf
 		{
 			public void AddCoin() { }
 			public void AddDiamond() { }

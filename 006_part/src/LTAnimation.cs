@@ -45,8 +45,13 @@ public abstract class LTAnimation : MonoBehaviour
         intro = isIntro;
         wait = delay;
         playing = true;
-        // A disabled animation (as the screens leave it) comes back to life when played.
+        // A disabled animation (as the screens leave it) comes back to life when played, and an
+        // intro shows its object (DropBoxController hides the box and lets the intro show it).
         enabled = true;
+        if (isIntro)
+        {
+            gameObject.SetActive(true);
+        }
         OnPlay(intro);
         Apply(progress);
         if (callback != null)

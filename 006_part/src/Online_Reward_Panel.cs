@@ -20,6 +20,9 @@ public class Online_Reward_Panel : MonoBehaviour {
 	public GameObject m_objectNotFirst;
 	public UILabel m_labelDiomandNumber;
 	public UISprite m_spriteCostKind;
+	// The groups the panel shows for the next claim (each entry picks one of its groups at random).
+	private List<Item> shownRewards;
+	private List<Item> shownDoubleRewards;
 	private int c_costNumber{
 		get{
 			// The cost comes from the entry of the next claim, clamped to the last entry.
@@ -74,7 +77,7 @@ public class Online_Reward_Panel : MonoBehaviour {
 			if(tryTime > manager.rewardDatas.Count)
 				tryTime = manager.rewardDatas.Count;
 			manager.TryeGetDoubleReward ();
-			List<Item> rewards = manager.rewardDatas[tryTime - 1].getDoubleRewards ();
+			List<Item> rewards = shownDoubleRewards;
 			GetRewards (rewards);
 			RefreshDoubleGet ();
 		} else
@@ -88,13 +91,12 @@ public class Online_Reward_Panel : MonoBehaviour {
 			UIManager.instance.showAlertTip ("时间未到，不可领取");
 			return;
 		}
-		// tryTime is read before TrueGetNormalReward increments the count, so the rewards granted
-		// belong to the claim just made.
+		// The rewards granted are the group shown for the claim just made.
 		int tryTime = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime(),0) + 1;
 		if(tryTime > manager.rewardDatas.Count)
 			tryTime = manager.rewardDatas.Count;
 		manager.TrueGetNormalReward ();
-		List<Item> rewards = manager.rewardDatas[tryTime - 1].getRewards ();
+		List<Item> rewards = shownRewards;
 		GetRewards (rewards);
 		// After the count increases, this shows the next claim's rewards.
 		RefreshRewards ();
@@ -109,7 +111,7 @@ public class Online_Reward_Panel : MonoBehaviour {
 			if(tryTime > manager.rewardDatas.Count)
 				tryTime = manager.rewardDatas.Count;
 			manager.TryeGetDoubleReward ();
-			List<Item> rewards = manager.rewardDatas[tryTime - 1].getDoubleRewards ();
+			List<Item> rewards = shownDoubleRewards;
 			GetRewards (rewards);
 			RefreshDoubleGet ();
 		} else {
@@ -138,7 +140,7 @@ public class Online_Reward_Panel : MonoBehaviour {
 		int tryTime = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime(),0);
 		if(tryTime >= manager.rewardDatas.Count)
 			tryTime = manager.rewardDatas.Count - 1;
-		List<Item> rewards = manager.rewardDatas[tryTime].getRewards ();
+		List<Item> rewards = shownRewards = manager.rewardDatas[tryTime].getRewards ();
 
 		for(int i = 0 ; i < normalRewards.Count;i++){
 			if(rewards.Count > i){
@@ -150,7 +152,7 @@ public class Online_Reward_Panel : MonoBehaviour {
 			}
 		}
 
-		rewards = manager.rewardDatas[tryTime].getDoubleRewards ();
+		rewards = shownDoubleRewards = manager.rewardDatas[tryTime].getDoubleRewards ();
 		for (int i = 0; i < doubleRewards.Count; i++) {
 			if(rewards.Count > i){
 				doubleRewards[i].rlContent.SetActive(true);

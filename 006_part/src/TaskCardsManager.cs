@@ -40,10 +40,9 @@ public class TaskCardsManager
 
     public void AddTaskID()
     {
-        // This advances while the next value stays within the card count, otherwise it wraps to 0.
-        // With 3 cards the sequence is 0, 1, 2, 3, 0, and getTaskCards needs a card for each value
-        // reached.
-        if (m_curTask + 1 <= m_taskCardsManager.Count)
+        // This advances while the next value is a card index, otherwise it wraps to 0: with 3 cards
+        // the sequence is 0, 1, 2, 0.
+        if (m_curTask + 1 < m_taskCardsManager.Count)
         {
             m_curTask++;
         }

@@ -112,6 +112,7 @@ public class TaskCardsUI : MonoBehaviour
             switch (m_taskItem.m_rewardItemIDList[i])
             { 
                 case 1://钻石
+                    ItemManager.instance.AddItem(ItemID.Diamond,m_taskItem.m_rewardNumberList[i]);
                     break;
                 case 2://金币
                     ItemManager.instance.AddItem(ItemID.SYS_Gold,m_taskItem.m_rewardNumberList[i]);
