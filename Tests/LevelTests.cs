@@ -89,9 +89,9 @@ namespace Tests
 			}
 		}
 
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
+		internal static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
 
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+		internal static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 		[Fact]
 		public void Level_data_loads_and_entering_needs_the_level_before_and_spends_8_stamina()

@@ -277,7 +277,7 @@ public class CardUI : MonoBehaviour
                 }
                 if (giveReward)
                 {
-                    card.GiveReward(false,true);
+                    card.GiveReward(false,false); // the reward popup below grants it on collect
                     addCount++;
                     AldeniaManager.instance.logSender.SendCollectInfo(card.bindCard.item, 14);
                     if (!getItems.Contains(card.bindIndex))

@@ -4,7 +4,8 @@ using UnityEngine;
 /// A UI animation played forward (the intro, after a wait of timeToShow) or back (the outro) over
 /// duration seconds of real time; a subclass says how its object looks at each point of the way
 /// (0 the start, 1 the end). callback hears each start (finish false) and each end (finish true).
-/// startIntro(false) goes on from where the animation stands; reset puts it back at the start.
+/// startIntro() starts over (also as a message), startIntro(false) goes on from where the animation
+/// stands; reset puts it back at the start.
 /// </summary>
 public abstract class LTAnimation : MonoBehaviour
 {
@@ -19,7 +20,12 @@ public abstract class LTAnimation : MonoBehaviour
     private bool intro;
     private float wait;
 
-    public void startIntro(bool fromStart = true)
+    public void startIntro()
+    {
+        startIntro(true);
+    }
+
+    public void startIntro(bool fromStart)
     {
         if (fromStart)
         {

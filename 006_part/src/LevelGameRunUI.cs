@@ -69,8 +69,7 @@ public class LevelGameProgressUI
 }
 
 /// <summary>A star of the time row: lit once won.</summary>
-[Serializable]
-public class LevelProgressStar
+public class LevelProgressStar : MonoBehaviour
 {
     public UISprite spStar;
 

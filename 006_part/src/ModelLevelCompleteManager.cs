@@ -83,9 +83,9 @@ public class ModelLevelCompleteManager
     }
 
     /// <summary>
-    /// Saves a run of the current level: a run with no star counts as failed; a won one saves its
-    /// best stars and a success and, when it opens the next level, the progress up to it. The
-    /// result and isLowStart (lower results are better) need nothing here, as stars rank results.
+    /// Saves a won run of the current level (one with stars): its best stars and, when it opens the
+    /// next level, the progress up to it. The result and isLowStart (lower results are better) need
+    /// nothing here, as stars rank results; the result panel counts successes and failures.
     /// </summary>
     public void UpdateMessage(int result, int starNum, bool isLowStart, bool isOpenNext)
     {
@@ -93,14 +93,12 @@ public class ModelLevelCompleteManager
         ModelLevelMessage message = ModelLevelManager.instance.getModelLevelMessage(level);
         if (starNum <= 0)
         {
-            message.failedTimes++;
             return;
         }
         if (starNum > message.star)
         {
             message.star = starNum;
         }
-        message.successTimes++;
         message.mStatue = LevelStatue.Complete;
         if (isOpenNext && level > Progress)
         {

@@ -414,13 +414,13 @@ public partial class UI_ModelLevelGamePanel : MonoBehaviour {
             }
             else if (time <= 0)
             {
-                // Only RunDistance asks the manager for a real star result here. Types not listed
-                // keep points at 0 and show the fail banner.
+                // Only RunDistance works out a real star result here (GameTimeOver grants it). Types
+                // not listed keep points at 0 and show the fail banner.
                 int points = 0;
                 switch ((LevelType)levelMessage.levelType)
                 {
                     case LevelType.RunDistance:
-                        points = ModelLevelManager.instance.gameOverAndGetReward((int)DynamicData.RunDistance, m_endless == 3, true).starNumber;
+                        points = levelMessage.getResultStarNum((int)DynamicData.RunDistance);
                         break;
                     case LevelType.CatchNPC:
                     case LevelType.CatchRide:

@@ -149,9 +149,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
 		vipRewardNextGrid.parent.GetComponent<TweenPosition> ().ResetToBeginning ();
 
 
-		// If the player never tapped the VIP reward button, the VIP reward for this level is still
+		// If the player never tapped the VIP reward button, the VIP reward for a won level is still
 		// granted on close.
-		if (!getNowLevelVIPReward) {
+		if (!getNowLevelVIPReward && isWin) {
 			ModelLevelManager.instance.getVIPModelLevelReward ();
 		}
 		StopAllCoroutines ();
@@ -311,6 +311,8 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
 
 		if (GameDataManager.getVali (G_DataType.CUR_MODELLEVELTYPE,false) == (int)EModelLevelType.PZDZ) {
 			StartCoroutine ("showChest");
+		} else {
+			ShowAnimation ();
 		}
         // When this run beat the best star count, closing stays blocked until CheckRewardResult
         // has walked through every newly earned star.
@@ -416,6 +418,10 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
         if (cardType != CardType.关闭)
         {
             CardUI.Show(-1);
+        }
+        else
+        {
+            ShowAnimation();
         }
     }
 
