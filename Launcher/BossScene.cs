@@ -9,6 +9,8 @@ namespace Launcher
 	/// pool's prefabs (Resources/Boss/*.prefab). The car drives along +z; the monkeys and the
 	/// bosses come from behind (-z), where the game camera on the car looks.
 	/// Lanes: x = +3 per lane to the left (Left1..Left3, LeftOut), -3 per lane to the right.
+	/// What it needs of the runner and of DataController, which are not in the build yet, is stood
+	/// in for by BossHostStandIn.
 	/// </summary>
 	static class BossScene
 	{
@@ -24,8 +26,8 @@ namespace Launcher
 
 			Dictionary<string, GameObject> prefab = LoadPrefabs();
 
-			// ---- the host ----
-			Add<BossWarTest>("BossWarTest", r);
+			// ---- the host, and the runner's call that starts it ----
+			Add<BossWarTest>("BossWarTest", r).gameObject.AddComponent<BossHostStandIn>();
 
 			// ---- the car ----
 			AvatarPlayer player = Add<AvatarPlayer>("Player_Root", r);
@@ -111,7 +113,7 @@ namespace Launcher
 			game.npcBathManager = new[]
 			{
 				new npcBathManListVO { npcBathManList = new GameObject[0] },
-				new npcBathManListVO { npcBathManList = new[] { LevelWaves(r, 1, prefab).gameObject, BossWaves(r, 2, prefab).gameObject } },
+				new npcBathManListVO { npcBathManList = new[] { LevelWaves(r, 0, prefab).gameObject, LevelWaves(r, 1, prefab).gameObject, BossWaves(r, 2, prefab).gameObject } },
 			};
 
 			npc.player = p;
@@ -141,9 +143,11 @@ namespace Launcher
 			fire.bullet = game.bullet;
 			fire.bulletCount = new int[3];
 			fire.player = p;
+			// A throw starts at FirePoint; the others mark the lanes (a bullet stops drifting at its
+			// lane's x), on the road 10 behind the car, where a swipe ending over one aims down its lane.
 			fire.firePoint = new Transform[9];
 			for (int i = 0; i < 9; i++)
-				fire.firePoint[i] = Point(i == 0 ? "FirePoint" : "FirePoint" + LaneNames[i], p, i == 0 ? 0 : LaneX[i], 0, -1.5f);
+				fire.firePoint[i] = Point(i == 0 ? "FirePoint" : "FirePoint" + LaneNames[i], p, LaneX[i], -1, -10);
 			fire.firePoint[0].localPosition = new Vector3(0, 0.5f, -1.5f);
 			fire.horSpeed = new float[] { 10, 8, 8, 8, 8, 8, 8, 8, 8 };
 			fire.maxVSpeed = 30;
@@ -308,8 +312,9 @@ namespace Launcher
 		}
 
 		// ---- the wave tables ----
-		// Level 1: two waves of monkeys, then the rock boss. lastMonsterCount 2 lets a wave's
-		// timer run once at most two monkeys of the waves so far are left.
+		// Levels 0 (no level entered on the map) and 1: two waves of monkeys, then the rock boss.
+		// lastMonsterCount 2 lets a wave's timer run once at most two monkeys of the waves so far
+		// are left.
 		static NpcBathManager LevelWaves(Transform r, int curNum, Dictionary<string, GameObject> prefab)
 		{
 			NpcBathManager waves = Add<NpcBathManager>("NpcBathManager" + curNum, r);
@@ -467,6 +472,44 @@ namespace Launcher
 			for (int i = 0; i < n; i++)
 				controllers[i] = new RuntimeAnimatorController();
 			return controllers;
+		}
+	}
+
+	/// <summary>
+	/// Stands in, until they are in the build, for what a boss war reaches of the runner's
+	/// GameControl (009_part), which starts the war through the host once the scene has started
+	/// (OnSpawnLoaded) and is called back when play begins (OnPlayerCreated), and of DataController
+	/// (010_part), the BossInf: a level sells ammunition when the server names no levels
+	/// (IsPushSDK), and a sale is the prop gift's charge, which DataController's dialog starts.
+	/// </summary>
+	public class BossHostStandIn : MonoBehaviour, BossInf
+	{
+		public static int playerCreated;
+
+		void Awake()
+		{
+			PortMgr.bossInf = this;
+		}
+
+		void Start()
+		{
+			BossWarTest.instance.Init(OnPlayerCreated);
+		}
+
+		void OnPlayerCreated()
+		{
+			playerCreated++;
+			Debug.Log("onPlayerCreateCallback.");
+		}
+
+		public void OnPayByBossBuyBullet(int _count, bool _isEmpty)
+		{
+			PaymentManager.instance.StartPayByTag(-1, "propgift", 1);
+		}
+
+		public bool IsPushSDK(int num)
+		{
+			return true;
 		}
 	}
 }

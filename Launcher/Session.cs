@@ -60,9 +60,17 @@ namespace Launcher
 					InputFeed.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
 					Engine.Run(0.2f);
 					break;
+				case "tap":
+					InputFeed.Tap(ScreenPoint(rest));
+					Engine.Run(0.2f);
+					break;
 				case "swipe":
 					Swipe(rest);
 					Engine.Run(0.5f);
+					break;
+				case "scene":
+					Engine.LoadScene(int.Parse(rest, CultureInfo.InvariantCulture));
+					Engine.Frame();
 					break;
 				case "show":
 					return Show();
@@ -97,8 +105,25 @@ namespace Launcher
 			throw new ArgumentException("no active object at " + text);
 		}
 
-		static void Swipe(string direction)
+		/// <summary>
+		/// The screen point of "x y", else of the object at that path: a world object as the main
+		/// camera sees it.
+		/// </summary>
+		static Vector2 ScreenPoint(string text)
 		{
+			string[] xy = text.Split(' ');
+			if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+				&& float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+				return new Vector2(x, y);
+			Vector3 p = Camera.main.WorldToScreenPoint(Find(text, out _).transform.position);
+			return new Vector2(p.x, p.y);
+		}
+
+		/// <summary>A swipe across the middle of the screen, or one that ends over the object at the path given after the direction.</summary>
+		static void Swipe(string text)
+		{
+			int space = text.IndexOf(' ');
+			string direction = space < 0 ? text : text.Substring(0, space);
 			Vector2 center = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			Vector2 step;
 			switch (direction)
@@ -107,9 +132,15 @@ namespace Launcher
 				case "right": step = new Vector2(300, 0); break;
 				case "up": step = new Vector2(0, 300); break;
 				case "down": step = new Vector2(0, -300); break;
-				default: throw new ArgumentException("swipe left|right|up|down");
+				default: throw new ArgumentException("swipe left|right|up|down [path]");
 			}
-			InputFeed.Swipe(center, center + step);
+			if (space < 0)
+				InputFeed.Swipe(center, center + step);
+			else
+			{
+				Vector2 end = ScreenPoint(text.Substring(space + 1));
+				InputFeed.Swipe(end - step, end);
+			}
 		}
 
 		/// <summary>Every active object under the UI root, with its label texts and sprite names.</summary>

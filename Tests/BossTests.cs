@@ -1,7 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Launcher;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Tests
@@ -9,27 +9,9 @@ namespace Tests
 	/// <summary>The boss war (001_part, 003_part), from the boss scene's start with its host.</summary>
 	public class BossTests
 	{
-		/// <summary>Stands in for 010's DataController, the BossInf not in the build yet: asked to sell
-		/// ammunition, it charges for the prop gift as DataController does.</summary>
-		class Shop : BossInf
-		{
-			public List<string> asked = new List<string>();
-
-			public void OnPayByBossBuyBullet(int _count, bool _isEmpty)
-			{
-				asked.Add(_count + " " + _isEmpty);
-				PaymentManager.instance.StartPayByTag(-1, "propgift", 1);
-			}
-
-			public bool IsPushSDK(int num) { return true; }
-		}
-
-		static Shop shop;
-		static int callbacks;
-
-		/// <summary>Scene 5 with the host; `returning` is a player who has had the gift and the tutorial.
-		/// The host is then started as the runner's GameControl starts it.</summary>
-		static Session StartBoss(bool returning, int levelSelect = 1, int life = 100)
+		/// <summary>Scene 5, which the runner's stand-in starts; `returning` is a player who has had the
+		/// gift and the tutorial, `level` the level entered on the map.</summary>
+		static Session StartBoss(bool returning, int level = 0)
 		{
 			Session game = Session.Start();
 			if (returning)
@@ -37,19 +19,24 @@ namespace Tests
 				PlayerPrefs.SetInt("FirstBossGame", 1);
 				PlayerPrefs.SetInt("FirstHelp13", 1);
 			}
-			PortMgr.bossInf = shop = new Shop();
-			Engine.LoadScene(5);
-			game.Do("wait 0.1");
-			BossWarTest.instance.levelSelect = levelSelect;
-			BossWarTest.instance.playerLife = life;
-			BossWarTest.instance.Init(() => callbacks++);
+			GameDataManager.setVal(G_DataType.ModelLevel, level);
+			game.Do("scene 5");
 			return game;
 		}
 
-		static void Tap(Vector3 world)
+		static void Tap(Session game, Vector3 world)
 		{
-			Vector3 screen = GameManager.instence.GameCamera.WorldToScreenPoint(world);
-			InputFeed.Tap(new Vector2(screen.x, screen.y));
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
+			game.Do("tap " + screen.x.ToString(CultureInfo.InvariantCulture) + " " + screen.y.ToString(CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>A tap on an enemy coming, and the throw it makes.</summary>
+		static NpcEnermy TapAnEnemy(Session game)
+		{
+			NpcEnermy monkey = Enemies(EnermyState.NORMOL)[0];
+			Tap(game, monkey.transform.position);
+			game.Do("wait 0.2");
+			return monkey;
 		}
 
 		static List<NpcEnermy> Enemies(EnermyState state)
@@ -62,24 +49,28 @@ namespace Tests
 		}
 
 		[Fact]
-		public void The_host_starts_the_game_the_intro_runs_and_play_calls_back()
+		public void The_host_starts_the_level_entered_with_the_sound_setting_the_intro_runs_and_play_calls_back()
 		{
 			Isolated.Run(() =>
 			{
-				Session game = StartBoss(true);
+				AndroidStubs.PaymentJoy.MusicOn = false;
+				Session game = StartBoss(true, 2);
 				game.Do("wait 0.5");
+				Assert.Equal(2, NpcManager.instance.curNpcBathManagerObj.GetComponent<NpcBathManager>().curNum);
+				Assert.Equal(SoundState.CLOSE, GameManager.instence.soundState);
 				Assert.True(GameObjectDiction.instance.isGameReady);
 				Assert.Equal(6, GameObjectDiction.instance.prefabPool.GetComponentsInChildren<NpcEnermy>(true).Length);
 				Assert.Equal(GameState.PREPARE, GameManager.gameState);
 				Assert.True(GameManager.instence.gameScene.activeSelf);
 				Assert.NotNull(AvatarPlayer.instance.curModel.GetComponentInChildren<ModelControlAvatar>());
-				Assert.Equal(0, callbacks);
+				Assert.Equal(0, BossHostStandIn.playerCreated);
 
 				game.Do("wait 2");
 				Assert.Equal(GameState.START, GameManager.gameState);
 				Assert.False(GameManager.instence.gameScene.activeSelf);
-				Assert.Equal(1, callbacks);
+				Assert.Equal(1, BossHostStandIn.playerCreated);
 				Assert.True(AvatarPlayer.instance.transform.position.z > 0);
+				Assert.Equal(0f, AvatarPlayer.instance.playSound.volume);
 			});
 		}
 
@@ -96,28 +87,26 @@ namespace Tests
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 				Assert.Equal("10", WeaponUI.instance.weaponButton[1].weaponCount.text);
 				Assert.True(NpcManager.instance.firstHelpPanel.activeSelf);
-				Assert.Equal(0, callbacks);
+				Assert.Equal(0, BossHostStandIn.playerCreated);
 
 				game.Do("wait 5");
-				Assert.Equal(1, callbacks);
+				Assert.Equal(1, BossHostStandIn.playerCreated);
 				Assert.Equal(1, PlayerPrefs.GetInt("FirstBossGame"));
 			});
 		}
 
 		[Fact]
-		public void A_tap_on_an_enemy_throws_the_chosen_weapon_down_its_lane_and_spends_it()
+		public void A_tap_on_an_enemy_throws_the_marked_weapon_down_its_lane_and_spends_it()
 		{
 			Isolated.Run(() =>
 			{
 				ItemManager.instance.AddItem(ItemID.PLASTIC, 5);
 				Session game = StartBoss(true);
 				game.Do("wait 2.5");
-				game.Do("click BossUI/WeaponUI/Weapon1");
 				Assert.Equal(1, FireManager.instance.weaponIndex);
+				Assert.Equal(WeaponUI.instance.weaponButton[1].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
 				game.Do("wait 1.5");
-				NpcEnermy monkey = Enemies(EnermyState.NORMOL)[0];
-				Tap(monkey.transform.position);
-				game.Do("wait 0.2");
+				NpcEnermy monkey = TapAnEnemy(game);
 				Assert.Equal(4, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
 				Assert.True(WeaponUI.instance.weaponButton[1].cdSprite.fillAmount > 0);
 				game.Do("wait 1");
@@ -138,10 +127,10 @@ namespace Tests
 				Assert.True(BossWarTest.instance.playerHealth < 100);
 				Assert.Equal(AvatarPlayer.instance.curAtt.health, BossWarTest.instance.playerHealth);
 
-				Tap(GameObject.Find("BossWar/Player_Root/HitBoxLeft").transform.position);
+				game.Do("tap BossWar/Player_Root/HitBoxLeft");
 				game.Do("wait 0.6");
 				Assert.Equal(20, left.curAtt.health);
-				Tap(GameObject.Find("BossWar/Player_Root/HitBoxLeft").transform.position);
+				game.Do("tap BossWar/Player_Root/HitBoxLeft");
 				game.Do("wait 1");
 				Assert.Equal(1, NpcManager.instance.deadNpcTotol);
 				Assert.True(NpcManager.instance.isHurtPointClear[0]);
@@ -193,6 +182,24 @@ namespace Tests
 			});
 		}
 
+		[Fact]
+		public void A_swipe_up_throws_down_the_lane_it_ends_over()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = StartBoss(true);
+				game.Do("wait 2.5");
+				foreach (Direction lane in new[] { Direction.LEFTOUT, Direction.RIGHT2 })
+				{
+					game.Do("swipe up BossWar/Player_Root/FirePointRoad" + (lane == Direction.LEFTOUT ? "LeftOut" : "Right2"));
+					// The stone flies on, or is back in the pool after a hit.
+					List<Bullet> stones = new List<Bullet>(Object.FindObjectsOfType<Bullet>());
+					stones.AddRange(GameObjectDiction.instance.prefabPool.GetComponentsInChildren<Bullet>(true));
+					Assert.Contains(stones, b => b.direction == lane);
+				}
+			});
+		}
+
 		static readonly string[] HitBoxes = { "BossWar/Player_Root/HitBoxLeft", "BossWar/Player_Root/HitBoxRight" };
 
 		/// <summary>One move of a player: a finger tap on a clinging monkey, else a throw at an enemy coming.</summary>
@@ -202,7 +209,7 @@ namespace Tests
 			{
 				if (NpcManager.instance.NpcOnHurtPoint[i] != null && !AvatarPlayer.instance.curModel.isHammer)
 				{
-					Tap(GameObject.Find(HitBoxes[i]).transform.position);
+					game.Do("tap " + HitBoxes[i]);
 					game.Do("wait 0.2");
 					return;
 				}
@@ -212,7 +219,7 @@ namespace Tests
 				float z = npc.transform.position.z - AvatarPlayer.instance.transform.position.z;
 				if (npc.curAtt.health > 0 && z > -25 && z < -3)
 				{
-					Tap(npc.transform.position);
+					Tap(game, npc.transform.position);
 					break;
 				}
 			}
@@ -224,7 +231,7 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Session game = StartBoss(true, 1, 1000);
+				Session game = StartBoss(true);
 				game.Do("wait 2");
 				List<int> waves = new List<int>();
 				bool bossBanner = false;
@@ -254,13 +261,14 @@ namespace Tests
 				ItemManager.instance.AddItem(ItemID.PLASTIC, 1);
 				Session game = StartBoss(true);
 				game.Do("wait 2.5");
+				game.Do("click BossUI/WeaponUI/Weapon0");
+				Assert.Equal(0, FireManager.instance.weaponIndex);
 				game.Do("click BossUI/WeaponUI/Weapon1");
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 				Assert.Equal(WeaponUI.instance.weaponButton[1].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
 
 				game.Do("click BossUI/WeaponUI/Weapon2");
 				game.Do("wait 0.1");
-				Assert.Equal(new[] { "1 False" }, shop.asked);
 				Assert.Equal(new[] { "12" }, AndroidStubs.PaymentJoy.Charges);
 				Assert.Equal(1, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
 				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.GRASS).Count);
@@ -268,16 +276,20 @@ namespace Tests
 
 				// Throwing the last bomb offers more, and unpaid falls back to the stone.
 				game.Do("wait 1.5");
-				Tap(Enemies(EnermyState.NORMOL)[0].transform.position);
-				game.Do("wait 0.2");
+				TapAnEnemy(game);
 				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
-				Assert.Equal(new[] { "1 False", "1 True" }, shop.asked);
 				Assert.Equal(0, FireManager.instance.weaponIndex);
 				Assert.Equal(WeaponUI.instance.weaponButton[0].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
+				Assert.Equal(new[] { "12", "12" }, AndroidStubs.PaymentJoy.Charges);
 
-				// A purchase the host reports adds to the bomb's slot.
+				// A purchase the host reports is the bomb's ammunition, thrown without asking again.
 				GameManager.instence.SucceedSdkBuy(5);
-				Assert.Equal(5, PlayerPrefs.GetInt("BulletCount"));
+				Assert.Equal(5, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(1, FireManager.instance.weaponIndex);
+				game.Do("wait 1");
+				TapAnEnemy(game);
+				Assert.Equal(4, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(2, AndroidStubs.PaymentJoy.Charges.Count);
 			});
 		}
 

@@ -14,24 +14,21 @@ namespace Tests
 
 		static int Count(int itemId) => ItemManager.instance.GetItem(itemId).Count;
 
-		/// <summary>Opens the guess game with the Test panel's button and wires BigButton's onClick as the editor does.</summary>
+		/// <summary>Opens the guess game with the Test panel's button.</summary>
 		static UIGuessMainPanel OpenGuess(Session game)
 		{
 			game.Do("send " + TestPanel + " OnBeginGuessClick");
 			game.Do("wait 2");
-			UIGuessMainPanel panel = UIGuessMainPanel.instance;
-			UIButton big = panel.transform.Find("ButtonObj/BigButton").GetComponent<UIButton>();
-			EventDelegate.Add(big.onClick, panel.OnBigOrSmallClick);
-			return panel;
+			return UIGuessMainPanel.instance;
 		}
 
 		/// <summary>One guess on the big button, played out; a loss is continued at its price.</summary>
 		static GuessResult GuessBig(Session game, UIGuessMainPanel panel)
 		{
-			game.Do("click " + Guess + "/ButtonObj/BigButton");
+			game.Do("click " + Guess + "/BigButton");
 			game.Do("wait 2");
 			if (panel.guessResult == GuessResult.Lose)
-				game.Do("send " + Guess + " OnAlertContinueClick");
+				game.Do("click " + Guess + "/AlertPanel/ContinueButton");
 			return panel.guessResult;
 		}
 
@@ -87,22 +84,27 @@ namespace Tests
 					ItemManager.instance.AddItem(ItemID.Diamond, 100);
 					UIGuessMainPanel panel = OpenGuess(game);
 					Assert.False(PaoMaDengsBegin.instance.doingPaoMaDengsBegin);
-					game.Do("send " + Guess + " OnStartClick");
-					PaoMaDeng light = panel.transform.Find("PaoMaDengs/PMDeng_0").GetComponent<PaoMaDeng>();
-					Color before = light.point.color;
+					Assert.Equal("100", panel.m_CostInfo.daibi_num.text);
+					Assert.Equal("10", panel.m_RefreshLine.daibi_num.text);
+					game.Do("click " + Guess + "/StartButtonObj");
+					UISprite light = panel.transform.Find("PaoMaDengs/PMDeng_0/Point").GetComponent<UISprite>();
+					Color before = light.color;
 					game.Do("wait 0.4");
-					Assert.NotEqual(before, light.point.color);
+					Assert.NotEqual(before, light.color);
 
 					bool won = false, lost = false;
 					for (int i = 0; i < 20 && !(won && lost); i++)
 					{
 						int level = PlayerUtils.GetInt("GuessManager.0", 0);
 						int coins = Count(2);
-						game.Do("click " + Guess + "/ButtonObj/BigButton");
+						game.Do("click " + Guess + "/BigButton");
 						Assert.Equal(coins - 100, Count(2));
 						Assert.Equal(GuessState.Choosed, panel.guessState);
 						bool lose = panel.guessResult == GuessResult.Lose;
 						Assert.Equal(lose, panel.randNumber <= 5);
+						// The big button's group shows the guess: a win hides the small button, a loss dims the big one.
+						Assert.Equal(lose, panel.m_SmallButton.ButtonObj.activeSelf);
+						Assert.Equal(lose ? 0.5f : 1f, panel.m_BigButton.MainSprite.alpha);
 						Assert.Equal(panel.randNumber == 1 ? "A" : "" + panel.randNumber, panel.transform.Find("PuKePai/NumLT").GetComponent<UILabel>().text);
 						game.Do("wait 2");
 						if (!lose)
@@ -116,7 +118,7 @@ namespace Tests
 						Assert.True(panel.m_AlertPanel.SecondLine_Lose.SecondLine_LoseObj.activeSelf);
 						Assert.Equal("Lose", PlayerUtils.GetString("GuessManager.0." + level, ""));
 						int diamonds = Count(1);
-						game.Do("send " + Guess + " OnAlertContinueClick");
+						game.Do("click " + Guess + "/AlertPanel/ContinueButton");
 						Assert.Equal(diamonds - 5, Count(1));
 						Assert.False(panel.m_AlertPanel.AlertPanelObj.activeSelf);
 						// Paid: starting again on that star doesn't ask again.
@@ -143,12 +145,12 @@ namespace Tests
 				ItemManager.instance.AddItem(ItemID.Diamond, 100);
 				UIGuessMainPanel panel = OpenGuess(game);
 				Assert.Equal(4, LitStars(panel));
-				game.Do("send " + Guess + " OnStartClick");
+				game.Do("click " + Guess + "/StartButtonObj");
 				for (int i = 0; i < 20 && GuessBig(game, panel) != GuessResult.BigWin; i++) { }
 				Assert.True(panel.m_BigWinPanel.BigWinPanelObj.activeSelf);
 				Assert.Equal(1, Count(2001));
 				Assert.Equal(0, PlayerUtils.GetInt("GuessManager.0", -1));
-				game.Do("send " + Guess + " OnBigWinOKClick");
+				game.Do("click " + Guess + "/BigWinPanel/OKButton");
 				Assert.False(panel.m_BigWinPanel.BigWinPanelObj.activeSelf);
 				Assert.Equal(0, LitStars(panel));
 			});
@@ -162,12 +164,12 @@ namespace Tests
 				Session game = Session.Start();
 				ItemManager.instance.AddItem(ItemID.Diamond, 15);
 				UIGuessMainPanel panel = OpenGuess(game);
-				game.Do("send " + Guess + " OnRefreshClick");
+				game.Do("click " + Guess + "/RefreshLine/RefreshButton");
 				game.Do("wait 2");
 				Assert.Equal(5, Count(1));
 				Assert.Equal(2, UIGuessManager.instance.guessCfgId);
 				Assert.Equal("2", PlayerUtils.GetString("GuessCompetitionVersion.1", ""));
-				game.Do("send " + Guess + " OnRefreshClick");
+				game.Do("click " + Guess + "/RefreshLine/RefreshButton");
 				game.Do("wait 2");
 				Assert.Equal(5, Count(1));
 				Assert.Equal(2, UIGuessManager.instance.guessCfgId);
@@ -193,12 +195,14 @@ namespace Tests
 				Assert.Equal(2, wheel.bigWheelCfgId);
 				Assert.Same(UIBigWheelMainPanel.instance, wheel.mInf);
 				UIBigWheelMainPanel panel = UIBigWheelMainPanel.instance;
-				game.Do("send " + Wheel + " OnWheelClick");
+				Assert.Equal("coin", panel.m_Wheels[0].starsprite.spriteName);
+				Assert.Equal("diamond", panel.m_Wheels[5].starsprite.spriteName);
+				game.Do("click " + Wheel + "/WheelButton");
 				Assert.True(UIManager.instance.GetPanel("StorePanel").activeSelf);
 				Assert.Equal(BigWheelState.Wheelstart, panel.wheelState);
 
 				ItemManager.instance.AddItem(ItemID.Diamond, 15);
-				game.Do("send " + Wheel + " OnWheelClick");
+				game.Do("click " + Wheel + "/WheelButton");
 				Assert.Equal(5, Count(1));
 				Assert.Equal(BigWheelState.Wheeling, panel.wheelState);
 				int coins = Count(2);
@@ -212,7 +216,7 @@ namespace Tests
 				ItemManager.instance.AddItem(2001, 1);
 				int diamonds = Count(1);
 				coins = Count(2);
-				game.Do("send " + Wheel + " OnWheelClick");
+				game.Do("click " + Wheel + "/WheelButton");
 				Assert.Equal(0, Count(2001));
 				Assert.Equal(diamonds, Count(1));
 				Assert.Equal(coins, Count(2));
@@ -232,7 +236,7 @@ namespace Tests
 				for (; spins < 40 && !panel.m_BigWinPanel.BigWinPanelObj.activeSelf; spins++)
 				{
 					Assert.Equal(spins, PlayerUtils.GetInt("BigWheelManager.2", 0));
-					game.Do("send " + Wheel + " OnWheelClick");
+					game.Do("click " + Wheel + "/WheelButton");
 					game.Do("wait 4");
 				}
 				Assert.True(panel.m_BigWinPanel.BigWinPanelObj.activeSelf);
@@ -242,7 +246,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void The_test_panel_adds_coins_and_diamonds_opens_the_games_and_wipes_the_save()
+		public void The_test_panel_adds_coins_and_diamonds_opens_the_games_again_and_wipes_the_save()
 		{
 			Isolated.Run(() =>
 			{
@@ -254,6 +258,12 @@ namespace Tests
 				game.Do("key C");
 				Assert.True(UIManager.instance.GetPanel("UIGuessMainPanel").activeSelf);
 				Assert.True(PlayerPrefs.HasKey("GuessCompetitionVersion.1"));
+				// Left and opened again in the same run: the opening plays again.
+				game.Do("click " + Guess + "/CloseButton");
+				game.Do("click " + Guess + "/AlertPanel/ExitButton");
+				Assert.Null(UIManager.instance.GetPanel("UIGuessMainPanel"));
+				game.Do("key C");
+				Assert.True(UIManager.instance.GetPanel("UIGuessMainPanel").activeSelf);
 				game.Do("send " + TestPanel + " OnClearClick");
 				Assert.False(PlayerPrefs.HasKey("GuessCompetitionVersion.1"));
 				game.Do("send " + TestPanel + " OnBeginWheelClick");

@@ -76,14 +76,14 @@ namespace Tests
 				Assert.Equal("白银舵手", Text("VIPUI/m_labelTitle"));
 				Assert.Equal("金币+10%\n复活+1", Text("VIPUI/labDesc"));
 				Assert.Equal("grade1", GameObject.Find("UI Root/VIPUI/spLevel").GetComponent<UISprite>().spriteName);
-				Assert.Equal("领 取", Text("VIPUI/labBtn"));
+				Assert.Equal("领 取", Text("VIPUI/CollectButton/labBtn"));
 
 				game.Do("swipe left");
 				game.Do("wait 0.5");
 				Assert.Equal("黄金VIP", Text("VIPUI/labLevel"));
 				Assert.Equal("x2000", Text("VIPUI/rewards0/labNum"));
 				Assert.Equal("黄金舵手", Text("VIPUI/m_labelTitle"));
-				Assert.Equal("升 级", Text("VIPUI/labBtn"));
+				Assert.Equal("升 级", Text("VIPUI/CollectButton/labBtn"));
 				game.Do("swipe left");
 				game.Do("wait 0.5");
 				Assert.Equal("黄金VIP", Text("VIPUI/labLevel"));
@@ -102,7 +102,7 @@ namespace Tests
 			{
 				Session game = Boot(1);
 				VIPUI.Show(1);
-				game.Do("send UI Root/VIPUI OnCollection");
+				game.Do("click UI Root/VIPUI/CollectButton");
 				Assert.Equal(1000, Count(2));
 				Assert.Equal(10, Count(1));
 				Assert.Equal("金币 x 1000\n钻石 x 10", Text("AlertTip/Label"));
@@ -110,8 +110,8 @@ namespace Tests
 				Assert.Equal("黄金VIP", Text("VIPUI/labLevel"));
 
 				VIPUI.Show(1);
-				Assert.Equal("已领取", Text("VIPUI/labBtn"));
-				game.Do("send UI Root/VIPUI OnCollection");
+				Assert.Equal("已领取", Text("VIPUI/CollectButton/labBtn"));
+				game.Do("click UI Root/VIPUI/CollectButton");
 				Assert.Equal("今日奖励已领取!", Text("AlertTip/Label"));
 				Assert.Equal(1000, Count(2));
 			});
@@ -124,7 +124,7 @@ namespace Tests
 			{
 				Session game = Boot(1);
 				VIPUI.Show(2);
-				game.Do("send UI Root/VIPUI OnCollection");
+				game.Do("click UI Root/VIPUI/CollectButton");
 				game.Do("wait 0.1");
 				Assert.Equal(new[] { "21" }, PaymentJoy.Charges);
 				Assert.Contains("SaveIntentPayInfo OPENVIP 803 2 -1 VIP面板 ", LogSender.Sent);
@@ -133,7 +133,7 @@ namespace Tests
 				Assert.Equal(0, Count(102));
 
 				PaymentJoy.PaidByTest = true;
-				game.Do("send UI Root/VIPUI OnCollection");
+				game.Do("click UI Root/VIPUI/CollectButton");
 				game.Do("wait 0.1");
 				Assert.Equal(2, VIPManager.getVipLevel());
 				Assert.Equal(1, Count(102));
@@ -165,20 +165,21 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Both_upsell_dialogs_buy_the_next_level_through_the_billing_sdk()
+		public void Both_upsell_dialogs_buy_the_next_level_through_the_billing_sdk_once_a_tap()
 		{
 			Isolated.Run(() =>
 			{
 				Session game = Boot(0);
 				UI_VIPPurchasePanel.Show("白银VIP");
 				Assert.Equal("[77574D]您当前未获得该特权，\n是否升级为[-][D90303]白银VIP[-][77574D]?[-]", UI_VIPPurchasePanel.instance.message.text);
-				UI_VIPPurchasePanel.instance.OnClickPurchaseVIPButton();
+				game.Do("click UI Root/VIPPurchasePanel/UI_VIPPurchasePanel/BuyButton");
 				game.Do("wait 0.1");
 				Assert.Equal("购买VIP失败！", Text("AlertTip/Label"));
 				Assert.False(VIPManager.HasVip());
+				Assert.Equal(new[] { "20" }, PaymentJoy.Charges);
 
 				PaymentJoy.PaidByTest = true;
-				UI_VIPPurchasePanel.instance.OnClickPurchaseVIPButton();
+				game.Do("click UI Root/VIPPurchasePanel/UI_VIPPurchasePanel/BuyButton");
 				game.Do("wait 0.1");
 				Assert.Equal(1, VIPManager.getVipLevel());
 				Assert.Equal("恭喜您已经升级为：白银VIP!", Text("AlertTip/Label"));
@@ -186,7 +187,7 @@ namespace Tests
 
 				VIPPurchaseUI.Show("黄金VIP");
 				Assert.Equal("黄金VIP", VIPPurchaseUI.instance.labVipName.text);
-				VIPPurchaseUI.instance.OnClickPurchaseVIPButton();
+				game.Do("click UI Root/VIPPurchasePanel/VIPPurchaseUI/BuyButton");
 				game.Do("wait 0.1");
 				Assert.Equal(2, VIPManager.getVipLevel());
 				Assert.Null(GameObject.Find("UI Root/VIPPurchasePanel"));

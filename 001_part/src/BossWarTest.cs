@@ -3,20 +3,16 @@ using UnityEngine;
 /// <summary>
 /// The host of the boss war. The runner's GameControl starts a boss-war level through Init once its
 /// scene is loaded; the host builds the BossInitVo from the player's role, skin and model, the
-/// level and the sound setting, and hands it to GameManager.Init. GameManager calls the callback
-/// when play begins and sends this object the game's messages (hurt, death, level complete, hide
-/// the loading screen).
+/// level the player entered (GameDataManager's ModelLevel: the wave table played) and the sound
+/// setting (the SDK's), and hands it to GameManager.Init. GameManager calls the callback when play
+/// begins and sends this object the game's messages (hurt, death, level complete, hide the
+/// loading screen).
 /// </summary>
 public class BossWarTest : MonoBehaviour
 {
     public static BossWarTest instance;
 
-    /// <summary>Index into GameManager.npcBathManager.</summary>
-    public int level = 1;
-    /// <summary>The wave table played: the NpcBathManager whose curNum it is.</summary>
-    public int levelSelect = 1;
     public int playerLife = 100;
-    public bool musicSound = true;
     public float bulletAddition = 0f;
 
     /// <summary>What the game has told its host so far.</summary>
@@ -44,10 +40,9 @@ public class BossWarTest : MonoBehaviour
         initVO.playerId = GameDataManager.getCurrentRoleIndex();
         initVO.skinId = GameDataManager.getVali(G_DataType.ROLE_SKIN);
         initVO.roleModel = Instantiate(Resources.Load<GameObject>("Boss/Role" + initVO.playerId)) as GameObject;
-        initVO.level = level;
-        initVO._levelSelect = levelSelect;
+        initVO._levelSelect = GameDataManager.getVali(G_DataType.ModelLevel);
         initVO.playerlife = playerLife;
-        initVO.musicSound = musicSound;
+        initVO.musicSound = PaymentManager.instance.paymentSdk.isMusic();
         initVO._bulletAddition = bulletAddition;
         playerHealth = playerLife;
         GameManager.instence.Init(initVO);

@@ -105,11 +105,21 @@ public class FireManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Adds to the stored count and then reads it back, so the array always mirrors PlayerPrefs; a
+	/// Adds to the weapon's ammunition and then reads it back, so the array mirrors the store that
+	/// play reads: the inventory (MACHINE_GUN_BULLET, GRASS_BULLET), or PlayerPrefs in test mode; a
 	/// negative count subtracts.
 	/// </summary>
 	public void AddWeapon (Weapon weaponId, int count)
 	{
+		if (!GameManager.instence.isTest)
+		{
+			if (weaponId == Weapon.BOOM)
+				ItemManager.instance.AddItem (ItemID.MACHINE_GUN_BULLET, count);
+			else if (weaponId == Weapon.GRASS)
+				ItemManager.instance.AddItem (ItemID.GRASS_BULLET, count);
+			bulletCount[(int)weaponId] = GameManager.instence.ShowCurBulletCount (weaponId);
+			return;
+		}
 		PlayerPrefs.SetInt (bullet[(int)weaponId].name + "Count", PlayerPrefs.GetInt (bullet[(int)weaponId].name + "Count", 0) + count);
 		bulletCount[(int)weaponId] = PlayerPrefs.GetInt (bullet[(int)weaponId].name + "Count", 0);
 	}

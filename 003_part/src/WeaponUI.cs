@@ -75,12 +75,14 @@ public class WeaponUI : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Button index must equal the Weapon value; a weapon past the array moves nothing.
+    /// Button index must equal the Weapon value; a weapon past the array moves nothing. The weapon
+    /// marked is the one FireManager throws.
     /// </summary>
     public void CheckWeapon(Weapon _weapon){
 		for(int i = 0;i<weaponButton.Length;i++)
 		{
 			if(i == (int)_weapon){
+				FireManager.instance.weaponIndex = i;
 				ChooseParticle.transform.localPosition = weaponButton[i].transform.localPosition;
 			}
 		}

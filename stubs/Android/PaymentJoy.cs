@@ -1,6 +1,6 @@
 // Stand-in for the Java payment SDK com.aldenia.PaymentSdkV2.PaymentJoy. A billing service: a
 // charge answers unpaid (result 2 through UnitySendMessage to JavaInterface.handleResult) unless a
-// test's own call sets PaidByTest. It records the charges it was asked for.
+// test's own call sets PaidByTest. It records the charges it was asked for; the sound switch is on.
 using System.Collections.Generic;
 
 namespace AndroidStubs
@@ -34,7 +34,9 @@ namespace AndroidStubs
 		public static void exitGame(Activity activity) { }
 		public static bool haveMoreGame() { return false; }
 		public static void startMoreGame(Activity activity) { }
-		public static bool isMusicon() { return true; }
+		/// <summary>The player's sound switch in the SDK's settings: on, unless a test turns it off.</summary>
+		public static bool MusicOn = true;
+		public static bool isMusicon() { return MusicOn; }
 		public static string getaboutstr() { return ""; }
 		public static string gethelpstr() { return ""; }
 		public static bool isCT() { return false; }

@@ -69,7 +69,7 @@ namespace UnityEngine
     /// 1 s clip of that name; clip, if not set, is a 1 s clip named "Take 001". Events from the prefab stand-in
     /// (AddStateEvent) are queued when their state starts and sent to the object's components by name in the
     /// Animation's next Update (the frame loop's Update pass). With playAutomatically and a clip set, it plays
-    /// that clip whenever it becomes enabled.</summary>
+    /// that clip whenever it becomes enabled; it stops every state when it is disabled.</summary>
     public class Animation : Behaviour, IEnumerable
     {
         AnimationClip m_Clip;
@@ -195,6 +195,9 @@ namespace UnityEngine
         }
 
         void OnEnable() { m_Mark = Time.time; if (playAutomatically && m_Clip != null) Play(); }
+
+        // As in Unity, an object going inactive stops its animations: a Play when it is back starts the state again.
+        void OnDisable() => Stop();
 
         // ---- playing ----
         public bool isPlaying
