@@ -6,25 +6,39 @@ namespace Launcher
 {
 	/// <summary>
 	/// Builds each scene's objects in code, as the scene files would hold them, by index:
-	/// 0 loader. The other scenes join as their parts come into the build.
+	/// 0 the first scene (the game's managers, kept for the whole run, and the loading screen),
+	/// 1 the menu ("Menu": the stage the home screens stand on), 2 the endless run, 3 and 4 the
+	/// level modes (registered so the game's scene changes load; their objects join with the
+	/// runner), 5 the boss war.
 	/// </summary>
 	public static class Scenes
 	{
 		public static void Register()
 		{
 			Engine.RegisterScene(0, "Loader", BuildLoader);
+			Engine.RegisterScene(1, "Menu", BuildMenu);
+			Engine.RegisterScene(2, "Game", null);
+			Engine.RegisterScene(3, "LevelModel", null);
+			Engine.RegisterScene(4, "PlotMap", null);
 			Engine.RegisterScene(5, "Boss", BossScene.Build);
 		}
 
-		/// <summary>The first scene: the SDK and payment objects the game keeps for its whole run, the level mode's managers, and the UI root.</summary>
+		/// <summary>
+		/// The first scene: the SDK and payment objects, the game's managers (ProjectControl with
+		/// LTUIInterface, DataController, the music and model managers, the pets, the guess and wheel
+		/// managers, the level mode's), all kept for the whole run, and the UI root with the loading
+		/// screen, which loads the menu.
+		/// </summary>
 		static void BuildLoader()
 		{
 			Engine.CreateSceneObject("DevieceLogManager", null, typeof(DevieceLogManager));
 			Engine.CreateSceneObject("JavaInterface", null, typeof(JavaInterface));
-			Engine.CreateSceneObject("PaymentManager", null, typeof(PaymentManager));
+			Object.DontDestroyOnLoad(Engine.CreateSceneObject("PaymentManager", null, typeof(PaymentManager)));
 			Engine.CreateSceneObject("AldeniaManager", null, typeof(AldeniaManager));
 			Engine.CreateSceneObject("IOSSDKManager", null, typeof(IOSSDKManager), typeof(IOSSDK));
-			Engine.CreateSceneObject("StoreKitManager", null, typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager));
+			Object.DontDestroyOnLoad(Engine.CreateSceneObject("StoreKitManager", null, typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager)));
+			Engine.CreateSceneObject("ProjectControl", null, typeof(ProjectControl), typeof(LTUIInterface), typeof(MusicManager));
+			Engine.CreateSceneObject("ModelManager", null, typeof(RoleModelManager), typeof(RiderModelManager), typeof(EquipmentModelManager));
 			Engine.CreateSceneObject("PetManager", null, typeof(PetManager), typeof(PetModelManager));
 			// The guess game's and the prize wheel's managers, with their Inspector values.
 			UIGuessManager guess = Engine.CreateSceneObject("UIGuessManager", null, typeof(UIGuessManager)).GetComponent<UIGuessManager>();
@@ -49,8 +63,11 @@ namespace Launcher
 				new MapInfo { Name = "LevelMap2", fromLevel = 10 },
 			};
 			GameObject uiRoot = BuildUIRoot();
-			// The debug panel (004 Test, "TestPanel"): the way into the guess game and the wheel.
+			// The debug panel (004 Test, "TestPanel"): the way into the guess game.
 			Engine.CreateSceneObject(Test.Name, uiRoot.transform, typeof(UIPanel), typeof(Test));
+			// The loading screen: its bar (the slider) follows the menu's load, then it opens the home screen.
+			Engine.CreateSceneObject("LoadingGameUI", uiRoot.transform, typeof(UIPanel), typeof(LoadingGameUI));
+			Engine.CreateSceneObject("DataController", null, typeof(DataController));
 		}
 
 		static GameObject BuildUIRoot()
@@ -61,6 +78,21 @@ namespace Launcher
 			camera.orthographic = true;
 			camera.orthographicSize = 1;
 			return root;
+		}
+
+		/// <summary>
+		/// The menu: the stage "Start" (StartSceneCtrl) with the places of the role, its skin, the pet
+		/// and the rider, and the stage camera with its turns; the home screen's panels open over it.
+		/// </summary>
+		static void BuildMenu()
+		{
+			StartSceneCtrl stage = Engine.CreateSceneObject("Start", null, typeof(StartSceneCtrl)).GetComponent<StartSceneCtrl>();
+			stage.m_delatTime = 6;
+			stage.m_rotationPet = new Vector3(0, 90, 0);
+			stage.m_rotationRider = new Vector3(0, -90, 0);
+			stage.m_rotationEquipment = new Vector3(0, 180, 0);
+			stage.sceneCamera.AddComponent<Camera>().tag = "MainCamera";
+			stage.sceneCamera.AddComponent<Animation>();
 		}
 	}
 }

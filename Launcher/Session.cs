@@ -12,7 +12,7 @@ namespace Launcher
 	/// </summary>
 	public class Session
 	{
-		public const float BootSeconds = 1f;
+		public const float BootSeconds = 1.5f;
 		public bool Ended { get; private set; }
 
 		public static Session Start()

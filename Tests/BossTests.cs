@@ -20,6 +20,8 @@ namespace Tests
 				PlayerPrefs.SetInt("FirstHelp13", 1);
 			}
 			GameDataManager.setVal(G_DataType.ModelLevel, level);
+			// The monkeys' moves are random: each test sees the same ones, whatever the start drew.
+			Random.seed = 0;
 			game.Do("scene 5");
 			return game;
 		}

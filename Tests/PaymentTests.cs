@@ -18,7 +18,7 @@ namespace Tests
 				Session game = Session.Start();
 				Assert.True(AldeniaManager.instance.aldeniaSDK.initialized);
 				Assert.True(AldeniaManager.instance.logSender.initialized);
-				Assert.IsType<EmptyGameDataInf>(AldeniaManager.instance.mUIInf);
+				Assert.IsType<DataController>(AldeniaManager.instance.mUIInf);
 				Assert.NotNull(PaymentManager.instance.getChargeItem(1));
 				Assert.Contains("UI Root", game.Do("show"));
 				game.Do("quit");
@@ -166,10 +166,11 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				Session.Start();
-				Assert.Equal(new[] { 4, 5 }, LogSDK.Steps);
+				// The payment manager's two, then the loading screen's enter, loading start and finish.
+				Assert.Equal(new[] { 4, 5, 1, 2, 3 }, LogSDK.Steps);
 				DevieceLogManager.instance.SendStartGameStep();
 				DevieceLogManager.instance.SendLoadingFinish();
-				Assert.Equal(new[] { 4, 5, 15 }, LogSDK.Steps);
+				Assert.Equal(new[] { 4, 5, 1, 2, 3, 15 }, LogSDK.Steps);
 
 				RecordingUI ui = new RecordingUI();
 				AldeniaManager.instance.RegisterUIInf(ui);

@@ -114,10 +114,9 @@ namespace Tests
 			}, dir);
 			Isolated.Run(() =>
 			{
+				Assert.Equal("33", PlayerUtils.GetString("showPetId", "-1"));
+				// Its model was never downloaded: loading the pets at the start takes it off the boat.
 				Session.Start();
-				Assert.Equal(33, Pets.m_OnBoatPetId);
-				// Its model was never downloaded: loading the pets takes it off the boat.
-				Pets.Initialize(new TestPetInf());
 				Assert.Equal(-1, Pets.m_OnBoatPetId);
 			}, dir);
 		}
