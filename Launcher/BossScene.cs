@@ -9,8 +9,7 @@ namespace Launcher
 	/// pool's prefabs (Resources/Boss/*.prefab). The car drives along +z; the monkeys and the
 	/// bosses come from behind (-z), where the game camera on the car looks.
 	/// Lanes: x = +3 per lane to the left (Left1..Left3, LeftOut), -3 per lane to the right.
-	/// What it needs of the runner and of DataController, which are not in the build yet, is stood
-	/// in for by BossHostStandIn.
+	/// What it needs of the runner, which does not start it yet, is stood in for by BossHostStandIn.
 	/// </summary>
 	static class BossScene
 	{
@@ -476,20 +475,14 @@ namespace Launcher
 	}
 
 	/// <summary>
-	/// Stands in, until they are in the build, for what a boss war reaches of the runner's
-	/// GameControl (009_part), which starts the war through the host once the scene has started
-	/// (OnSpawnLoaded) and is called back when play begins (OnPlayerCreated), and of DataController
-	/// (010_part), the BossInf: a level sells ammunition when the server names no levels
-	/// (IsPushSDK), and a sale is the prop gift's charge, which DataController's dialog starts.
+	/// Stands in, until the runner starts a boss war from a level, for what the war reaches of the
+	/// runner's GameControl (009_part), which starts the war through the host once the scene has
+	/// started (OnSpawnLoaded) and is called back when play begins (OnPlayerCreated). The war's
+	/// BossInf, which sells ammunition, is DataController, kept from the first scene.
 	/// </summary>
-	public class BossHostStandIn : MonoBehaviour, BossInf
+	public class BossHostStandIn : MonoBehaviour
 	{
 		public static int playerCreated;
-
-		void Awake()
-		{
-			PortMgr.bossInf = this;
-		}
 
 		void Start()
 		{
@@ -500,16 +493,6 @@ namespace Launcher
 		{
 			playerCreated++;
 			Debug.Log("onPlayerCreateCallback.");
-		}
-
-		public void OnPayByBossBuyBullet(int _count, bool _isEmpty)
-		{
-			PaymentManager.instance.StartPayByTag(-1, "propgift", 1);
-		}
-
-		public bool IsPushSDK(int num)
-		{
-			return true;
 		}
 	}
 }

@@ -269,16 +269,24 @@ namespace Tests
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 				Assert.Equal(WeaponUI.instance.weaponButton[1].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
 
+				// An empty weapon offers the prop gift through DataController's pay dialog, the game
+				// paused; unpaid, nothing is added, and closing goes on.
 				game.Do("click BossUI/WeaponUI/Weapon2");
+				Assert.Equal(0f, Time.timeScale);
+				game.Do("click UI Root/PushPanel/btnBuy");
 				game.Do("wait 0.1");
 				Assert.Equal(new[] { "12" }, AndroidStubs.PaymentJoy.Charges);
 				Assert.Equal(1, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
 				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.GRASS).Count);
+				game.Do("click UI Root/PushPanel/rlClose");
+				Assert.Equal(1f, Time.timeScale);
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 
-				// Throwing the last bomb offers more, and unpaid falls back to the stone.
+				// Throwing the last bomb asks whether to buy more; unpaid falls back to the stone.
 				game.Do("wait 1.5");
 				TapAnEnemy(game);
+				game.Do("click UI Root/NoticeBuyBulletUI/ConfirmButton");
+				game.Do("wait 0.1");
 				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
 				Assert.Equal(0, FireManager.instance.weaponIndex);
 				Assert.Equal(WeaponUI.instance.weaponButton[0].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);

@@ -210,7 +210,7 @@ public class DataController : MonoBehaviour, UIInf, BossInf
     {
         if (result)
         {
-            PaymentManager.instance.StartPayByTag(-1, "propgift", 1);
+            PaymentManager.instance.StartPayByTag(-1, "propgift", 1, OnBuyPropResult);
         }
         else
         {

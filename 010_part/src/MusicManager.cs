@@ -4,7 +4,7 @@ using UnityEngine;
 /// The game's music and sounds: the menu and run music on one looping source, the effects on
 /// another. It sits on a first-scene object kept for the whole run. Each sound is the clip
 /// Resources/Music/&lt;name&gt;; a role's voice is named after the role's index. The sound switch
-/// is the "IsMute" setting LTUIInterface.IsMute keeps, saved and applied at once.
+/// is saved ("MusicOn") and applied at once; the home screen flips LTUIInterface.IsMute beside it.
 /// </summary>
 public class MusicManager : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class MusicManager : MonoBehaviour
 	const string MENU_BGM = "bgm_menu";
 	const string GAME_BGM = "bgm_game";
 	const string GAME_BGM1 = "bgm_game1";
+	const string MUSIC_ON = "MusicOn";
 
 	public static MusicManager instance;
 
@@ -40,13 +41,13 @@ public class MusicManager : MonoBehaviour
 
 	public bool IsMusicOn
 	{
-		get { return PlayerUtils.GetInt("IsMute", 0) != 1; }
+		get { return PlayerUtils.GetInt(MUSIC_ON, 1) == 1; }
 	}
 
 	/// <summary>Turns the sound off when it is on and on when it is off.</summary>
 	public void Toogle()
 	{
-		PlayerUtils.Save("IsMute", IsMusicOn ? 1 : 0);
+		PlayerUtils.Save(MUSIC_ON, IsMusicOn ? 0 : 1);
 		ApplyMute();
 	}
 

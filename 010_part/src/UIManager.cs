@@ -14,9 +14,10 @@ using UnityEngine;
 /// </para>
 /// <para>
 /// Depth: a panel shown at depth d sits at local z = -d (nearer the UI camera the higher d) and
-/// its UIPanels draw d above their prefab depths. GetTopPanel is the shown panel of greatest depth
-/// (the last shown among equals) and GetTopPanelZ its depth; callers open a panel above the rest
-/// at GetTopPanelZ() + 500.
+/// its UIPanels draw d above their prefab depths. GetTopPanel is the panel shown last that is
+/// still shown, and GetTopPanelZ its depth; callers open a panel above it at GetTopPanelZ() + 500.
+/// A banner shown once at a high depth (the task notice) stays above the later panels without
+/// being the top one: the back key (SelectModelUI.OnClose) closes the top panel.
 /// </para>
 /// </summary>
 public class UIManager : MonoBehaviour
@@ -155,7 +156,7 @@ public class UIManager : MonoBehaviour
 		return panel == null ? null : panel.go;
 	}
 
-	/// <summary>The shown panel of greatest depth (the last shown among equals); null when none is shown.</summary>
+	/// <summary>The panel shown last that is still shown; null when none is shown.</summary>
 	public GameObject GetTopPanel()
 	{
 		Panel top = Top();
@@ -261,7 +262,7 @@ public class UIManager : MonoBehaviour
 			}
 			if (!panel.go.activeInHierarchy)
 				continue;
-			if (top == null || panel.depth > top.depth || (panel.depth == top.depth && panel.order > top.order))
+			if (top == null || panel.order > top.order)
 				top = panel;
 		}
 		if (gone != null)

@@ -160,6 +160,9 @@ namespace UnityEngine
 			FillFields(c, c.m_GameObject, depth);
 		}
 
+		// Fields a prefab stand-in leaves empty (ref with no object): not filled.
+		internal static readonly HashSet<(object, string)> s_LeftEmpty = new HashSet<(object, string)>();
+
 		static void FillFields(object target, GameObject owner, int depth)
 		{
 			foreach (var f in SerializedFields(target.GetType()))
@@ -167,6 +170,7 @@ namespace UnityEngine
 				var v = f.GetValue(target);
 				if (v == null)
 				{
+					if (s_LeftEmpty.Contains((target, f.Name))) continue;
 					v = MakeDefault(f.FieldType, f.Name, owner, depth);
 					if (v != null) f.SetValue(target, v);
 				}
