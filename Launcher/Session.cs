@@ -15,12 +15,13 @@ namespace Launcher
 		public const float BootSeconds = 1.5f;
 		public bool Ended { get; private set; }
 
-		public static Session Start()
+		/// <summary>Starts the game and runs it for that long (by default, until the home screen is up).</summary>
+		public static Session Start(float seconds = BootSeconds)
 		{
 			JavaBridge.Register(typeof(AndroidStubs.UnityPlayer).Assembly);
 			Scenes.Register();
 			Engine.LoadScene(0);
-			Engine.Run(BootSeconds);
+			Engine.Run(seconds);
 			return new Session();
 		}
 
