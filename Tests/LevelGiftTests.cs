@@ -37,7 +37,8 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				Session game = LevelTests.Boot();
-				PetManager.SharedPetManager().Initialize(new PetTests.TestPetInf());
+				// The server's switch that lets boxes drop on the map.
+				ServerData.Dynamicparams["showDropBox"] = "1";
 				LevelTests.Clear(2);
 				UIMapManager.instance.ShowMap();
 				Assert.Null(Find("LevelMap1/box"));

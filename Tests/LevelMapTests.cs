@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 using static Tests.LevelTests;
 
@@ -11,15 +12,16 @@ namespace Tests
 	public class LevelMapTests
 	{
 		// The level interface with the guide's speech: each speech runs until the test ends it.
-		class SpeakingInf : TestModelLevelInf, ModelLevelInf
+		class SpeakingInf : LevelModelInterface, ModelLevelInf
 		{
+			public readonly List<string> Calls = new List<string>();
 			public readonly List<CallBack_Void_B> Speeches = new List<CallBack_Void_B>();
 			public new bool startSpeak(int step, CallBack_Void_B result) { Calls.Add("startSpeak " + step); Speeches.Add(result); return true; }
 			public new void showSecondGame() { Calls.Add("showSecondGame"); }
 		}
 
 		// The level interface giving two free spins of the privilege wheel a level.
-		class TwoFreeSpinsInf : TestModelLevelInf, ModelLevelInf
+		class TwoFreeSpinsInf : LevelModelInterface, ModelLevelInf
 		{
 			public new float getLettryFreeNumic() { return 2; }
 		}
@@ -69,7 +71,7 @@ namespace Tests
 				game.Do("wait 2");
 				Assert.True(UIMapManager.instance.curMap.lockClick);
 				speech.Speeches[2](true);
-				Assert.Equal(new[] { "startSpeak -1", "startSpeak -1", "startSpeak 4", "showSecondGame" }, speech.Calls.FindAll(call => !call.StartsWith("PlayMusic")));
+				Assert.Equal(new[] { "startSpeak -1", "startSpeak -1", "startSpeak 4", "showSecondGame" }, speech.Calls);
 				Assert.Null(Find("LevelMap1/rlContent/rlBg"));
 				Assert.Equal("items1", guide.spFinger.transform.parent.parent.name);
 				game.Do("send UI Root/LevelMap1/items1 Execute");
@@ -103,7 +105,8 @@ namespace Tests
 				Assert.Equal("第3名", Text("ModelLevelShowPanel/starts0/labNum"));
 				game.Do("send UI Root/ModelLevelShowPanel clickEnterGameButton");
 				Assert.Equal(3, GameDataManager.getVali(G_DataType.MapType));
-				Assert.Contains("EndEndless", ((TestModelLevelInf)ModelLevelUIController.ModelLevelImpl).Calls);
+				game.Do("wait 0.1");
+				Assert.Equal(2, Engine.CurrentScene);
 				Assert.Null(Find("ModelLevelShowPanel"));
 				Assert.Null(Find("LevelMap2"));
 				Assert.Null(Find("PrivilegePanel"));

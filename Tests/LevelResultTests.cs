@@ -44,7 +44,6 @@ namespace Tests
 		static string Text(string path) { return LevelTests.Text(path); }
 		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
 		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static List<string> Calls { get { return ((LevelTests.TestModelLevelInf)ModelLevelUIController.ModelLevelImpl).Calls; } }
 
 		[Fact]
 		public void The_HUD_shows_the_goal_progress_and_stars_and_counts_the_last_seconds_down_to_the_fail_banner()
@@ -78,7 +77,7 @@ namespace Tests
 				Assert.Null(Find("ModelLevelGamePanel/mTop/rlContent/rlTime"));
 				ModelLevelManager.instance.GameTimeOver(0);
 				Assert.Null(Find("ModelLevelGamePanel"));
-				Assert.Contains("ChallengeZeroStar", Calls);
+				Assert.NotNull(Find("ModelLevelResultPanel"));
 				Assert.Empty(LevelTests.Exceptions);
 			});
 		}
@@ -144,7 +143,8 @@ namespace Tests
 				game.Do("send UI Root/ModelLevelResultPanel OnClose");
 				Assert.Null(Find("ModelLevelResultPanel"));
 				Assert.Equal(coins + 200, Count(2));
-				Assert.Equal("OnGameOver True", Calls[Calls.Count - 1]);
+				// Back to the menu after each run.
+				Assert.Equal(1, DataController.instance.GameTimes);
 
 				Play(game, 1);
 				ModelLevelManager.instance.GameFinish(100);
@@ -153,7 +153,7 @@ namespace Tests
 				game.Do("send UI Root/ModelLevelResultPanel OnClose");
 				Assert.Null(Find("ModelLevelResultPanel"));
 				Assert.Equal(coins + 200, Count(2));
-				Assert.Equal("OnGameOver False", Calls[Calls.Count - 1]);
+				Assert.Equal(2, DataController.instance.GameTimes);
 				Assert.Empty(LevelTests.Exceptions);
 			});
 		}
@@ -179,7 +179,8 @@ namespace Tests
 				game.Do("wait 2");
 
 				game.Do("send UI Root/CardUI/cards5 OnClickCard");
-				Assert.Contains("ShowNotice 你当前不是VIP，是否升级为VIP立即获取奖励?", Calls);
+				Assert.StartsWith("你当前不是VIP，是否升级为VIP立即获取奖励?", Text("NoticeUI/labMessage"));
+				game.Do("click UI Root/NoticeUI/ConfirmButton");
 				Assert.False(VIPManager.HasVip());
 				Assert.False(cards[5].rlContent.activeSelf);
 				game.Do("send UI Root/CardUI CollectionAll");

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Launcher;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Tests
@@ -8,59 +9,11 @@ namespace Tests
 	/// <summary>The level mode's jobs (006_part): level data, entering a level, the world map.</summary>
 	public class LevelTests
 	{
-		// Stands in for LevelModelInterface (010_part, not in the build), which DataController.Start
-		// sets as ModelLevelUIController.ModelLevelImpl: the server's switches at the code's defaults,
-		// no guide speech, no offers; it records the calls that leave the level screens.
-		public class TestModelLevelInf : ModelLevelInf
-		{
-			public readonly List<string> Calls = new List<string>();
-			ItemID roleId = ItemID.None;
-			int gameBuyId;
-			bool gameBuyShow;
-
-			public void BackToMenu() { Calls.Add("BackToMenu"); }
-			public void EnterModelLevel() { Calls.Add("EnterModelLevel"); }
-			public void EndEndless() { Calls.Add("EndEndless"); }
-			public void ShowPropUI() { Calls.Add("ShowPropUI"); }
-			public void ShowUpgradeAll() { Calls.Add("ShowUpgradeAll"); }
-			public void UpdatePlayer() { Calls.Add("UpdatePlayer"); }
-			public void GamePanelOnClose() { Calls.Add("GamePanelOnClose"); }
-			public void ChallengeZeroStar() { Calls.Add("ChallengeZeroStar"); }
-			public void OnGameOver(bool isWin) { Calls.Add("OnGameOver " + isWin); }
-			public void PlayMusic(PlayMusicID id) { Calls.Add("PlayMusic " + id); }
-			public void PlayGameResultVoice() { }
-			public void SendGameOverLog(bool isWin) { Calls.Add("SendGameOverLog " + isWin); }
-			public bool startSpeak(int step, CallBack_Void_B result) { return false; }
-			public void showSecondGame() { }
-			public bool ShowFingerInButton() { return false; }
-			public void ShowNotice(string title, string annotate, CallBack_Void_B result) { Calls.Add("ShowNotice " + title); result(true); }
-			public string GetPayItemAnnotate(PayConfigItem item) { return item.priceInMoney + "元"; }
-			public bool ShowBallonPackage(CallBack_Void_B result) { return false; }
-			public bool isGameBuyShow() { return gameBuyShow; }
-			public void setGameBuyShow(bool show) { gameBuyShow = show; }
-			public int getGameBuyID() { return gameBuyId; }
-			public void setGameBuyID(int itemId) { gameBuyId = itemId; }
-			public void ShowGameBuy(int itemId) { Calls.Add("ShowGameBuy " + itemId); }
-			public void ShowGameBuyRole(int itemId) { Calls.Add("ShowGameBuyRole " + itemId); }
-			public bool ShowUpgradeBtnInLevelDesc(int level) { return false; }
-			public bool DropBox() { return true; }
-			public string GetDropBoxRate() { return ""; }
-			public CardType GetRewardShowType(CardType defaultType) { return defaultType; }
-			public Item GetCardVipReward() { return ItemManager.instance.CloneItem((int)ItemID.Coin, 1000); }
-			public float getLettryFreeNumic() { return 1; }
-			public float getRewardRate() { return 0; }
-			public float getRewardNumic() { return 0; }
-			public int GetCoinAdd(bool withBonus) { return 0; }
-			public int getCurRoleID() { return (int)roleId; }
-			public ItemID getRoleItemID() { return roleId; }
-			public void setRoleItemID(ItemID id) { roleId = id; }
-			public string getSpriteName(int itemId) { return ItemManager.instance.GetItem(itemId).spriteName; }
-		}
-
 		// What the engine logged as thrown (the frame loop logs a message's exception and goes on).
 		public static readonly List<string> Exceptions = new List<string>();
 
-		// Starts the game and does what DataController.Start (010_part) does for the level mode.
+		// Starts the game (DataController's boot loads the level mode and hands it LevelModelInterface)
+		// for a player who has heard the map's first speech.
 		public static Session Boot()
 		{
 			Application.logMessageReceived += (message, stack, type) =>
@@ -69,13 +22,7 @@ namespace Tests
 					Exceptions.Add(message + "\n" + stack);
 			};
 			Session game = Session.Start();
-			PayConfigManager.Initialize();
-			ModelLevelManager.instance.Initialize();
-			VIPManager.Init(new VIPTests.TestVIPInf());
-			ModelLevelUIController.ModelLevelImpl = new TestModelLevelInf();
-			LevelGiftManager.Initialize();
-			PrivilegeManage.instance.Initialize();
-			TaskCardsManager.intance.Initialize();
+			PlayerUtils.Save("speak_system_level0", 1);
 			return game;
 		}
 
@@ -120,7 +67,8 @@ namespace Tests
 				game.Do("send UI Root/PrivilegePanel onClickStartGame");
 				Assert.Equal(32, levels.getPhysicalNumber());
 				Assert.Null(Find("LevelMap1"));
-				Assert.Contains("EnterModelLevel", ((TestModelLevelInf)ModelLevelUIController.ModelLevelImpl).Calls);
+				game.Do("wait 0.1");
+				Assert.Equal(3, Engine.CurrentScene);
 
 				ItemManager.instance.UseItem(ItemID.PHYSICAL, 25);
 				UIMapManager.instance.ShowMap();
@@ -153,7 +101,7 @@ namespace Tests
 				Assert.Equal("LevelMap1", UIMapManager.instance.curMap.name);
 				game.Do("send UI Root/LevelMap1 OnClose");
 				Assert.Null(Find("LevelMap1"));
-				Assert.Equal(new[] { "PlayMusic 切换界面", "PlayMusic 切换界面", "BackToMenu" }, ((TestModelLevelInf)ModelLevelUIController.ModelLevelImpl).Calls);
+				Assert.NotNull(Find("MainPanel"));
 
 				Clear(11);
 				UIMapManager.instance.ShowMap();

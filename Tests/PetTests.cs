@@ -11,25 +11,6 @@ namespace Tests
 	/// <summary>The pet jobs (008_part): data, the carried pet, feeding, levelling and evolving, the pet gift, the egg, food and download panels, the model.</summary>
 	public class PetTests
 	{
-		// Stands in for PetInfImpl (010_part, not in the build), the PetInf that DataController.Start hands to PetManager.Initialize.
-		internal class TestPetInf : PetInf
-		{
-			public void AddCoin() { }
-			public void AddDiamond() { }
-			public void StartPay(PetPayReason reason, int itemId, int num, CallBack_Void callBack) { }
-			public void ShowNoticeUI(string message, int itemId, int depth) { }
-			public string GetSkillName(int petId) { return "skill" + petId; }
-			public float GetSkillCDTime(int petid, int evoLevel) { return 10 - evoLevel; }
-			public bool GetShowFinger() { return true; }
-		}
-
-		static Session Boot()
-		{
-			Session game = Session.Start();
-			PetManager.SharedPetManager().Initialize(new TestPetInf());
-			PayConfigManager.Initialize();
-			return game;
-		}
 
 		static PetManager Pets { get { return PetManager.SharedPetManager(); } }
 
@@ -44,7 +25,7 @@ namespace Tests
 			string dir = Isolated.NewDataDir();
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session.Start();
 				PetManager pets = Pets;
 				Assert.Equal(3, pets.PetCount);
 				Assert.Equal("http://assets.example/u3d/pet/", pets.m_PetConfigs.ServerURL);
@@ -65,7 +46,7 @@ namespace Tests
 				PetAttribute attr = pets.GetPetAttribute(31);
 				Assert.Equal(1, attr.m_EvoLevel);
 				Assert.Equal(10, attr.GetEvoPrice(2));
-				Assert.Equal("skill1", attr.GetSkillDescription());
+				Assert.Equal("磁铁", attr.GetSkillDescription());
 				Assert.Equal(8f, attr.GetSkillCD(2));
 
 				ItemManager.instance.AddItem(31, 1);
@@ -79,7 +60,7 @@ namespace Tests
 			}, dir);
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session.Start();
 				PetManager pets = Pets;
 				Assert.Equal(1, pets.GetPetAttribute(31).m_EvoLevel);
 				Assert.Equal(100, pets.GetPetAttribute(31).m_Exp);
@@ -99,7 +80,7 @@ namespace Tests
 			string dir = Isolated.NewDataDir();
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session.Start();
 				PetManager pets = Pets;
 				GameEventDispatcher.addListener("OnPetEquipChangeEvent", (sender, evt) =>
 				{
@@ -126,7 +107,7 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session.Start();
 				PetManager pets = Pets;
 				ItemManager.instance.AddItem(31, 1);
 				Assert.Equal(FeedResult.InsufficientFood, pets.FeedCurrentPet());
@@ -156,7 +137,7 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session.Start();
 				PetManager pets = Pets;
 				ItemManager.instance.AddItem(31, 1);
 				Assert.Equal(2, pets.PetLevelUpTo(31, 2));
@@ -188,7 +169,7 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Boot();
+				Session.Start();
 				PetManager pets = Pets;
 				ItemManager.instance.AddItem(32, 1);
 				ItemManager.instance.UpgradeItemTo(32, 4);
@@ -210,7 +191,9 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Session game = Boot();
+				Session game = Session.Start();
+				// The server's switch that points a finger at the buy buttons.
+				ServerData.Dynamicparams["showFinger"] = "1";
 				OpenEggUI.Show(OpenEggFrom.FromLevelMap);
 				OpenEggUI egg = OpenEggUI.instance;
 				Assert.Equal("[ff0000]任意道具、钻石、金币和神秘礼物[-]", egg.mUIInfo.labDescNormal.text);
@@ -277,7 +260,7 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Session game = Boot();
+				Session game = Session.Start();
 				ItemManager.instance.AddItem(71, 3);
 				UIManager.instance.ShowPanel(PetFoodUI.Name);
 				Assert.Equal("x3", Text("PetFoodPanel/petTr/food1/foodNum"));
@@ -332,7 +315,7 @@ namespace Tests
 			{
 				Isolated.Run(() =>
 				{
-					Session game = Boot();
+					Session game = Session.Start();
 					PetManager pets = Pets;
 					PetModelManager models = PetModelManager.SharedPetModelManager();
 					GameEventDispatcher.addListener(OnPetModelDownloadedEvent.EVENT_TYPE, (s, e) => downloaded = ((OnPetModelDownloadedEvent)e).petId);

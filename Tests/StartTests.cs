@@ -68,7 +68,7 @@ namespace Tests
 				Assert.Equal(4, RoleManager.instance.getRoleLevelAttr(100, 2).blood);
 				Assert.Equal("skin_11", RoleManager.instance.getSkin(911).smallLogo);
 				Assert.Equal(3, RiderManager.instance.RiderCount);
-				Assert.Equal(150, SkillConfigManager.getSkill(10).itemID);
+				Assert.Equal(150, SkillConfigManager.getSkill(21).itemID);
 				Assert.Equal(4, EquipmentManage.instance.getEquipmentCount());
 				Assert.Equal(3, PetManager.SharedPetManager().PetCount);
 				Assert.Equal(6, PayConfigManager.getPayConfig(4).priceInMoney);

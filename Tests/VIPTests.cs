@@ -8,25 +8,9 @@ namespace Tests
 	/// <summary>The VIP jobs (011_part): the table, the VIP screen, its claim and purchase, revives, the upsell dialogs, VipManager2.</summary>
 	public class VIPTests
 	{
-		// Stands in for VIPInfImp (010_part, not in the build), the VIPInf that DataController.Start hands to VIPManager.Init.
-		internal class TestVIPInf : VIPInf
-		{
-			public bool GetShowFingerInButton() { return true; }
-			public bool GetCloseAllColliderInVIPUI() { return false; }
-			public string GetAdditionDesc(int additionId) { return "金币+" + additionId + "0%,复活+" + additionId; }
-
-			public GameObject RefreshModel(int itemId, int level, bool isNew, out string levelFlag, out bool isDefault)
-			{
-				levelFlag = "grade" + level;
-				isDefault = false;
-				return new GameObject("model" + itemId);
-			}
-		}
-
 		static Session Boot(int vipLevel)
 		{
 			Session game = Session.Start();
-			VIPManager.Init(new TestVIPInf());
 			if (vipLevel > 0)
 			{
 				ItemManager.instance.AddItem(ItemID.VIP, 1);
@@ -74,8 +58,8 @@ namespace Tests
 				Assert.Equal("x10", Text("VIPUI/rewards1/labNum"));
 				Assert.Null(GameObject.Find("UI Root/VIPUI/rewards2"));
 				Assert.Equal("白银舵手", Text("VIPUI/m_labelTitle"));
-				Assert.Equal("金币+10%\n复活+1", Text("VIPUI/labDesc"));
-				Assert.Equal("grade1", GameObject.Find("UI Root/VIPUI/spLevel").GetComponent<UISprite>().spriteName);
+				Assert.Equal("金币+5%\n分数+5%", Text("VIPUI/labDesc"));
+				Assert.Equal("grade_C", GameObject.Find("UI Root/VIPUI/spLevel").GetComponent<UISprite>().spriteName);
 				Assert.Equal("领 取", Text("VIPUI/CollectButton/labBtn"));
 
 				game.Do("swipe left");
