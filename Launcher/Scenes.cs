@@ -17,7 +17,7 @@ namespace Launcher
 		{
 			Engine.RegisterScene(0, "Loader", BuildLoader);
 			Engine.RegisterScene(1, "Menu", BuildMenu);
-			Engine.RegisterScene(2, "Game", null);
+			Engine.RegisterScene(2, "Game", RunScene.Build);
 			Engine.RegisterScene(3, "LevelModel", null);
 			Engine.RegisterScene(4, "PlotMap", null);
 			Engine.RegisterScene(5, "Boss", BossScene.Build);

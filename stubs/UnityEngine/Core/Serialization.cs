@@ -134,6 +134,14 @@ namespace UnityEngine
 		}
 
 		// ---- the loader's filling of serialized fields left null ----
+		// Fields a prefab stand-in keeps null (`none`), by the object holding them, while it loads.
+		internal static readonly Dictionary<object, HashSet<string>> s_KeepNull = new Dictionary<object, HashSet<string>>(ReferenceEqualityComparer.Instance);
+		internal static void KeepNull(object holder, string field)
+		{
+			if (!s_KeepNull.TryGetValue(holder, out var names)) s_KeepNull[holder] = names = new HashSet<string>();
+			names.Add(field);
+		}
+
 		// Fills every component of the tree, including components added on the way.
 		internal static void FillTree(GameObject root)
 		{
@@ -167,6 +175,7 @@ namespace UnityEngine
 				var v = f.GetValue(target);
 				if (v == null)
 				{
+					if (s_KeepNull.TryGetValue(target, out var keep) && keep.Contains(f.Name)) continue;
 					v = MakeDefault(f.FieldType, f.Name, owner, depth);
 					if (v != null) f.SetValue(target, v);
 				}
