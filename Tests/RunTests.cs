@@ -218,6 +218,7 @@ namespace Tests
 				Transform zones = GroundManager.instance.curGround.transform;
 				Assert.False(zones.Find("Burger").gameObject.activeSelf);
 				Assert.NotNull(Panel("BearGameRunPanel").transform.Find("Gold50Particle(Clone)"));
+				Assert.Equal("pingguo", GameRunUI.instance.bingganSprite.spriteName);
 
 				RunTo(game, 380);
 				Assert.True(GameControl.instance.playerFlags.isShield);

@@ -6,7 +6,7 @@ public class HanBao : MonoBehaviour
         // Deactivating first stops further trigger callbacks, so each item rewards only once.
         gameObject.SetActiveRecursively(false);
         if(UIManager.instance != null)
-            UIManager.instance.CallPanelFunction("BearGameRunPanel", "PlayBingGanAni", 2);
+            UIManager.instance.CallPanelFunction("BearGameRunPanel", "PlayBingGanAni", "2_0_0");
         if (MusicManager.instance!=null)
         {
             MusicManager.instance.PlayCoin();
