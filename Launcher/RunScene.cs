@@ -9,7 +9,7 @@ namespace Launcher
 	/// CharacterEventReceiver), the first road under "Grounds", the "Player" (PlayerControl,
 	/// ShipsControl with its containers, Healthy, and the old boat's ObstacleManager), the intro
 	/// (StartCGCtrl), the camera (CameraFollow, CameraFollowSc, CameraEffect) and the sky
-	/// (SkyboxCtrl); the intro's skip button (SkipCGPanel) is put under the UI root.
+	/// (SkyboxCtrl); the intro's skip button (SkipCGPanel) is shown over it.
 	/// The road runs along +z: segments 150 long (Resources/Roads/Scene1/Road&lt;n&gt;, laid from the
 	/// map list), three lanes 5 apart, the floor on the Ground layer.
 	/// </summary>
@@ -88,8 +88,8 @@ namespace Launcher
 			cg.startCamera.transform.position = new Vector3(0, 3, 20);
 			cg.startCamera.transform.rotation = Quaternion.Euler(0, 180, 0);
 
-			GameObject uiRoot = GameObject.Find("UI Root");
-			NGUITools.AddChild(uiRoot, Resources.Load<GameObject>("UI/SkipCGPanel")).name = "SkipCGPanel";
+			// The skip button over the intro (on the UI root, which the first scene keeps: shown again on a later run).
+			UIManager.instance.ShowPanel("SkipCGPanel");
 			root.SetActive(true);
 		}
 
