@@ -38,6 +38,7 @@ namespace Launcher
 			ships.PlayerContainer = Point("PlayerContainer", p.transform, 0, -1, 0).gameObject;
 			ships.PetContainer = Point("PetContainer", p.transform, 0, -1, -2).gameObject;
 			ships.DriverContainer = Point("DriverContainer", p.transform, 0, -1, 0).gameObject;
+			// The old boat's hits (tags Obstacle, Bomb, Shield...) come to the boat, where ObstacleManager takes them.
 			ObstacleManager boat = p.AddComponent<ObstacleManager>();
 			boat.boatCtrl = boat.shipControl = p;
 			boat.healthy = ships.healthy;
