@@ -134,6 +134,14 @@ namespace UnityEngine
 		}
 
 		// ---- the loader's filling of serialized fields left null ----
+		// Fields a prefab stand-in keeps null (`ref` with no object), by the object holding them, while it loads.
+		internal static readonly Dictionary<object, HashSet<string>> s_KeepNull = new Dictionary<object, HashSet<string>>(ReferenceEqualityComparer.Instance);
+		internal static void KeepNull(object holder, string field)
+		{
+			if (!s_KeepNull.TryGetValue(holder, out var names)) s_KeepNull[holder] = names = new HashSet<string>();
+			names.Add(field);
+		}
+
 		// Fills every component of the tree, including components added on the way.
 		internal static void FillTree(GameObject root)
 		{
@@ -160,9 +168,6 @@ namespace UnityEngine
 			FillFields(c, c.m_GameObject, depth);
 		}
 
-		// Fields a prefab stand-in leaves empty (ref with no object): not filled.
-		internal static readonly HashSet<(object, string)> s_LeftEmpty = new HashSet<(object, string)>();
-
 		static void FillFields(object target, GameObject owner, int depth)
 		{
 			foreach (var f in SerializedFields(target.GetType()))
@@ -170,7 +175,7 @@ namespace UnityEngine
 				var v = f.GetValue(target);
 				if (v == null)
 				{
-					if (s_LeftEmpty.Contains((target, f.Name))) continue;
+					if (s_KeepNull.TryGetValue(target, out var keep) && keep.Contains(f.Name)) continue;
 					v = MakeDefault(f.FieldType, f.Name, owner, depth);
 					if (v != null) f.SetValue(target, v);
 				}
