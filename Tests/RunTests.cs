@@ -20,7 +20,8 @@ namespace Tests
 			ItemManager.instance.UpgradeItemTo(RoleManager.instance.curRoleID, roleLevel);
 			RoleManager.instance.getRoleAttr(RoleManager.instance.curRoleID).SelectedSkin = skin;
 			game.Do("click UI Root/SelectModelUI/btnAdvance");
-			game.Do("wait 2");
+			// The map's first-time speech (two lines of 3 s) holds its buttons until it ends.
+			game.Do("wait 7");
 			game.Do("send UI Root/LevelMap1 EnterEndless");
 			return game;
 		}

@@ -180,9 +180,9 @@ namespace Tests
 				game.Do("send UI Root/LevelMap1 EnterEndless");
 				Assert.Equal(-1, RiderManager.instance.curRiderId);
 				Assert.Equal("坐骑未下载，请重新召唤", Text("AlertTip/Label"));
+				Assert.NotNull(Find("LoadGameScenePanel/progressBar"));
 				game.Do("wait 0.1");
 				Assert.Equal(2, Engine.CurrentScene);
-				Assert.NotNull(Find("LoadGameScenePanel/progressBar"));
 				Assert.Null(GameObject.Find("Start"));
 
 				LTUIInterface.instance.GotoMenuScene(false);
