@@ -4,12 +4,11 @@ using UnityEngine;
 namespace Launcher
 {
 	/// <summary>
-	/// Scene 5, the boss war (001_part, 003_part), as its scene file would hold it: the host
-	/// (BossWarTest), the game's managers on the car, the intro, the UI, the wave tables and the
-	/// pool's prefabs (Resources/Boss/*.prefab). The car drives along +z; the monkeys and the
+	/// The boss war (001_part, 003_part), as a boss war level's scene holds it (Launcher/LevelScene.cs):
+	/// the host (BossWarTest), the game's managers on the car, the intro, the UI, the wave tables
+	/// and the pool's prefabs (Resources/Boss/*.prefab). The car drives along +z; the monkeys and the
 	/// bosses come from behind (-z), where the game camera on the car looks.
 	/// Lanes: x = +3 per lane to the left (Left1..Left3, LeftOut), -3 per lane to the right.
-	/// What it needs of the runner, which does not start it yet, is stood in for by BossHostStandIn.
 	/// </summary>
 	static class BossScene
 	{
@@ -25,8 +24,8 @@ namespace Launcher
 
 			Dictionary<string, GameObject> prefab = LoadPrefabs();
 
-			// ---- the host, and the runner's call that starts it ----
-			Add<BossWarTest>("BossWarTest", r).gameObject.AddComponent<BossHostStandIn>();
+			// ---- the host, which the runner's GameControl starts ----
+			Add<BossWarTest>("BossWarTest", r);
 
 			// ---- the car ----
 			AvatarPlayer player = Add<AvatarPlayer>("Player_Root", r);
@@ -112,7 +111,7 @@ namespace Launcher
 			game.npcBathManager = new[]
 			{
 				new npcBathManListVO { npcBathManList = new GameObject[0] },
-				new npcBathManListVO { npcBathManList = new[] { LevelWaves(r, 0, prefab).gameObject, LevelWaves(r, 1, prefab).gameObject, BossWaves(r, 2, prefab).gameObject } },
+				new npcBathManListVO { npcBathManList = new[] { LevelWaves(r, 7, prefab).gameObject, BossWaves(r, 17, prefab).gameObject } },
 			};
 
 			npc.player = p;
@@ -310,9 +309,8 @@ namespace Launcher
 			return button.gameObject;
 		}
 
-		// ---- the wave tables ----
-		// Levels 0 (no level entered on the map) and 1: two waves of monkeys, then the rock boss.
-		// lastMonsterCount 2 lets a wave's timer run once at most two monkeys of the waves so far
+		// ---- the wave tables, by the boss war level entered on the map ----
+		// Level 7: two waves of monkeys, then the rock boss. lastMonsterCount 2 lets a wave's timer run once at most two monkeys of the waves so far
 		// are left.
 		static NpcBathManager LevelWaves(Transform r, int curNum, Dictionary<string, GameObject> prefab)
 		{
@@ -329,7 +327,7 @@ namespace Launcher
 			return waves;
 		}
 
-		// Level 2: the rock boss alone.
+		// Level 17: the rock boss alone.
 		static NpcBathManager BossWaves(Transform r, int curNum, Dictionary<string, GameObject> prefab)
 		{
 			NpcBathManager waves = Add<NpcBathManager>("NpcBathManager" + curNum, r);
@@ -471,28 +469,6 @@ namespace Launcher
 			for (int i = 0; i < n; i++)
 				controllers[i] = new RuntimeAnimatorController();
 			return controllers;
-		}
-	}
-
-	/// <summary>
-	/// Stands in, until the runner starts a boss war from a level, for what the war reaches of the
-	/// runner's GameControl (009_part), which starts the war through the host once the scene has
-	/// started (OnSpawnLoaded) and is called back when play begins (OnPlayerCreated). The war's
-	/// BossInf, which sells ammunition, is DataController, kept from the first scene.
-	/// </summary>
-	public class BossHostStandIn : MonoBehaviour
-	{
-		public static int playerCreated;
-
-		void Start()
-		{
-			BossWarTest.instance.Init(OnPlayerCreated);
-		}
-
-		void OnPlayerCreated()
-		{
-			playerCreated++;
-			Debug.Log("onPlayerCreateCallback.");
 		}
 	}
 }

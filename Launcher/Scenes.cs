@@ -8,8 +8,7 @@ namespace Launcher
 	/// Builds each scene's objects in code, as the scene files would hold them, by index:
 	/// 0 the first scene (the game's managers, kept for the whole run, and the loading screen),
 	/// 1 the menu ("Menu": the stage the home screens stand on), 2 the endless run, 3 and 4 the
-	/// level modes (registered so the game's scene changes load; their objects join with the
-	/// runner), 5 the boss war.
+	/// level modes (the run's scene in level mode, or a boss war level's).
 	/// </summary>
 	public static class Scenes
 	{
@@ -18,9 +17,8 @@ namespace Launcher
 			Engine.RegisterScene(0, "Loader", BuildLoader);
 			Engine.RegisterScene(1, "Menu", BuildMenu);
 			Engine.RegisterScene(2, "Game", RunScene.Build);
-			Engine.RegisterScene(3, "LevelModel", null);
-			Engine.RegisterScene(4, "PlotMap", null);
-			Engine.RegisterScene(5, "Boss", BossScene.Build);
+			Engine.RegisterScene(3, "LevelModel", LevelScene.Build);
+			Engine.RegisterScene(4, "PlotMap", LevelScene.Build);
 		}
 
 		/// <summary>

@@ -6,24 +6,29 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The boss war (001_part, 003_part), from the boss scene's start with its host.</summary>
+	/// <summary>The boss war (001_part, 003_part), from a boss war level entered on the map.</summary>
 	public class BossTests
 	{
-		/// <summary>Scene 5, which the runner's stand-in starts; `returning` is a player who has had the
-		/// gift and the tutorial, `level` the level entered on the map.</summary>
-		static Session StartBoss(bool returning, int level = 0)
+		/// <summary>The boss war level entered on the map (7: two waves of monkeys, then the rock boss;
+		/// 17: the rock boss alone), which the runner's GameControl starts through its host;
+		/// `returning` is a player who has had the gift and the tutorial.</summary>
+		static Session StartBoss(bool returning, int level = 7)
 		{
-			Session game = Session.Start();
+			Session game = LevelRunTests.EnterLevel(level);
 			if (returning)
 			{
 				PlayerPrefs.SetInt("FirstBossGame", 1);
 				PlayerPrefs.SetInt("FirstHelp13", 1);
 			}
-			GameDataManager.setVal(G_DataType.ModelLevel, level);
 			// The monkeys' moves are random: each test sees the same ones, whatever the start drew.
 			Random.seed = 0;
-			game.Do("scene 5");
 			return game;
+		}
+
+		// Play has begun: the host called GameControl back, which started the run.
+		static bool Playing
+		{
+			get { return Master.GameState == GameState.Running; }
 		}
 
 		static void Tap(Session game, Vector3 world)
@@ -56,21 +61,21 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				AndroidStubs.PaymentJoy.MusicOn = false;
-				Session game = StartBoss(true, 2);
+				Session game = StartBoss(true, 17);
 				game.Do("wait 0.5");
-				Assert.Equal(2, NpcManager.instance.curNpcBathManagerObj.GetComponent<NpcBathManager>().curNum);
+				Assert.Equal(17, NpcManager.instance.curNpcBathManagerObj.GetComponent<NpcBathManager>().curNum);
 				Assert.Equal(SoundState.CLOSE, GameManager.instence.soundState);
 				Assert.True(GameObjectDiction.instance.isGameReady);
 				Assert.Equal(6, GameObjectDiction.instance.prefabPool.GetComponentsInChildren<NpcEnermy>(true).Length);
 				Assert.Equal(GameState.PREPARE, GameManager.gameState);
 				Assert.True(GameManager.instence.gameScene.activeSelf);
 				Assert.NotNull(AvatarPlayer.instance.curModel.GetComponentInChildren<ModelControlAvatar>());
-				Assert.Equal(0, BossHostStandIn.playerCreated);
+				Assert.False(Playing);
 
 				game.Do("wait 2");
 				Assert.Equal(GameState.START, GameManager.gameState);
 				Assert.False(GameManager.instence.gameScene.activeSelf);
-				Assert.Equal(1, BossHostStandIn.playerCreated);
+				Assert.True(Playing);
 				Assert.True(AvatarPlayer.instance.transform.position.z > 0);
 				Assert.Equal(0f, AvatarPlayer.instance.playSound.volume);
 			});
@@ -89,10 +94,10 @@ namespace Tests
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 				Assert.Equal("10", WeaponUI.instance.weaponButton[1].weaponCount.text);
 				Assert.True(NpcManager.instance.firstHelpPanel.activeSelf);
-				Assert.Equal(0, BossHostStandIn.playerCreated);
+				Assert.False(Playing);
 
 				game.Do("wait 5");
-				Assert.Equal(1, BossHostStandIn.playerCreated);
+				Assert.True(Playing);
 				Assert.Equal(1, PlayerPrefs.GetInt("FirstBossGame"));
 			});
 		}
@@ -163,7 +168,7 @@ namespace Tests
 		{
 			Isolated.Run(() =>
 			{
-				Session game = StartBoss(true, 2);
+				Session game = StartBoss(true, 17);
 				Assert.True(WaitFor(game, () => GameObject.Find("BossUI/QTE/QTEList1") != null, 10));
 				NpcEnermy boss = NpcManager.instance.curRockBoss.GetComponent<NpcEnermy>();
 				Assert.Equal(0.5f, Time.timeScale);

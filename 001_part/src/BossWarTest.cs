@@ -6,7 +6,8 @@ using UnityEngine;
 /// level the player entered (GameDataManager's ModelLevel: the wave table played) and the sound
 /// setting (the SDK's), and hands it to GameManager.Init. GameManager calls the callback when play
 /// begins and sends this object the game's messages (hurt, death, level complete, hide the
-/// loading screen).
+/// loading screen); the death and the level's completion end the boss war level with the health
+/// left (LevelModelManager).
 /// </summary>
 public class BossWarTest : MonoBehaviour
 {
@@ -56,6 +57,8 @@ public class BossWarTest : MonoBehaviour
     void onPlayerDeadth()
     {
         isPlayerDead = true;
+        if (LevelModelManager.Instance != null)
+            LevelModelManager.Instance.OnLevelFail();
     }
 
     void onLevelCompletePrev()
@@ -66,6 +69,8 @@ public class BossWarTest : MonoBehaviour
     void onLevelCompete()
     {
         isLevelComplete = true;
+        if (LevelModelManager.Instance != null)
+            LevelModelManager.Instance.Complete();
     }
 
     /// <summary>The runner keeps its loading panel up for a boss war until the game is ready.</summary>

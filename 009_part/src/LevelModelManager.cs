@@ -2,9 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// The level being played on a level scene: its id and kind (from ModelLevelManager's current
-/// level), its progress once its UI is up (the run's distance, time or coins, as its kind counts),
-/// shown on the level HUD (ModelLevelManager.UpdateGameUI). Reaching the level's target wins it
-/// (GameState.LevelComplete, the result panel); a death or a fall ends it with the points made.
+/// level), its progress once its UI is up (the run's distance or time, the coins of the round, the
+/// boss war's health left), shown on the level HUD (ModelLevelManager.UpdateGameUI). A level run is
+/// a challenge (play mode 3: the HUD shows and the result is saved) of an ordinary level (PZDZ: a
+/// won level ends in the card draw). Reaching the level's target
+/// wins it (GameState.LevelComplete, the result panel); in a level to catch an NPC, catching it wins
+/// with the time it took (its distance on the HUD meanwhile); a boss war ends by its host's messages
+/// (BossWarTest). Running out of a timed level's time or a fall ends it with the points made; a
+/// death offers the revive page first (PushUI, which reads the level from MODEL_LEVEL_VALUE).
 /// </summary>
 public class LevelModelManager : MonoBehaviour
 {
@@ -17,12 +22,15 @@ public class LevelModelManager : MonoBehaviour
 
 	public LevelType type = LevelType.RunDistance;
 	public int levelID = 1;
+	/// <summary>How near the runner to catch counts as caught.</summary>
+	public float catchDistance = 2f;
 	[HideInInspector]
 	public bool isLevelStart;
 	[HideInInspector]
 	public bool isComplete;
 
 	private float targetValue;
+	private int limitTime;
 	private float point;
 	private float startTime;
 
@@ -39,7 +47,11 @@ public class LevelModelManager : MonoBehaviour
 			levelID = message.levelID;
 			type = (LevelType)message.levelType;
 			targetValue = message.targetValue;
+			limitTime = message.completeType == 1 ? message.limitTime : 0;
 		}
+		GameDataManager.setVal(G_DataType.MODEL_LEVEL_VALUE, levelID);
+		GameDataManager.setVal(G_DataType.Level_CurrentModelLevelGameType, 3);
+		GameDataManager.setVal(G_DataType.CUR_MODELLEVELTYPE, (int)EModelLevelType.PZDZ);
 		isLevelStart = false;
 		isComplete = false;
 		point = 0f;
@@ -50,6 +62,8 @@ public class LevelModelManager : MonoBehaviour
 		isLevelStart = true;
 		startTime = DynamicData.RunTime;
 		point = 0f;
+		if (type == LevelType.CatchNPC && CharacterManager.Instance != null)
+			CharacterManager.Instance.characterStartRun();
 		if (ModelLevelManager.instance != null)
 			ModelLevelManager.instance.UpdateGameUI(point);
 	}
@@ -59,9 +73,17 @@ public class LevelModelManager : MonoBehaviour
 		if (!isLevelStart || isComplete || Master.GameState != GameState.Running)
 			return;
 		point = CurrentPoint();
+		if (type == LevelType.CatchNPC && Caught())
+		{
+			point = DynamicData.RunTime - startTime;
+			Complete();
+			return;
+		}
 		if (ModelLevelManager.instance != null)
 			ModelLevelManager.instance.UpdateGameUI(point);
-		if (targetValue > 0f && point >= targetValue)
+		if (limitTime > 0 && DynamicData.RunTime >= limitTime)
+			OnLevelFail();
+		else if (type != LevelType.CatchNPC && type != LevelType.BossWar && targetValue > 0f && point >= targetValue)
 			Complete();
 	}
 
@@ -73,12 +95,28 @@ public class LevelModelManager : MonoBehaviour
 				return DynamicData.RunTime - startTime;
 			case LevelType.GetCoin:
 				return GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND);
+			case LevelType.CatchNPC:
+				return 0f;
+			case LevelType.BossWar:
+				return BossWarTest.instance != null ? BossWarTest.instance.playerHealth : 0f;
 			default:
 				return DynamicData.RunDistance;
 		}
 	}
 
-	private void Complete()
+	/// <summary>The runner to catch (the scene's first NPC) shown with its distance on the HUD; true once the player is on it.</summary>
+	private bool Caught()
+	{
+		if (CharacterManager.Instance == null || CharacterManager.Instance.npcs.Length == 0 || PlayerControl.Instance == null)
+			return false;
+		Vector3 target = CharacterManager.Instance.npcs[0].trans.position;
+		float distance = Vector3.Distance(target, PlayerControl.Instance.trans.position);
+		LTUIInterface.instance.SetEnemyPosition(target, (int)distance);
+		return distance <= catchDistance;
+	}
+
+	/// <summary>The level's goal is reached: it ends with the points made (the result panel).</summary>
+	public void Complete()
 	{
 		isComplete = true;
 		Master.GameState = GameState.LevelComplete;
@@ -86,24 +124,30 @@ public class LevelModelManager : MonoBehaviour
 			ModelLevelManager.instance.GameFinish(point);
 	}
 
-	/// <summary>Fell off the road: the level ends with the points made.</summary>
+	/// <summary>Fell off the road, the time ran out or the boss war is lost: the level ends with the points made.</summary>
 	public void OnLevelFail()
 	{
 		Master.GameState = GameState.Pause;
 		End();
 	}
 
-	/// <summary>Died with no revival left: the level ends with the points made.</summary>
+	/// <summary>
+	/// Died with no revival left: the revive page, as in an endless run; the level's points are
+	/// kept for a refusal, which ends the level as failed (PushUI).
+	/// </summary>
 	public void OnPlayerDie()
 	{
+		point = CurrentPoint();
 		if (ModelLevelManager.instance != null && UI_ModelLevelGamePanel.instance != null)
 			ModelLevelManager.instance.GameDead(point);
-		End();
+		GameDataManager.setVal(G_DataType.ModelLevelPoint, (int)point);
+		PushUI.Show(PushPageType.Resurrect, PushType.OpenPanel, -1);
 	}
 
 	private void End()
 	{
 		isLevelStart = false;
+		point = CurrentPoint();
 		if (ModelLevelManager.instance != null && UI_ModelLevelGamePanel.instance != null)
 			ModelLevelManager.instance.GameTimeOver(point);
 	}

@@ -5,13 +5,15 @@
 /// of the same values show: 55 = EndlessRun (the endless calls / red-envelope amount, read with
 /// sub-key 0 there as UI_ModelLevelResultPanel reads EndlessRun), 105 = MODEL_LEVEL_VALUE (MainUI
 /// sets it to -999 when endless mode starts; PushUI takes a value &gt;= 0 as a model level) and
-/// 125 = ENDLESS_GAME (the endless type, as PauseUI reads it). 98, also read by number there, has
-/// no name. The other members start at 200, clear of every number the code casts.
+/// 125 = ENDLESS_GAME (the endless type, as PauseUI reads it); 98 = ModelLevelPoint, the level's
+/// points when its player died (which a refused revival ends the level with). The other members
+/// start at 200, clear of every number the code casts.
 /// </para>
 /// </summary>
 public enum G_DataType
 {
 	EndlessRun = 55,
+	ModelLevelPoint = 98,
 	MODEL_LEVEL_VALUE = 105,
 	ENDLESS_GAME = 125,
 
