@@ -27,7 +27,7 @@ namespace Tests
 		/// <summary>Runs until the level ends (at most that long).</summary>
 		internal static void RunLevel(Session game, float seconds)
 		{
-			for (float t = 0; t < seconds && LevelModelManager.Instance.isLevelStart && !LevelModelManager.Instance.isComplete; t += 0.5f)
+			for (float t = 0; t < seconds && (Master.GameState == GameState.Start || Master.GameState == GameState.Running); t += 0.5f)
 				game.Do("wait 0.5");
 		}
 
@@ -73,6 +73,126 @@ namespace Tests
 				Assert.NotNull(Find("MainPanel"));
 				game.Do("click UI Root/MainPanel/btnStartGame");
 				Assert.NotNull(Find("LevelMap1"));
+				Assert.Empty(Exceptions);
+			});
+		}
+	
+		static void Skip(Session game)
+		{
+			game.Do("wait 0.5");
+			game.Do("click UI Root/SkipCGPanel/SkipButton");
+		}
+
+		[Fact]
+		public void The_runner_to_catch_runs_ahead_at_its_distance_and_caught_in_time_wins_three_stars()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(5);
+				Skip(game);
+				game.Do("wait 2");
+				NPCControl runner = CharacterManager.Instance.npcs[0];
+				float gap = runner.trans.position.z - PlayerControl.Instance.trans.position.z;
+				Assert.InRange(gap, 10, 60);
+				Assert.InRange(int.Parse(Text("BearGameRunPanel/enenyDistance").TrimEnd('米')), gap - 2, gap + 1);
+				Assert.Null(Find("ModelLevelGamePanel/mTopProgress/rlTopInfo"));
+				Assert.NotNull(Find("ModelLevelGamePanel/mProgress/rlTime"));
+				RunLevel(game, 30);
+				Assert.Equal(GameState.LevelComplete, Master.GameState);
+				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(5));
+				Assert.NotNull(Find("ModelLevelResultPanel"));
+				Assert.Empty(Exceptions);
+			});
+		}
+
+		[Fact]
+		public void The_prop_race_shows_its_racers_then_runs_them_beside_the_player_taking_buff_props_to_its_distance()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(6);
+				game.Do("wait 2");
+				Assert.Equal(GameState.Start, Master.GameState);
+				game.Do("wait 4");
+				Assert.Equal(GameState.Running, Master.GameState);
+				NPCControl[] racers = CharacterManager.Instance.npcs;
+				RunLevel(game, 50);
+				Assert.Equal(GameState.LevelComplete, Master.GameState);
+				Assert.True(racers[0].trans.position.z > 800 && racers[1].trans.position.z > 800);
+				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(6));
+				Assert.Empty(Exceptions);
+			});
+		}
+
+		[Fact]
+		public void A_time_level_held_to_its_time_offers_its_item_unpaid_before_the_result()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(4);
+				Skip(game);
+				game.Do("wait 5");
+				Assert.Equal("倒计时", Text("ModelLevelGamePanel/mProgress/rlTime/labTimeType"));
+				RunLevel(game, 70);
+				Assert.Equal(60, (int)ModelLevelManager.instance.getPoint());
+				Assert.Equal(GameState.Pause, Master.GameState);
+				Assert.Null(Find("ModelLevelResultPanel"));
+				game.Do("click UI Root/UIGameBuy/BuyButton");
+				game.Do("wait 0.5");
+				Assert.Equal(new[] { "5" }, AndroidStubs.PaymentJoy.Charges);
+				Assert.Equal(0, ItemManager.instance.GetItem(931).Count);
+				game.Do("click UI Root/UIGameBuy/CloseButton");
+				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(4));
+				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				Assert.Empty(Exceptions);
+			});
+		}
+
+		[Fact]
+		public void A_timed_distance_level_ends_at_its_time_limit_with_the_stars_of_its_distance()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(11);
+				Skip(game);
+				RunLevel(game, 100);
+				Assert.Equal(GameState.Pause, Master.GameState);
+				Assert.InRange(DynamicData.RunDistance, 1200, 1800);
+				Assert.Equal(2, ModelLevelCompleteManager.instance.GetStarNum(11));
+				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				Assert.Empty(Exceptions);
+			});
+		}
+
+		[Fact]
+		public void A_timed_level_run_out_ends_in_the_failure_result_whose_retry_goes_back_by_the_map()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(5);
+				Skip(game);
+				game.Do("swipe right");
+				NPCControl runner = CharacterManager.Instance.npcs[0];
+				for (int i = 0; i < 100 && PlayerControl.Instance.trans.position.z < runner.trans.position.z + 10; i++)
+					game.Do("wait 0.5");
+				game.Do("swipe left");
+				RunLevel(game, 100);
+				Assert.Equal(GameState.Pause, Master.GameState);
+				Assert.InRange(DynamicData.RunTime, 90, 91);
+				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				Assert.Equal("再来一次", Text("ModelLevelResultPanel/m_labelButton"));
+				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(5));
+				Assert.Equal(4, ItemManager.instance.GetItem(ItemID.CUR_OPEN_LEVEL_ID).Count);
+
+				game.Do("send UI Root/ModelLevelResultPanel OnClose");
+				game.Do("wait 1");
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				game.Do("send UI Root/LevelMap1/items4 Execute");
+				game.Do("send UI Root/ModelLevelShowPanel clickEnterGameButton");
+				game.Do("send UI Root/PrivilegePanel onClickStartGame");
+				Assert.Equal(3, Engine.CurrentScene);
+				Assert.Equal(LevelType.CatchNPC, LevelModelManager.Instance.type);
+				Assert.Equal(24, ItemManager.instance.GetItem(ItemID.PHYSICAL).Count);
 				Assert.Empty(Exceptions);
 			});
 		}
