@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The boss war (001_part, 003_part), from a boss war level entered on the map.</summary>
+	/// <summary>The boss war (001_part, 003_part), from a boss war level entered on the map, to the level's result.</summary>
 	public class BossTests
 	{
 		/// <summary>The boss war level entered on the map (7: two waves of monkeys, then the rock boss;
@@ -146,6 +146,9 @@ namespace Tests
 				Assert.Equal(0, AvatarPlayer.instance.curAtt.health);
 				Assert.True(BossWarTest.instance.isPlayerDead);
 				Assert.Equal(GameState.END, GameManager.gameState);
+				// The death ends the boss war level as failed.
+				Assert.Equal("result_lose", LevelTests.Find("ModelLevelResultPanel/winOrLoseLabel").GetComponent<UISprite>().spriteName);
+				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(7));
 
 				GameManager.instence.PlayerFuHuo(100);
 				game.Do("wait 0.5");
@@ -257,6 +260,10 @@ namespace Tests
 				Assert.True(BossWarTest.instance.isLastBossDead);
 				Assert.True(BossWarTest.instance.isLevelComplete);
 				Assert.Equal(GameState.PAUSE, GameManager.gameState);
+				// The level is won with the stars of the health left (30, 60, 90).
+				int health = BossWarTest.instance.playerHealth;
+				Assert.Equal(health >= 90 ? 3 : health >= 60 ? 2 : 1, ModelLevelCompleteManager.instance.GetStarNum(7));
+				Assert.Equal("result_win", LevelTests.Find("ModelLevelResultPanel/winOrLoseLabel").GetComponent<UISprite>().spriteName);
 			});
 		}
 
