@@ -8,11 +8,11 @@ namespace Launcher
 	/// mode, the level's driver (LevelModelManager) and, under the ground manager, each level's map
 	/// list (the child "Level&lt;id&gt;", GroundManager.InitLevelModel): the coin road with the prop
 	/// race's buff props (Resources/Roads/Scene1/Road3), then the obstacle road; and its reward
-	/// activity (RewardItem: the red envelopes of the red envelope race). The racers' manager
-	/// (CharacterManager) holds, in a level to catch an NPC, the runner to catch, ahead on the middle
-	/// lane; in a prop race its racers. A boss war level holds the boss game's objects
-	/// (Launcher/BossScene.cs) and the run's managers without a player or an intro: GameControl starts
-	/// the war through BossWarTest.
+	/// activity (RewardItem: the red envelopes of the red envelope race, one every 100 to 200 m). The
+	/// racers' manager (CharacterManager) holds, in a level to catch an NPC, the runner to catch,
+	/// ahead on the middle lane; in a prop race its racers. A boss war level holds the boss game's
+	/// objects (Launcher/BossScene.cs) and the run's managers without a player or an intro:
+	/// GameControl starts the war through BossWarTest.
 	/// </summary>
 	static class LevelScene
 	{
@@ -43,7 +43,9 @@ namespace Launcher
 				GameObject list = new GameObject("Level" + id);
 				list.transform.parent = game.transform;
 				list.AddComponent<MapRandom>().mapConfigs = new[] { Map(3), Map(1) };
-				list.AddComponent<RewardItem>();
+				RewardItem redEnvelopes = list.AddComponent<RewardItem>();
+				redEnvelopes.minDistance = 100;
+				redEnvelopes.maxDistance = 200;
 			}
 			if (level.levelType == (int)LevelType.BossWar)
 				return;

@@ -59,6 +59,9 @@ namespace Launcher
 			g.AddComponent<PowerupManager>();
 			g.AddComponent<TutorialManager>();
 			g.AddComponent<CharacterEventReceiver>();
+			// The calls race's phone fares on the road (GroundManager's activity 1), one every 100 m.
+			TelephoneFare fares = g.AddComponent<TelephoneFare>();
+			fares.minDistance = fares.maxDistance = 100;
 
 			// ---- the camera ----
 			Camera camera = Add<Camera>("Main Camera", r);

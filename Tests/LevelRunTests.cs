@@ -196,5 +196,112 @@ namespace Tests
 				Assert.Empty(Exceptions);
 			});
 		}
+	
+		static int Amount
+		{
+			get { return GameDataManager.getVali(G_DataType.EndlessRun, 0); }
+		}
+
+		/// <summary>Runs until the player dies (the revive page up).</summary>
+		static void RunToDeath(Session game)
+		{
+			RunLevel(game, 60);
+			game.Do("wait 2");
+		}
+
+		[Fact]
+		public void The_calls_race_counts_its_phone_fares_revives_free_twice_with_a_bonus_then_unpaid_and_ends_in_the_game_over_with_its_calls()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = Boot();
+				game.Do("click UI Root/SelectModelUI/btnEndless");
+				game.Do("click UI Root/ExcitingEventsUI/CallsButton");
+				game.Do("click UI Root/UICalls/StartButton");
+				Assert.Equal(2, Engine.CurrentScene);
+				Skip(game);
+				game.Do("wait 2");
+				Assert.True(Find("BearGameRunPanel/m_sliderCalls").activeSelf);
+				Assert.Equal("话费:0元", Text("BearGameRunPanel/m_labelEndless"));
+				const string page = "PushPanelV3/";
+				for (int revive = 0; revive < 2; revive++)
+				{
+					RunToDeath(game);
+					int amount = Amount;
+					Assert.Equal("当前累计话费：", Text(page + "m_labeltitleInfo"));
+					Assert.Equal(amount + "元", Text(page + "m_labeltitleNumber"));
+					Assert.Equal(amount + "/100", Text(page + "m_labelProgress"));
+					Assert.Equal("剩余次数：" + (5 - revive) + "次", Text(page + "m_labelResurrection"));
+					Assert.Equal("继续抢", Text(page + "btnBuy/rlNormal/labNormal"));
+					int bonus = int.Parse(Text(page + "m_labelNextMoney"));
+					game.Do("click UI Root/PushPanelV3/btnBuy");
+					game.Do("wait 1.5");
+					Assert.Equal(GameState.Running, Master.GameState);
+					Assert.Equal(amount + bonus, Amount);
+					Assert.Equal("话费:" + Amount + "元", Text("BearGameRunPanel/m_labelEndless"));
+				}
+				// Each run between the deaths picked up a phone fare (one every 100 m).
+				int revived = Amount;
+				RunToDeath(game);
+				Assert.True(Amount > revived);
+				Assert.Equal("立即复活", Text(page + "btnBuy/rlNormal/labNormal"));
+				game.Do("click UI Root/PushPanelV3/btnBuy");
+				Assert.Equal(new[] { "5" }, AndroidStubs.PaymentJoy.Charges);
+				Assert.Equal(GameState.Pause, Master.GameState);
+				int calls = Amount;
+				game.Do("click UI Root/PushPanelV3/m_buttonClose");
+				game.Do("wait 0.5");
+				Assert.Equal(calls + "/100", Text("GameOverPanel/m_labelCalls"));
+				Assert.Empty(Exceptions);
+			});
+		}
+
+		[Fact]
+		public void The_red_envelope_race_from_the_all_stars_counts_its_envelopes_and_ranks_and_a_death_counts_down_to_the_levels_failure_with_them()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = Boot();
+				game.Do("click UI Root/SelectModelUI/btnEndless");
+				game.Do("click UI Root/ExcitingEventsUI/AllStarButton");
+				game.Do("click UI Root/AllStarUI/StartButton");
+				Assert.Equal(3, Engine.CurrentScene);
+				Assert.Equal(LevelType.BuffPropMatch, LevelModelManager.Instance.type);
+				game.Do("wait 6");
+				Assert.True(Find("BearGameRunPanel/m_objectRedPaper").activeSelf);
+				Assert.Equal("红包:0元", Text("BearGameRunPanel/m_labelEndless"));
+				// The red envelope lies in a buff prop's place on a side lane: the player goes for it past the rocks.
+				BaseBuffProp envelope = null;
+				for (int i = 0; i < 60 && (envelope == null || PlayerControl.Instance.trans.position.z < 400); i++)
+				{
+					game.Do("wait 0.5");
+					foreach (BaseBuffProp prop in Object.FindObjectsOfType<BaseBuffProp>())
+						if (prop.isReward)
+							envelope = prop;
+				}
+				game.Do(envelope.transform.position.x < 0 ? "swipe left" : "swipe right");
+				for (int i = 0; i < 20 && Amount == 0; i++)
+					game.Do("wait 0.5");
+				int amount = Amount;
+				Assert.True(amount > 0);
+				game.Do("wait 1.5");
+				Assert.Equal("红包:" + amount + "元", Text("BearGameRunPanel/m_labelEndless"));
+				Assert.Equal(amount + "元", Text("BearGameRunPanel/m_listRank3/labelMoney"));
+
+				// Its lane's rock kills: the endless revive page counts down, then the level is lost with the envelopes.
+				RunToDeath(game);
+				const string page = "PushPanelV3/";
+				Assert.Equal("当前累计红包：", Text(page + "m_labeltitleInfo"));
+				Assert.Equal(amount + "元", Text(page + "m_labeltitleNumber"));
+				Assert.EndsWith("秒", Text(page + "m_labelRedPaperDecrease"));
+				Assert.False(Find(page + "m_buttonClose") != null);
+				game.Do("wait 11");
+				Assert.Null(Find("PushPanelV3"));
+				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				Assert.True(Find("ModelLevelResultPanel/m_objectRed").activeSelf);
+				Assert.Equal(amount, ItemManager.instance.GetItem(2008).Count);
+				Assert.Empty(Exceptions);
+			});
+		}
 	}
 }

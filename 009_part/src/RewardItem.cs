@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The reward activity of a level (GroundManager's activity 2): every minDistance .. maxDistance
 /// metres one of an obstacle group's buff props is a reward of minMoney .. maxMoney red envelope,
-/// added to the run's amount (EndlessRun) when picked up.
+/// added to the run's amount (the race's amount, on the HUD) when picked up.
 /// </summary>
 public class RewardItem : MonoBehaviour
 {
@@ -37,6 +37,7 @@ public class RewardItem : MonoBehaviour
 
 	public void Collect(int money)
 	{
-		GameDataManager.addVal(G_DataType.EndlessRun, 0, money);
+		GameRunUI.instance.addCallsNumber(money);
+		GameRunUI.instance.showEndlessTargetRed(money);
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The phone fare activity (GroundManager's activity 1): every minDistance .. maxDistance metres a
 /// pickup group carries a phone fare of minMoney .. maxMoney; the fares picked up add to the run's
-/// calls (JumpCallsNumber).
+/// calls (the race's amount, on the HUD).
 /// </summary>
 public class TelephoneFare : MonoBehaviour
 {
@@ -38,6 +38,7 @@ public class TelephoneFare : MonoBehaviour
 
 	public void Collect(int money)
 	{
-		GameDataManager.addVal(G_DataType.JumpCallsNumber, money);
+		GameRunUI.instance.addCallsNumber(money);
+		GameRunUI.instance.showEndlessTargetCalls(money);
 	}
 }

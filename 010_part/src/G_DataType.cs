@@ -9,6 +9,15 @@
 /// points when its player died (which a refused revival ends the level with). The other members
 /// start at 200, clear of every number the code casts.
 /// </para>
+/// <para>
+/// One value read under several names shares one member: the endless type (-1 a plain run, 0 the
+/// world tour's countries, 1 the calls race, 2 the red envelope race, as GameLevelType and
+/// EndlessType number them) is also the HUD's GAME_MODEL, the game over's CurEndlessType, the level
+/// result's EndlessSelectedType, the events screen's choice (ExcitingEventsUI_ModeIndex, which
+/// starts a race) and the road's activity (ActivityType: the countries' invitation, the phone fares,
+/// the red envelopes); the race's amount (EndlessRun) is also the HUD's counts (STATISTICS, each
+/// slot) and the game over's JumpCallsNumber.
+/// </para>
 /// </summary>
 public enum G_DataType
 {
@@ -16,11 +25,13 @@ public enum G_DataType
 	ModelLevelPoint = 98,
 	MODEL_LEVEL_VALUE = 105,
 	ENDLESS_GAME = 125,
+	GAME_MODEL = ENDLESS_GAME,
+	CurEndlessType = ENDLESS_GAME,
 
 	ACCESSORIES_ADV = 200,
 	ACTIVITY_PICK,
 	ALREADY_RED_BOOM,
-	ActivityType,
+	ActivityType = ENDLESS_GAME,
 	Ads_PropCheap_Amount,
 	BLOOD,
 	COLLECTION,
@@ -29,14 +40,12 @@ public enum G_DataType
 	CUR_COMPLETE_LEVEL,
 	CUR_MODELLEVELTYPE,
 	CanUseEquip,
-	CurEndlessType,
 	CurModelLevel,
 	Disposable,
 	EQUIP,
-	EndlessSelectedType,
-	ExcitingEventsUI_ModeIndex,
+	EndlessSelectedType = ENDLESS_GAME,
+	ExcitingEventsUI_ModeIndex = ENDLESS_GAME,
 	FLAGS_ID,
-	GAME_MODEL,
 	GAME_START_FROM,
 	GDT_GOLD,
 	G_ENCRYPT_COINS_ROUND,
@@ -53,7 +62,7 @@ public enum G_DataType
 	I_RiderId,
 	JINBI,
 	JUST_SHOW_MAP,
-	JumpCallsNumber,
+	JumpCallsNumber = EndlessRun,
 	LAST_LEVEL_TYPE,
 	LEVEL,
 	LOGINING_TEST,
@@ -83,7 +92,7 @@ public enum G_DataType
 	SELEC_COUNTRY,
 	SHIP,
 	SHOW_TENCENT_BTN,
-	STATISTICS,
+	STATISTICS = EndlessRun,
 	STOCK_PILE,
 	ST_SELECT_ROLE,
 	SingleJumpPlatForm,

@@ -9,7 +9,8 @@ using UnityEngine;
 /// (PickUpType, GlobalConfigID...), which are kept apart from the G_DataType ones.
 /// <para>
 /// A value never set reads as its plain default: 0 ("" for text), except ROLE 100 (the first
-/// role), RIDER and PET -1 (none) and MODEL_LEVEL_VALUE -999 (not in a model level). So
+/// role), RIDER and PET -1 (none), MODEL_LEVEL_VALUE -999 (not in a model level) and ENDLESS_GAME
+/// -1 (GameLevelType.NO_ENDLESS, a plain run). So
 /// PAY_CONFIRM reads 0, which asks for no second confirmation.
 /// </para>
 /// <para>
@@ -58,14 +59,15 @@ public static class GameDataManager
 		{ G_DataType.RIDER, -1 },
 		{ G_DataType.PET, -1 },
 		{ G_DataType.MODEL_LEVEL_VALUE, -999 },
+		{ G_DataType.ENDLESS_GAME, (int)GameLevelType.NO_ENDLESS },
 	};
 
-	/// <summary>The counters of one run, cleared by ResetInGame.</summary>
+	/// <summary>The counters of one run (with an endless race's amount), cleared by ResetInGame.</summary>
 	static readonly G_DataType[] runCounters =
 	{
 		G_DataType.CURRENT_COINS, G_DataType.COLLECTION_COIN, G_DataType.G_ENCRYPT_COINS_ROUND,
 		G_DataType.ACTIVITY_PICK, G_DataType.PLAYER_RESURRECTION, G_DataType.G_resurrection_times,
-		G_DataType.JINBI, G_DataType.MONEY, G_DataType.COLLECTION,
+		G_DataType.JINBI, G_DataType.MONEY, G_DataType.COLLECTION, G_DataType.EndlessRun,
 	};
 
 	static Dictionary<Key, string> values;

@@ -318,14 +318,16 @@ public class PushUI : MonoBehaviour {
 
     /// <summary>
     /// Counts m_resurretTime down once per second and closes the page at zero. From 10 the label
-    /// shows 10秒 at once and 9秒 after one second, and OnClose runs after ten seconds. Disabling the
-    /// object stops it before it can close.
+    /// shows 10秒 at once and 9秒 after one second, and OnClose runs after ten seconds. The seconds
+    /// are real ones, since the page has paused the game. Disabling the object stops it before it
+    /// can close.
     /// </summary>
     IEnumerator countdown()
     {
         while (m_resurretTime > 0)
         {
-            yield return new WaitForSeconds(1.0f);
+            for (float end = Time.realtimeSinceStartup + 1.0f; Time.realtimeSinceStartup < end; )
+                yield return null;
             m_resurretTime--;
             refreshRedPaperCountDown();
         }
