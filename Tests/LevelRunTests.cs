@@ -303,5 +303,34 @@ namespace Tests
 				Assert.Empty(Exceptions);
 			});
 		}
+	
+		[Fact]
+		public void A_death_in_a_level_offers_the_revive_page_a_revive_runs_on_and_a_refusal_loses_the_level()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(3);
+				Skip(game);
+				// Onto the left lane past its buff prop, into the obstacle road's rock.
+				for (int i = 0; i < 30 && PlayerControl.Instance.trans.position.z < 250; i++)
+					game.Do("wait 0.5");
+				game.Do("swipe left");
+				RunToDeath(game);
+				Assert.Equal("继续比赛", Text("PushPanel/btnContinue/rlNormal/labNormal"));
+				Assert.Equal(GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND), GameDataManager.getVali(G_DataType.ModelLevelPoint));
+				game.Do("click UI Root/PushPanel/btnContinue");
+				game.Do("wait 1");
+				Assert.Equal(GameState.Running, Master.GameState);
+				Assert.Null(Find("PushPanel"));
+				Assert.False(LevelModelManager.Instance.isComplete);
+
+				RunToDeath(game);
+				game.Do("click UI Root/PushPanel/rlClose");
+				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				Assert.Equal("再来一次", Text("ModelLevelResultPanel/m_labelButton"));
+				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(3));
+				Assert.Empty(Exceptions);
+			});
+		}
 	}
 }
