@@ -332,5 +332,41 @@ namespace Tests
 				Assert.Empty(Exceptions);
 			});
 		}
+	
+		static int Owned()
+		{
+			int owned = 0;
+			foreach (string tag in new[] { "role", "rider", "pet", "skin", "equipment" })
+				foreach (Item item in ItemManager.instance.getItemsByTag(tag))
+					owned += item.Count;
+			return owned;
+		}
+
+		[Fact]
+		public void After_an_endless_run_the_game_over_leads_to_the_push_offer_which_unpaid_grants_nothing_and_closes_to_the_menu()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = Boot();
+				game.Do("click UI Root/SelectModelUI/btnAdvance");
+				game.Do("send UI Root/LevelMap1 EnterEndless");
+				Skip(game);
+				RunToDeath(game);
+				game.Do("click UI Root/PushPanel/rlClose");
+				game.Do("wait 1");
+				game.Do("click UI Root/GameOverPanel/CloseButton");
+				game.Do("wait 1");
+				Assert.StartsWith("获得", Text("PushPanel/labMessage"));
+				int owned = Owned();
+				game.Do("click UI Root/PushPanel/btnBuy");
+				game.Do("wait 1");
+				Assert.Single(AndroidStubs.PaymentJoy.Charges);
+				Assert.Equal(owned, Owned());
+				game.Do("click UI Root/PushPanel/rlClose");
+				game.Do("wait 1");
+				Assert.Equal(1, Engine.CurrentScene);
+				Assert.Empty(Exceptions);
+			});
+		}
 	}
 }

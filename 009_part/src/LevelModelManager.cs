@@ -9,7 +9,7 @@ using UnityEngine;
 /// wins it (GameState.LevelComplete, the result panel); in a level to catch an NPC, catching it wins
 /// with the time it took (its distance on the HUD meanwhile); a boss war ends by its host's messages
 /// (BossWarTest). Running out of a timed level's time or a fall ends it with the points made; a
-/// death offers the revive page first (PushUI, which reads the level from MODEL_LEVEL_VALUE).
+/// death offers the revive page first (PushUI).
 /// </summary>
 public class LevelModelManager : MonoBehaviour
 {
@@ -49,7 +49,6 @@ public class LevelModelManager : MonoBehaviour
 			targetValue = message.targetValue;
 			limitTime = message.completeType == 1 ? message.limitTime : 0;
 		}
-		GameDataManager.setVal(G_DataType.MODEL_LEVEL_VALUE, levelID);
 		GameDataManager.setVal(G_DataType.Level_CurrentModelLevelGameType, 3);
 		GameDataManager.setVal(G_DataType.CUR_MODELLEVELTYPE, (int)EModelLevelType.PZDZ);
 		isLevelStart = false;

@@ -16,7 +16,10 @@
 /// result's EndlessSelectedType, the events screen's choice (ExcitingEventsUI_ModeIndex, which
 /// starts a race) and the road's activity (ActivityType: the countries' invitation, the phone fares,
 /// the red envelopes); the race's amount (EndlessRun) is also the HUD's counts (STATISTICS, each
-/// slot) and the game over's JumpCallsNumber.
+/// slot) and the game over's JumpCallsNumber; the endless scene's level (G_level, -1 in the endless
+/// run) is the game over's GameLevelPassCount; the model level played (MODEL_LEVEL_VALUE, -999 from
+/// the menu on) is the one entered on the map (ModelLevel) or raced among the all-stars
+/// (CurModelLevel).
 /// </para>
 /// </summary>
 public enum G_DataType
@@ -24,6 +27,8 @@ public enum G_DataType
 	EndlessRun = 55,
 	ModelLevelPoint = 98,
 	MODEL_LEVEL_VALUE = 105,
+	ModelLevel = MODEL_LEVEL_VALUE,
+	CurModelLevel = MODEL_LEVEL_VALUE,
 	ENDLESS_GAME = 125,
 	GAME_MODEL = ENDLESS_GAME,
 	CurEndlessType = ENDLESS_GAME,
@@ -40,7 +45,6 @@ public enum G_DataType
 	CUR_COMPLETE_LEVEL,
 	CUR_MODELLEVELTYPE,
 	CanUseEquip,
-	CurModelLevel,
 	Disposable,
 	EQUIP,
 	EndlessSelectedType = ENDLESS_GAME,
@@ -53,8 +57,8 @@ public enum G_DataType
 	G_GOLD_SHIELD_NUM,
 	G_Game_Model,
 	G_level,
+	GameLevelPassCount = G_level,
 	G_resurrection_times,
-	GameLevelPassCount,
 	GameOverRewardCards,
 	IS_BASE_IOS_GOLD,
 	I_GuideIndex,
@@ -73,7 +77,6 @@ public enum G_DataType
 	MONEY,
 	Map,
 	MapType,
-	ModelLevel,
 	ModelLevelDataPurchased,
 	ModelViewType,
 	ORIGINAL_ROLE_LEVEL,
