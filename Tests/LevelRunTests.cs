@@ -33,6 +33,24 @@ namespace Tests
 
 		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
 
+		/// <summary>A won level's card draw (a card, its reward collected), then the result closed to the menu, whose start opens the map.</summary>
+		static void DrawACardAndBackToTheMap(Session game)
+		{
+			game.Do("wait 1.5");
+			game.Do("click UI Root/CardUI/mBtnStartGuidStep");
+			game.Do("send UI Root/CardUI/cards0 OnClickCard");
+			game.Do("wait 1");
+			game.Do("send UI Root/LevelOverRewardUI OnCollect");
+			game.Do("wait 2");
+			game.Do("send UI Root/CardUI OnClose");
+			Assert.Null(Find("CardUI"));
+			game.Do("wait 3");
+			game.Do("send UI Root/ModelLevelResultPanel OnClose");
+			game.Do("wait 1");
+			Assert.Equal(1, Engine.CurrentScene);
+			game.Do("click UI Root/MainPanel/btnStartGame");
+		}
+
 		[Fact]
 		public void A_level_from_the_map_spends_stamina_runs_its_kind_with_its_goal_on_the_HUD_and_ends_in_its_stars_the_cards_and_the_menu()
 		{
@@ -58,20 +76,7 @@ namespace Tests
 				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(3));
 				Assert.Equal(3, ItemManager.instance.GetItem(ItemID.CUR_OPEN_LEVEL_ID).Count);
 
-				game.Do("wait 1.5");
-				game.Do("click UI Root/CardUI/mBtnStartGuidStep");
-				game.Do("send UI Root/CardUI/cards0 OnClickCard");
-				game.Do("wait 1");
-				game.Do("send UI Root/LevelOverRewardUI OnCollect");
-				game.Do("wait 2");
-				game.Do("send UI Root/CardUI OnClose");
-				Assert.Null(Find("CardUI"));
-				game.Do("wait 3");
-				game.Do("send UI Root/ModelLevelResultPanel OnClose");
-				game.Do("wait 1");
-				Assert.Equal(1, Engine.CurrentScene);
-				Assert.NotNull(Find("MainPanel"));
-				game.Do("click UI Root/MainPanel/btnStartGame");
+				DrawACardAndBackToTheMap(game);
 				Assert.NotNull(Find("LevelMap1"));
 				Assert.Empty(Exceptions);
 			});
@@ -365,6 +370,34 @@ namespace Tests
 				game.Do("click UI Root/PushPanel/rlClose");
 				game.Do("wait 1");
 				Assert.Equal(1, Engine.CurrentScene);
+				Assert.Empty(Exceptions);
+			});
+		}
+	
+		[Fact]
+		public void A_won_level_feeds_the_maps_task_card_and_the_map_drops_its_box_on_the_way_back()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(3);
+				// The server's switch that lets boxes drop.
+				ServerData.Dynamicparams["showDropBox"] = "1";
+				Skip(game);
+				RunLevel(game, 40);
+				DrawACardAndBackToTheMap(game);
+				game.Do("wait 1");
+				Assert.NotNull(Find("LevelMap1/m_objectTaskCards(Clone)"));
+				game.Do("send UI Root/LevelMap1 onClickTaskCards");
+				Assert.Equal("收集300金币==30", Text("TaskCardsUI/m_objectTaskItems0/Labeltask"));
+				game.Do("send UI Root/TaskCardsUI onClickClose");
+				game.Do("wait 1");
+
+				Assert.NotNull(Find("LevelMap1/box"));
+				game.Do("send UI Root/LevelMap1 OpenBox");
+				int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
+				int found = int.Parse(Text("DropBoxUI/labSingleNum").Substring(1));
+				game.Do("send UI Root/DropBoxUI GetReward");
+				Assert.Equal(coins + found, ItemManager.instance.GetItem(ItemID.Coin).Count);
 				Assert.Empty(Exceptions);
 			});
 		}
