@@ -149,6 +149,7 @@ namespace Tests
 				// The death ends the boss war level as failed.
 				Assert.Equal("result_lose", LevelTests.Find("ModelLevelResultPanel/winOrLoseLabel").GetComponent<UISprite>().spriteName);
 				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(7));
+				Assert.Empty(LevelTests.Exceptions);
 
 				GameManager.instence.PlayerFuHuo(100);
 				game.Do("wait 0.5");
@@ -264,6 +265,7 @@ namespace Tests
 				int health = BossWarTest.instance.playerHealth;
 				Assert.Equal(health >= 90 ? 3 : health >= 60 ? 2 : 1, ModelLevelCompleteManager.instance.GetStarNum(7));
 				Assert.Equal("result_win", LevelTests.Find("ModelLevelResultPanel/winOrLoseLabel").GetComponent<UISprite>().spriteName);
+				Assert.Empty(LevelTests.Exceptions);
 			});
 		}
 

@@ -5,11 +5,11 @@ using UnityEngine;
 /// level), its progress once its UI is up (the run's distance or time, the coins of the round, the
 /// boss war's health left), shown on the level HUD (ModelLevelManager.UpdateGameUI). A level run is
 /// a challenge (play mode 3: the HUD shows and the result is saved) of an ordinary level (PZDZ: a
-/// won level ends in the card draw). Reaching the level's target
-/// wins it (GameState.LevelComplete, the result panel); in a level to catch an NPC, catching it wins
-/// with the time it took (its distance on the HUD meanwhile); a boss war ends by its host's messages
-/// (BossWarTest). Running out of a timed level's time or a fall ends it with the points made; a
-/// death offers the revive page first (PushUI).
+/// won level ends in the card draw). Reaching the level's target wins it (GameState.LevelComplete,
+/// the result panel); in a level to catch an NPC, catching it wins with the time it took (its
+/// distance on the HUD meanwhile); a boss war ends by its host's messages (BossWarTest). Running out
+/// of a timed level's time or a fall ends it with the points made; a death offers the revive page
+/// first (PushUI).
 /// </summary>
 public class LevelModelManager : MonoBehaviour
 {
@@ -29,6 +29,7 @@ public class LevelModelManager : MonoBehaviour
 	[HideInInspector]
 	public bool isComplete;
 
+	private bool tutorial;
 	private float targetValue;
 	private int limitTime;
 	private float point;
@@ -69,6 +70,16 @@ public class LevelModelManager : MonoBehaviour
 
 	void Update()
 	{
+		// The new player's level: its goal and HUD, which GameControl skips during the tutorial,
+		// start once the tutorial is done.
+		if (TutorialManager.instance != null && TutorialManager.instance.isTutorial)
+			tutorial = true;
+		else if (tutorial && Master.GameState == GameState.Running)
+		{
+			tutorial = false;
+			InitLevelModelUI();
+			UI_ModelLevelGamePanel.Show();
+		}
 		if (!isLevelStart || isComplete || Master.GameState != GameState.Running)
 			return;
 		point = CurrentPoint();
