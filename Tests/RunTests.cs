@@ -14,7 +14,7 @@ namespace Tests
 	public class RunTests
 	{
 		/// <summary>The game started and the run entered with the current role at that level (its hearts) in that skin.</summary>
-		static Session StartRun(int roleLevel, int skin = 0)
+		internal static Session StartRun(int roleLevel, int skin = 0)
 		{
 			Session game = Session.Start();
 			ItemManager.instance.UpgradeItemTo(RoleManager.instance.curRoleID, roleLevel);
@@ -32,7 +32,7 @@ namespace Tests
 		}
 
 		/// <summary>Runs until the player is at z or beyond.</summary>
-		static void RunTo(Session game, float z)
+		internal static void RunTo(Session game, float z)
 		{
 			for (int i = 0; i < 400 && Player.trans.position.z < z; i++)
 				game.Do("wait 0.1");

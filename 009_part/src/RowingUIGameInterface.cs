@@ -72,9 +72,11 @@ public class RowingUIGameInterface : UIInterface
 		return PlayerControl.Instance != null && PlayerControl.Instance.skillControl.isDoubleCoin;
 	}
 
+	/// <summary>The run's coins grow; the HUD's counter hears of it (G_CollectionCoinEvent).</summary>
 	public void addCoin(int num)
 	{
 		GameDataManager.addVal(G_DataType.G_ENCRYPT_COINS_ROUND, num);
+		GameEventDispatcher.dispatcherEvent(this, new GameEvent("G_CollectionCoinEvent"));
 	}
 
 	public int getPlayerSingleRoundCurrencyWithoutEncode()

@@ -8,12 +8,20 @@
 /// 125 = ENDLESS_GAME (the endless type, as PauseUI reads it). 98, also read by number there, has
 /// no name. The other members start at 200, clear of every number the code casts.
 /// </para>
+/// <para>
+/// One value read under several names shares one member: the endless type is also the HUD's
+/// GAME_MODEL and the game over's CurEndlessType; the run's coins (G_ENCRYPT_COINS_ROUND, which the
+/// runner counts) are also the HUD's COLLECTION_COIN and the pause page's CURRENT_COINS; the
+/// endless scene's level (G_level, -1 in the endless run) is the game over's GameLevelPassCount.
+/// </para>
 /// </summary>
 public enum G_DataType
 {
 	EndlessRun = 55,
 	MODEL_LEVEL_VALUE = 105,
 	ENDLESS_GAME = 125,
+	GAME_MODEL = ENDLESS_GAME,
+	CurEndlessType = ENDLESS_GAME,
 
 	ACCESSORIES_ADV = 200,
 	ACTIVITY_PICK,
@@ -22,28 +30,26 @@ public enum G_DataType
 	Ads_PropCheap_Amount,
 	BLOOD,
 	COLLECTION,
-	COLLECTION_COIN,
-	CURRENT_COINS,
 	CUR_COMPLETE_LEVEL,
 	CUR_MODELLEVELTYPE,
 	CanUseEquip,
-	CurEndlessType,
 	CurModelLevel,
 	Disposable,
 	EQUIP,
 	EndlessSelectedType,
 	ExcitingEventsUI_ModeIndex,
 	FLAGS_ID,
-	GAME_MODEL,
 	GAME_START_FROM,
 	GDT_GOLD,
 	G_ENCRYPT_COINS_ROUND,
+	COLLECTION_COIN = G_ENCRYPT_COINS_ROUND,
+	CURRENT_COINS = G_ENCRYPT_COINS_ROUND,
 	G_GOLD_MAGNET_NUM,
 	G_GOLD_SHIELD_NUM,
 	G_Game_Model,
 	G_level,
+	GameLevelPassCount = G_level,
 	G_resurrection_times,
-	GameLevelPassCount,
 	GameOverRewardCards,
 	IS_BASE_IOS_GOLD,
 	I_GuideIndex,

@@ -9,7 +9,9 @@ using UnityEngine;
 /// (PickUpType, GlobalConfigID...), which are kept apart from the G_DataType ones.
 /// <para>
 /// A value never set reads as its plain default: 0 ("" for text), except ROLE 100 (the first
-/// role), RIDER and PET -1 (none) and MODEL_LEVEL_VALUE -999 (not in a model level). So
+/// role), RIDER and PET -1 (none), MODEL_LEVEL_VALUE -999 (not in a model level), ENDLESS_GAME
+/// -1 (GameLevelType.NO_ENDLESS, a plain run) and the props a 20-diamond purchase in a run gives,
+/// G_GOLD_MAGNET_NUM and G_GOLD_SHIELD_NUM 4 (BuyDiamondType's d20_magnet4, d20_shield4). So
 /// PAY_CONFIRM reads 0, which asks for no second confirmation.
 /// </para>
 /// <para>
@@ -58,6 +60,9 @@ public static class GameDataManager
 		{ G_DataType.RIDER, -1 },
 		{ G_DataType.PET, -1 },
 		{ G_DataType.MODEL_LEVEL_VALUE, -999 },
+		{ G_DataType.ENDLESS_GAME, (int)GameLevelType.NO_ENDLESS },
+		{ G_DataType.G_GOLD_MAGNET_NUM, 4 },
+		{ G_DataType.G_GOLD_SHIELD_NUM, 4 },
 	};
 
 	/// <summary>The counters of one run, cleared by ResetInGame.</summary>

@@ -498,7 +498,6 @@ public class LTUIInterface : MonoBehaviour
 		if (ItemManager.instance.UseItem (ItemID.ITEM_DIAMOND, itemCost))
 		{
 			ItemManager.instance.AddItem((int)type, itemNum);
-			ItemManager.instance.AddItem(ItemID.ITEM_DIAMOND, -itemCost);
 			// 使用一枚道具
 			GameObject gameRunPanel = UIManager.instance.GetPanel("BearGameRunPanel");
 			if (gameRunPanel != null && gameRunPanel.activeSelf)
