@@ -19,6 +19,12 @@ namespace Tests
 			return UIManager.instance.GetPanel(name);
 		}
 
+		static bool Shown(string name)
+		{
+			GameObject panel = Panel(name);
+			return panel != null && panel.activeSelf;
+		}
+
 		static int Count(ItemID id)
 		{
 			return ItemManager.instance.GetItem(id).Count;
@@ -57,11 +63,11 @@ namespace Tests
 
 				// Nothing left to pay with: the diamond offer, which the billing answers unpaid.
 				game.Do("click " + Hud + "rlProps/MagnetButton");
-				Assert.True(Panel(BuyDiamondUI.Name).activeSelf);
+				Assert.True(Shown(BuyDiamondUI.Name));
 				game.Do("click UI Root/BuyDiamondUI/BuyButton");
 				game.Do("wait 0.5");
 				Assert.Single(PaymentJoy.Charges);
-				Assert.False(Panel(BuyDiamondUI.Name).activeSelf);
+				Assert.False(Shown(BuyDiamondUI.Name));
 				Assert.Equal(0, Count(ItemID.DIAMOND));
 				Assert.Equal(0, Count(ItemID.MAGNET));
 				Assert.Equal(GameState.Running, Master.GameState);
@@ -90,6 +96,141 @@ namespace Tests
 
 				game.Do("click " + Hud + "m_buttonEquipmentSkill");
 				Assert.True(GameRunUI.instance.m_spriteEquipmentSkill.fillAmount > 0.9f);
+			});
+		}
+
+		[Fact]
+		public void The_pause_page_shows_the_run_so_far_then_resumes_it_or_goes_back_to_the_menu()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = RunTests.StartRun(3);
+				game.Do("wait 5");
+				RunTests.RunTo(game, 192);
+				GameRunUI.instance.ShowRandomMissionAward(RandomMissionType.TresureBox);
+				game.Do("click " + Hud + "PauseButton");
+				Assert.Equal(GameState.Pause, Master.GameState);
+				PauseUI pause = Panel("GamePausePanel").GetComponent<PauseUI>();
+				Assert.Equal("3", pause.currentCoin.text);
+				Assert.Equal("1", pause.currentDebris.text);
+				Assert.Matches("^00:00:0[89]$", pause.currentTimes.text);
+				float z = PlayerControl.Instance.trans.position.z;
+				game.Do("wait 1");
+				Assert.Equal(z, PlayerControl.Instance.trans.position.z);
+
+				game.Do("click UI Root/GamePausePanel/ContinueButton");
+				Assert.False(Shown("GamePausePanel"));
+				game.Do("wait 0.5");
+				Assert.True(PlayerControl.Instance.trans.position.z > z + 5);
+
+				game.Do("click " + Hud + "PauseButton");
+				game.Do("click UI Root/GamePausePanel/MenuButton");
+				game.Do("click UI Root/BackMainPanel/SureButton");
+				game.Do("wait 2");
+				Assert.Equal(1, Application.loadedLevel);
+				Assert.False(Shown("GamePausePanel"));
+				Assert.True(Shown("MainPanel"));
+				Assert.Equal(1f, Time.timeScale);
+			});
+		}
+
+		// Runs into what kills the one-heart player at z (the rock on the left lane at 245, the old
+		// boat's bombs on the middle lane at 395 and 695) and waits for the revive page.
+		static void RunToDeath(Session game, float z)
+		{
+			RunTests.RunTo(game, z - 5);
+			game.Do("wait 2");
+			Assert.Equal(GameState.Pause, Master.GameState);
+			Assert.True(Shown(PushUI.Name));
+		}
+
+		// The revive button's text and price.
+		static PushUIPayInfo Revive
+		{
+			get { return Panel(PushUI.Name).GetComponent<PushUI>().mUI.mBottom.mPay; }
+		}
+
+		[Fact]
+		public void A_death_opens_the_revive_page_whose_free_VIP_and_diamond_revives_each_resume_the_run()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = RunTests.StartRun(1);
+				game.Do("wait 5");
+				game.Do("swipe left");
+				RunToDeath(game, 245);
+				Assert.Equal("继续比赛", Revive.labNormal.text);
+				game.Do("click UI Root/PushPanel/btnContinue");
+				Assert.False(Shown(PushUI.Name));
+				Assert.Equal(GameState.Running, Master.GameState);
+				Assert.Equal(1, Healthy.instance.HealthyValue);
+				Assert.Equal("blood_light", GameRunUI.instance.spBloods[0].spriteName);
+
+				// The second free revive was had before: a VIP's revive of the day.
+				PlayerUtils.Save("free_resurrect_count", 2);
+				ItemManager.instance.AddItem(ItemID.VIP, 1);
+				ItemManager.instance.UpgradeItemTo(ItemID.VIP, 1);
+				RunToDeath(game, 395);
+				Assert.Equal("VIP继续比赛", Revive.labNormal.text);
+				game.Do("click UI Root/PushPanel/btnContinue");
+				Assert.Equal(GameState.Running, Master.GameState);
+
+				// Then diamonds: 5 for the first revive paid for.
+				ItemManager.instance.AddItem(ItemID.DIAMOND, 5);
+				RunToDeath(game, 695);
+				Assert.Equal("x5", Revive.labPrice1.text);
+				game.Do("click UI Root/PushPanel/btnContinue");
+				Assert.Equal(GameState.Running, Master.GameState);
+				Assert.Equal(0, Count(ItemID.DIAMOND));
+				game.Do("wait 1");
+				Assert.True(PlayerControl.Instance.trans.position.z > 700);
+			});
+		}
+
+		[Fact]
+		public void Without_a_revive_the_game_over_counts_the_run_up_raises_the_player_level_keeps_the_coins_and_goes_back_to_the_menu()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = RunTests.StartRun(1);
+				PlayerUtils.Save("free_resurrect_count", 2);
+				PlayerLevelManager.Instance.ExpUp(60, null);
+				int coins = Count(ItemID.COIN);
+				game.Do("wait 5");
+				// The three coins on the middle lane, not the shield after them.
+				RunTests.RunTo(game, 181);
+				game.Do("swipe left");
+				RunToDeath(game, 245);
+				Assert.Equal("立即复活", Revive.labNormal.text);
+
+				// No diamonds: the revive asks to buy 70, unpaid; the page stays.
+				game.Do("click UI Root/PushPanel/btnContinue");
+				game.Do("wait 0.5");
+				Assert.Single(PaymentJoy.Charges);
+				Assert.True(Shown(PushUI.Name));
+				Assert.Equal(GameState.Pause, Master.GameState);
+
+				game.Do("click UI Root/PushPanel/rlClose");
+				Assert.False(Shown("BearGameRunPanel"));
+				GameOverUI over = Panel("GameOverPanel").GetComponent<GameOverUI>();
+				int score = LTUIInterface.instance.GetPlayerRunScoreWithAdd();
+				game.Do("wait 2");
+				Assert.Equal("3", over.labCoin.text);
+				Assert.Equal(score.ToString(), over.labScore.text);
+
+				game.Do("click UI Root/GameOverPanel/CloseButton");
+				Assert.Equal(1, PlayerLevelManager.Instance.Level);
+				Assert.Equal("1", Panel("PlayerLevelUPUI").GetComponent<PlayerLevelUPUI>().mUI.labLevel.text);
+				Assert.Equal(coins, Count(ItemID.COIN));
+				game.Do("click UI Root/PlayerLevelUPUI/btnContinue");
+				Assert.Equal(coins + 3, Count(ItemID.COIN));
+				Assert.False(Shown("GameOverPanel"));
+
+				// The offer after a run; closing it goes back to the menu.
+				game.Do("click UI Root/PushPanel/rlClose");
+				game.Do("wait 2");
+				Assert.Equal(1, Application.loadedLevel);
+				Assert.True(Shown("MainPanel"));
 			});
 		}
 	}

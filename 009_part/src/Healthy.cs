@@ -88,12 +88,14 @@ public class Healthy : MonoBehaviour
 		isBlink = blink;
 	}
 
-	/// <summary>Back to full health, with a moment of invincibility to get away.</summary>
+	/// <summary>Back to full health (the HUD's hearts too), with a moment of invincibility to get away.</summary>
 	public void Resurrection()
 	{
 		health = maxHealth;
 		isDead = false;
 		SetInvincible(2f, true);
+		if (GameRunUI.instance != null)
+			GameRunUI.instance.OnPlayerHurt(HealthyValue);
 	}
 
 	void Update()

@@ -12,7 +12,8 @@
 /// One value read under several names shares one member: the endless type is also the HUD's
 /// GAME_MODEL and the game over's CurEndlessType; the run's coins (G_ENCRYPT_COINS_ROUND, which the
 /// runner counts) are also the HUD's COLLECTION_COIN and the pause page's CURRENT_COINS; the
-/// endless scene's level (G_level, -1 in the endless run) is the game over's GameLevelPassCount.
+/// endless scene's level (G_level, -1 in the endless run) is the game over's GameLevelPassCount;
+/// the run's revivals (PLAYER_RESURRECTION) are the revive price's G_resurrection_times.
 /// </para>
 /// </summary>
 public enum G_DataType
@@ -49,7 +50,6 @@ public enum G_DataType
 	G_Game_Model,
 	G_level,
 	GameLevelPassCount = G_level,
-	G_resurrection_times,
 	GameOverRewardCards,
 	IS_BASE_IOS_GOLD,
 	I_GuideIndex,
@@ -75,6 +75,7 @@ public enum G_DataType
 	PAY_CONFIRM,
 	PET,
 	PLAYER_RESURRECTION,
+	G_resurrection_times = PLAYER_RESURRECTION,
 	PlayerStream,
 	REDPAPER_COLLECT_GOAL,
 	RIDER,
