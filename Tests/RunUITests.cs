@@ -233,5 +233,81 @@ namespace Tests
 				Assert.True(Shown("MainPanel"));
 			});
 		}
+
+		[Fact]
+		public void The_in_run_offers_of_equipment_a_relay_role_and_an_upgrade_charge_unpaid_and_the_run_goes_on()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = RunTests.StartRun(1);
+				game.Do("wait 5");
+
+				// The role's own equipment, not owned yet: its skill button offers it.
+				game.Do("click " + Hud + "m_buttonEquipmentSkill");
+				Assert.Equal(GameState.Pause, Master.GameState);
+				Assert.True(Shown(UILockEquipmentAlertView.c_name));
+				game.Do("click UI Root/LockEquipmentAlertView/BuyButton");
+				game.Do("wait 0.5");
+				Assert.Single(PaymentJoy.Charges);
+				Assert.Equal(0, ItemManager.instance.GetItem(850).Count);
+				game.Do("click UI Root/LockEquipmentAlertView/CloseButton");
+				Assert.False(Shown(UILockEquipmentAlertView.c_name));
+				Assert.Equal(GameState.Running, Master.GameState);
+
+				// The relay's role is not owned: the offer, then the run goes on with the same role.
+				game.Do("click " + Hud + "m_buttonBuyRole");
+				Assert.Equal(GameState.Pause, Master.GameState);
+				Assert.Equal("立即接力", UIGameBuyRole.s_instance.m_labelButtonGet.text);
+				game.Do("click UI Root/UIGameBuyRole/BuyButton");
+				game.Do("wait 0.5");
+				Assert.Equal(2, PaymentJoy.Charges.Count);
+				game.Do("click UI Root/UIGameBuyRole/CloseButton");
+				Assert.Equal(GameState.Running, Master.GameState);
+				Assert.Equal(100, RoleManager.instance.curRoleID);
+
+				// On the revive page, the role's upgrade.
+				game.Do("swipe left");
+				RunToDeath(game, 245);
+				game.Do("click UI Root/PushPanel/btnBuy");
+				Assert.True(Shown("UpgradeGaming"));
+				game.Do("click UI Root/UpgradeGaming/rlPay/UpgradeButton");
+				game.Do("wait 0.5");
+				Assert.Equal(3, PaymentJoy.Charges.Count);
+				Assert.Equal(1, ItemManager.instance.GetItem(100).Level);
+				game.Do("click UI Root/UpgradeGaming/traClose");
+				Assert.False(Shown("UpgradeGaming"));
+				Assert.Equal(GameState.Pause, Master.GameState);
+				game.Do("click UI Root/PushPanel/btnContinue");
+				Assert.Equal(GameState.Running, Master.GameState);
+			});
+		}
+
+		[Fact]
+		public void In_the_red_envelope_race_the_bombs_are_used_then_offered_unpaid()
+		{
+			Isolated.Run(() =>
+			{
+				// The race's start: its endless type and the level it runs as.
+				Session game = RunTests.StartRun(3);
+				GameDataManager.setVal(G_DataType.ENDLESS_GAME, 2);
+				ModelLevelManager.instance.CurLevelID = 1;
+				game.Do("wait 5");
+				Assert.Equal(5, ItemManager.instance.GetItem(808).Count);
+				for (int i = 0; i < 5; i++)
+					game.Do("click " + Hud + "m_objectRedPaper");
+				Assert.Equal("X0", GameRunUI.instance.m_labelRedPaper.text);
+				Assert.Equal(GameState.Running, Master.GameState);
+
+				game.Do("click " + Hud + "m_objectRedPaper");
+				Assert.Equal(GameState.Pause, Master.GameState);
+				game.Do("click UI Root/GamePropUI/OKButton");
+				game.Do("wait 0.5");
+				Assert.Single(PaymentJoy.Charges);
+				Assert.True(Shown(UIGameProp.c_name));
+				game.Do("click UI Root/GamePropUI/CloseButton");
+				Assert.Equal(GameState.Running, Master.GameState);
+				Assert.Equal(0, ItemManager.instance.GetItem(808).Count);
+			});
+		}
 	}
 }
