@@ -309,5 +309,36 @@ namespace Tests
 				Assert.Equal(0, ItemManager.instance.GetItem(808).Count);
 			});
 		}
+
+		[Fact]
+		public void The_map_s_first_speech_runs_its_lines_on_their_timers_holds_the_map_until_it_ends_and_is_not_said_again()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = Session.Start();
+				game.Do("click UI Root/SelectModelUI/btnAdvance");
+				game.Do("wait 0.5");
+				UISpeak speak = Panel("UISpeak").GetComponent<UISpeak>();
+				Assert.Equal("艾米熊", speak.m_labelHeadName.text);
+				Assert.Equal("欢迎来到划船大赛！", speak.m_labelMessage.text);
+				// A line that may not be broken waits for its timer, and the map for the speech.
+				game.Do("click UI Root/UISpeak");
+				Assert.Equal("欢迎来到划船大赛！", speak.m_labelMessage.text);
+				game.Do("send UI Root/LevelMap1 EnterEndless");
+				Assert.False(Shown("LoadGameScenePanel"));
+
+				game.Do("wait 3");
+				Assert.Equal("点开始，去地图上闯关吧。", speak.m_labelMessage.text);
+				game.Do("wait 3");
+				Assert.False(Shown("UISpeak"));
+
+				UIMapManager.instance.Hide(false);
+				UIMapManager.instance.ShowMap();
+				game.Do("wait 1");
+				Assert.False(Shown("UISpeak"));
+				game.Do("send UI Root/LevelMap1 EnterEndless");
+				Assert.True(Shown("LoadGameScenePanel"));
+			});
+		}
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The tutorial of the new player's level (LevelGameModel.newUser), run once: every stepDistance
-/// metres the run stops for a move (a tip on the TutorialPanel, the child named after the swipe, or
-/// an alert), and goes on when the player makes it. After the last move the tutorial is done for
+/// metres the run stops for a move (the gesture's hint of the TutorialPanel's TutorialUI, or an
+/// alert), and goes on when the player makes it. After the last move the tutorial is done for
 /// good (saved). Read both as isTutorial and IsTutorial.
 /// </summary>
 public class TutorialManager : MonoBehaviour
@@ -63,9 +63,10 @@ public class TutorialManager : MonoBehaviour
 	private void ShowTip(SwipeDir dir)
 	{
 		isEnableInput = true;
-		GameObject tip = GetTip(dir);
-		if (tip != null)
-			tip.SetActive(true);
+		TutorialUI ui = GetTutorialUI();
+		// Gesture lists Left, Right, Up and Down first, as SwipeDir does after None.
+		if (ui != null)
+			ui.ShowWithDuration((Gesture)(dir - SwipeDir.Left));
 		else if (UIManager.instance != null)
 			UIManager.instance.showAlertTip("请滑动: " + dir);
 	}
@@ -76,6 +77,9 @@ public class TutorialManager : MonoBehaviour
 		if (!isTutorial || !isEnableInput || step >= steps.Length || dir != steps[step])
 			return;
 		hideCurTutorialTip();
+		// The run, slowed to a stop for the move, goes on at its road's speed.
+		if (PlayerControl.Instance != null && GroundManager.instance != null && GroundManager.instance.curGround != null)
+			PlayerControl.Instance.currentSpeed = GroundManager.instance.curGround.moveSpeed;
 		step++;
 		if (step >= steps.Length)
 		{
@@ -86,20 +90,16 @@ public class TutorialManager : MonoBehaviour
 
 	public void hideCurTutorialTip()
 	{
-		if (isEnableInput && step < steps.Length)
-		{
-			GameObject tip = GetTip(steps[step]);
-			if (tip != null)
-				tip.SetActive(false);
-		}
+		TutorialUI ui = GetTutorialUI();
+		if (isEnableInput && ui != null)
+			ui.Hide();
 		isEnableInput = false;
 		isTracking = false;
 	}
 
-	private GameObject GetTip(SwipeDir dir)
+	private TutorialUI GetTutorialUI()
 	{
 		GameObject panel = UIManager.instance != null ? UIManager.instance.GetPanel("TutorialPanel") : null;
-		Transform tip = panel != null ? panel.transform.FindChild(dir.ToString()) : null;
-		return tip != null ? tip.gameObject : null;
+		return panel != null ? panel.GetComponent<TutorialUI>() : null;
 	}
 }
