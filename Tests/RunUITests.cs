@@ -235,7 +235,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void The_in_run_offers_of_equipment_a_relay_role_and_an_upgrade_charge_unpaid_and_the_run_goes_on()
+		public void The_in_run_offers_of_equipment_the_relay_and_an_upgrade_charge_unpaid_and_a_paid_relay_takes_the_run_over()
 		{
 			Isolated.Run(() =>
 			{
@@ -279,6 +279,16 @@ namespace Tests
 				Assert.Equal(GameState.Pause, Master.GameState);
 				game.Do("click UI Root/PushPanel/btnContinue");
 				Assert.Equal(GameState.Running, Master.GameState);
+
+				// Paid, the relay's role is bought and takes the run over.
+				game.Do("wait 2");
+				PaymentJoy.PaidByTest = true;
+				game.Do("click " + Hud + "m_buttonBuyRole");
+				game.Do("click UI Root/UIGameBuyRole/BuyButton");
+				Assert.False(Shown("UIGameBuyRole"));
+				Assert.Equal(GameState.Running, Master.GameState);
+				Assert.Equal(101, RoleManager.instance.curRoleID);
+				Assert.Equal("Player_2(Clone)", PlayerControl.Instance.shipsContrl.Boat.name);
 			});
 		}
 

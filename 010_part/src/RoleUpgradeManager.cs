@@ -1,7 +1,8 @@
 /// <summary>
 /// Unlocks and levels roles once paid (UpgradePayment), as RiderUpgradeManager does riders: an
 /// unlock gives the role and raises it to toLevel, an upgrade or a quick upgrade raises it to
-/// toLevel. The one pending purchase is replayed with force when it is paid.
+/// toLevel; either way the level is set (ItemUpgradeEvent, which the buy screens wait for), even
+/// when the role already stands at it. The one pending purchase is replayed with force when it is paid.
 /// </summary>
 public class RoleUpgradeManager
 {
@@ -22,7 +23,7 @@ public class RoleUpgradeManager
 		Item item = ItemManager.instance.GetItem(roleId);
 		if (reason == DealRoleReason.Unlock && item.Count <= 0)
 			ItemManager.instance.AddItem(roleId, 1);
-		if (item.Level < toLevel)
+		if (item.Level <= toLevel)
 			ItemManager.instance.UpgradeItemTo(roleId, toLevel);
 	}
 
