@@ -109,7 +109,7 @@ public class PlayerLevelManager
             Save();
 
             if (onLevelUp != null) { 
-                onLevelUp(false);
+                onLevelUp(true);
             }
         }
         else

@@ -223,9 +223,14 @@ public class WorldTourUI : MonoBehaviour {
             itemID = ItemID.Money;
         }
 
+        // A money price buys the tour itself; only a paid purchase goes on to the game.
+        if (itemID == ItemID.Money)
+        {
+            PaymentManager.instance.StartBuyItem(-1, m_countryID, 1, buyPhysicalMoneyResult);
+        }
         // If spending fails, a purchase starts. When it succeeds, OnPayResult re-enters this
         // method, which logs the intent again and retries the spend.
-        if (ItemManager.instance.UseItem((int)itemID, itemCount))
+        else if (ItemManager.instance.UseItem((int)itemID, itemCount))
         {
             GameDataManager.setVal(G_DataType.SELEC_COUNTRY, m_countryID);
             onClickGame1();

@@ -262,7 +262,7 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        List<Keyframe> m_Keys = new List<Keyframe>();
+        [SerializeField] List<Keyframe> m_Keys = new List<Keyframe>();
         public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
         public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
 
