@@ -282,7 +282,8 @@ public class StartSceneCtrl : MonoBehaviour
         if (!skin)
         {
             // 如果创建的是主角：
-            if (m_oldRoleIndex == roleIndex && this.player1 != null)
+            // The logo placeholder is made again, so a model downloaded since takes its place.
+            if (m_oldRoleIndex == roleIndex && this.player1 != null && this.player1.GetComponent<DefaultRiderModel>() == null)
             {
                 this.player1.SendMessage("playSelectRoleAni", RoleManager.instance.getOldRoleID(roleIndex), SendMessageOptions.DontRequireReceiver);
                 this.player1.SendMessage("hideWaterParticle", SendMessageOptions.DontRequireReceiver);

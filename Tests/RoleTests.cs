@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using AndroidStubs;
+using Launcher;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The role screen (MainUI), the role's upgrades, the gift packs and the menu's stage (010_part).</summary>
+	public class RoleTests
+	{
+		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
+		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
+		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
+		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
+
+		/// <summary>The game from its start to the role screen: the first start's map, closed.</summary>
+		static Session ToRoleScreen()
+		{
+			Session game = Session.Start();
+			game.Do("click UI Root/SevenDayReward/SureButton");
+			game.Do("click UI Root/SelectModelUI/btnAdvance");
+			game.Do("send UI Root/LevelMap1 OnClose");
+			return game;
+		}
+
+		static int Hearts()
+		{
+			int lit = 0;
+			foreach (UISprite blood in MainUI.instance.mTopInfo.spBloods)
+				lit += blood.spriteName == "blood_light" ? 1 : 0;
+			return lit;
+		}
+
+		[Fact]
+		public void The_role_screen_pages_the_roles_shows_each_ones_hearts_skills_price_and_model_and_starts_with_an_owned_one()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = ToRoleScreen();
+				Assert.Equal("艾米熊", Text("MainPanel/labName"));
+				Assert.Equal(6, MainUI.instance.mButtonInfo.nodes.Count);
+				Assert.Equal(1.3f, MainUI.instance.mButtonInfo.nodes[0].transform.localScale.x);
+				Assert.Equal(3, Hearts());
+				Assert.Equal("金币翻倍", Text("MainPanel/m_skillName0"));
+				Assert.Equal("分数翻倍", Text("MainPanel/m_skillName1"));
+				Assert.Equal("升 级", Text("MainPanel/labUpgrade"));
+				Assert.Equal("4", Text("MainPanel/labNum"));
+				Assert.NotNull(GameObject.Find("Start/RolePos/Player_1(Clone)"));
+				Assert.Null(Find("MainPanel/rlDownload"));
+
+				// The next role, not owned and not downloaded: its logo on the stage, the unlock button.
+				game.Do("click UI Root/MainPanel/NextButton");
+				Assert.Equal("白银舵手", Text("MainPanel/labName"));
+				Assert.Equal(1.3f, MainUI.instance.mButtonInfo.nodes[1].transform.localScale.x);
+				Assert.Equal(1f, MainUI.instance.mButtonInfo.nodes[0].transform.localScale.x);
+				Assert.Equal("解 锁", Text("MainPanel/labUpgrade"));
+				Assert.Null(Find("MainPanel/m_skillName1"));
+				Assert.Equal("role_101", GameObject.Find("Start/RolePos/DefaultPlayer(Clone)/rlLogo").GetComponent<UISprite>().spriteName);
+				Assert.NotNull(Find("MainPanel/rlDownload"));
+				game.Do("swipe right");
+				Assert.Equal("艾米熊", Text("MainPanel/labName"));
+				game.Do("swipe left");
+				game.Do("swipe left");
+				Assert.Equal("黄金舵手", Text("MainPanel/labName"));
+				game.Do("click UI Root/MainPanel/PreButton");
+				game.Do("click UI Root/MainPanel/PreButton");
+				game.Do("click UI Root/MainPanel/PreButton");
+				Assert.Equal(1.3f, MainUI.instance.mButtonInfo.nodes[5].transform.localScale.x);
+
+				// A role not owned: the start shows its lock; its buy is a money purchase, unpaid.
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				Assert.Equal("herohead_6", Sprite("LockRoleAlertView/spLogo"));
+				game.Do("click UI Root/LockRoleAlertView/BuyButton");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { "40" }, PaymentJoy.Charges);
+				Assert.Equal(0, Count(105));
+				Assert.Null(Find("LockRoleAlertView"));
+				// Closed, the lock turns the screen to an owned role.
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				game.Do("click UI Root/LockRoleAlertView/CloseButton");
+				Assert.Equal("艾米熊", Text("MainPanel/labName"));
+
+				// The owned role starts: its data saved, the map.
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				Assert.Null(Find("MainPanel"));
+				Assert.NotNull(Find("LevelMap1"));
+				Assert.Equal(100, RoleManager.instance.curRoleID);
+				Assert.Equal(100, GameDataManager.getVali(GlobalConfigID.RandomRoleID));
+			});
+		}
+
+		[Fact]
+		public void A_role_without_its_model_is_downloaded_before_its_start_and_fails_with_no_network()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = ToRoleScreen();
+				ItemManager.instance.AddItem(101, 1);
+				game.Do("click UI Root/MainPanel/NextButton");
+				game.Do("click UI Root/MainPanel/rlDownload/DownloadButton");
+				Assert.Equal("网络异常，请检查网络", Text("AlertTip/Label"));
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				Assert.Equal("白银舵手还未到场，是否通知白银舵手参加?", Text("NoticeUI/labMessage"));
+				game.Do("click UI Root/NoticeUI/ConfirmButton");
+				Assert.Null(Find("DownRoleModelUI"));
+				Assert.False(RoleModelManager.Instance.HasRoleModel(101));
+				Assert.NotNull(Find("MainPanel"));
+
+				// With a network (the bundle in the local folder), the model comes and the stage shows it.
+				string root = Isolated.NewDataDir();
+				Directory.CreateDirectory(Path.Combine(root, "cdn.example/u3d/232"));
+				File.WriteAllText(Path.Combine(root, "cdn.example/u3d/232/Player1.unity3d"), "bundle");
+				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
+				try
+				{
+					game.Do("click UI Root/MainPanel/rlDownload/DownloadButton");
+					game.Do("wait 0.1");
+					Assert.True(RoleModelManager.Instance.HasRoleModel(101));
+					Assert.NotNull(GameObject.Find("Start/RolePos/Player_2(Clone)"));
+					Assert.Null(Find("MainPanel/rlDownload"));
+					game.Do("click UI Root/MainPanel/btnStartGame");
+					Assert.NotNull(Find("LevelMap1"));
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
+				}
+			});
+		}
+	}
+}
