@@ -93,6 +93,135 @@ namespace Tests
 		}
 
 		[Fact]
+		public void The_upgrade_screen_levels_the_role_with_coins_or_diamonds_buys_short_coins_and_sells_the_top_level_unpaid()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = ToRoleScreen();
+				game.Do("click UI Root/MainPanel/btnUpgrade");
+				Assert.Null(Find("MainPanel"));
+				Assert.Equal("艾米熊", Text("UpgradePanel/labName"));
+				Assert.Equal("金币+5%,分数+5%", Text("UpgradePanel/m_skillInfos0"));
+				Assert.Equal("金币+10%,分数+10%", Text("UpgradePanel/m_skillInfos2"));
+				Assert.Equal("x1000", Text("UpgradePanel/labPrice"));
+				Assert.Equal("4", Text("UpgradePanel/labNum"));
+				Assert.Equal("blood_dark", Sprite("UpgradePanel/rlBefore/blood1"));
+				Assert.Equal("blood_light", Sprite("UpgradePanel/rlAfter/blood1"));
+
+				// 500 coins are too few for 1000: the shortage is a purchase of coins, unpaid.
+				game.Do("click UI Root/UpgradePanel/rlContent/UpgradeButton");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { "1" }, PaymentJoy.Charges);
+				Assert.Equal(1, Level(100));
+				ItemManager.instance.AddItem(ItemID.COIN, 1500);
+				game.Do("click UI Root/UpgradePanel/rlContent/UpgradeButton");
+				Assert.Equal(2, Level(100));
+				Assert.Equal("1000", Text("UpgradePanel/labCoin"));
+				Assert.Equal("3", Text("UpgradePanel/labNum"));
+				Assert.Equal("blood_light", Sprite("UpgradePanel/rlBefore/blood1"));
+				game.Do("click UI Root/UpgradePanel/rlContent/UpgradeButton");
+				Assert.Equal("x20", Text("UpgradePanel/labPrice"));
+				Assert.Equal("diamond", Sprite("UpgradePanel/spCurrencyLogo"));
+				ItemManager.instance.AddItem(ItemID.DIAMOND, 20);
+				game.Do("click UI Root/UpgradePanel/rlContent/UpgradeButton");
+				Assert.Equal(4, Level(100));
+				Assert.Equal(0, Count(1));
+
+				// The one-key top level is a money purchase: unpaid, nothing.
+				game.Do("click UI Root/UpgradePanel/m_buttonOneKey");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { "1", "10" }, PaymentJoy.Charges);
+				Assert.Equal(4, Level(100));
+				game.Do("click UI Root/UpgradePanel/m_skillButton1");
+				Assert.Equal("分数翻倍", Text("SkillPanel/m_skillName"));
+				game.Do("click UI Root/SkillPanel/CloseButton");
+				game.Do("wait 0.5");
+				Assert.Null(Find("SkillPanel"));
+				game.Do("click UI Root/UpgradePanel/CloseButton");
+				Assert.Equal("1", Text("MainPanel/labNum"));
+
+				// The top level's panel: the role on its boat, the top bonuses, its purchase unpaid.
+				UpgradeMaxUI.Show(100);
+				Assert.Equal("分数+25%", Text("OneKeyFullLevelPanel/maxPropAttrLabel"));
+				Assert.NotNull(Find("OneKeyFullLevelPanel/LeftArea/Boat/Player_1(Clone)"));
+				game.Do("click UI Root/OneKeyFullLevelPanel/BuyButton");
+				game.Do("wait 0.1");
+				Assert.Equal("10", PaymentJoy.Charges[2]);
+				Assert.Equal(4, Level(100));
+				// Paid, the role reaches the top level and the panel closes.
+				PaymentJoy.PaidByTest = true;
+				game.Do("click UI Root/OneKeyFullLevelPanel/BuyButton");
+				game.Do("wait 0.1");
+				Assert.Equal(5, Level(100));
+				Assert.Null(Find("OneKeyFullLevelPanel"));
+			});
+		}
+
+		[Fact]
+		public void A_skill_learns_the_role_shown_and_the_lock_view_unlocks_a_role_with_diamonds()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = ToRoleScreen();
+				game.Do("click UI Root/MainPanel/NextButton");
+				game.Do("click UI Root/MainPanel/m_skillName0");
+				Assert.Equal("金币翻倍", Text("SkillPanel/m_skillName"));
+				Assert.Equal("金币+5%,分数+5%", Text("SkillPanel/m_skillAddtionDes0"));
+				Assert.Null(Find("SkillPanel/m_skillAddtionDes1"));
+				Assert.Equal("立即学习", Text("SkillPanel/UpgradeButton/m_buttonInfo"));
+				ItemManager.instance.AddItem(ItemID.COIN, 500);
+				game.Do("click UI Root/SkillPanel/UpgradeButton");
+				Assert.Equal(1, Count(101));
+				Assert.Equal(0, Count(2));
+				Assert.Equal(1, Level(100));
+				Assert.Equal("升 级", Text("MainPanel/labUpgrade"));
+
+				// The lock view of a role priced in diamonds: bought with them, it closes and the role is owned.
+				game.Do("click UI Root/MainPanel/NextButton");
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				ItemManager.instance.AddItem(ItemID.DIAMOND, 20);
+				game.Do("click UI Root/LockRoleAlertView/BuyButton");
+				Assert.Equal(1, Count(102));
+				Assert.Equal(0, Count(1));
+				Assert.Null(Find("LockRoleAlertView"));
+				Assert.Equal("黄金舵手", Text("MainPanel/labName"));
+			});
+		}
+
+		[Fact]
+		public void The_upgrade_all_screen_levels_a_skill_with_coins_and_sells_the_roles_top_level_unpaid()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = Session.Start();
+				game.Do("click UI Root/SevenDayReward/SureButton");
+				game.Do("click UI Root/SelectModelUI/btnAdvance");
+				game.Do("wait 7");
+				game.Do("send UI Root/LevelMap1/items0 Execute");
+				game.Do("send UI Root/ModelLevelShowPanel ShowUpgrade");
+				Assert.Equal("1/5", Text("UpgradeAll/items0/labLevel"));
+				Assert.Equal("升级", Text("UpgradeAll/items0/labBtn"));
+				Assert.Equal("a12", Sprite("UpgradeAll/items0/lv0"));
+				Assert.Equal("a11", Sprite("UpgradeAll/items0/lv1"));
+				Assert.Equal("0/5", Text("UpgradeAll/items2/labLevel"));
+				Assert.Equal("购买", Text("UpgradeAll/items2/labBtn"));
+				Assert.Equal("(100金币)", Text("UpgradeAll/items3/labPrice"));
+
+				game.Do("click UI Root/UpgradeAll/items3/UpgradeButton");
+				Assert.Equal(400, Count(2));
+				Assert.Equal(1, Level(170) + Level(171));
+				Assert.Equal("(200金币)", Text("UpgradeAll/items3/labPrice"));
+				// The role at its first level: the one-key top level, a money purchase, unpaid.
+				game.Do("click UI Root/UpgradeAll/items0/UpgradeButton");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { "10" }, PaymentJoy.Charges);
+				Assert.Equal(1, Level(100));
+				game.Do("click UI Root/UpgradeAll/CloseButton");
+				Assert.Null(Find("UpgradeAll"));
+			});
+		}
+
+		[Fact]
 		public void A_role_without_its_model_is_downloaded_before_its_start_and_fails_with_no_network()
 		{
 			Isolated.Run(() =>

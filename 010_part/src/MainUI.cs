@@ -1086,6 +1086,8 @@ public class MainUI : MonoBehaviour {
     {
         Item itemData = ItemManager.instance.GetItem(mCurRoleID);
         RoleAttr roleAttr = RoleManager.instance.getRoleAttr(itemData.itemId);
+        // The skill panel learns or upgrades the current role: the one shown.
+        RoleManager.instance.curRoleID = (int)mCurRoleID;
 
         // Any object other than the first skill name opens the second skill, which throws if the
         // role has fewer than two skills.

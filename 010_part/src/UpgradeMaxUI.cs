@@ -136,9 +136,11 @@ public class UpgradeMaxUI : MonoBehaviour
 	public void OnMaxUpgrade () {
 		Item role = ItemManager.instance.GetItem(roleId);
 		LogSender.SaveIntentPayInfo(PayReason.OneKeyLV,role.itemId,role.Level,3,PayPos.MAXLVPANEL,"");
-		// Only redraws while below max level; the panel closes through the upgrade event.
+		// Buys the top level while below it (the role's quick upgrade); the panel closes through the upgrade event.
 		if (role.Level < LTUIInterface.instance.GetRoleMaxLevel()) {
 			Flush();
+			PayConfigItem payItem = PayConfigManager.getPayConfig(RoleManager.instance.getRoleAttr(role.itemId).quickUpgradePayConfigId);
+			RoleUpgradeManager.dealPay(payItem, (ItemID)role.itemId, LTUIInterface.instance.GetRoleMaxLevel(), DealRoleReason.QuickUpgrade);
 		}
 	}
 	public void OnRoleUpgradeEvent (object sender, GameEvent evt) {
