@@ -221,6 +221,60 @@ namespace Tests
 			});
 		}
 
+		static int[] Counts(params int[] itemIds) { return Array.ConvertAll(itemIds, Count); }
+
+		[Fact]
+		public void The_gift_packs_give_every_item_of_the_pack_only_when_paid()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = ToRoleScreen();
+				// The all-star gift of the role screen.
+				game.Do("click UI Root/MainPanel/GiftButton");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { "15" }, PaymentJoy.Charges);
+				Assert.Equal(new[] { 1, 0, 0, 0 }, Counts(100, 101, 102, 103));
+				PaymentJoy.PaidByTest = true;
+				game.Do("click UI Root/MainPanel/GiftButton");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { 1, 1, 1 }, Counts(101, 102, 103));
+				Assert.Equal("恭喜你解锁白银舵手\n解锁黄金舵手\n解锁钻石舵手\n", Text("AlertTip/Label"));
+				Assert.Null(Find("MainPanel/rlGift"));
+				PaymentJoy.PaidByTest = false;
+
+				// Back from a run, the role screen offers the package (the server's rates at 100%).
+				ServerData.Dynamicparams["randomSkinInMain"] = "100";
+				ServerData.Dynamicparams["randomPackageInMain"] = "100";
+				LTUIInterface.instance.GotoMenuScene(false);
+				game.Do("wait 1");
+				Assert.Equal("超值大礼包", Text("GiftUI/labName"));
+				game.Do("click UI Root/GiftUI/BuyButton");
+				game.Do("wait 0.1");
+				Assert.Equal("123", PaymentJoy.Charges[2]);
+				Assert.Equal(new[] { 0, 0 }, Counts(930, 853));
+				PaymentJoy.PaidByTest = true;
+				game.Do("click UI Root/GiftUI/BuyButton");
+				game.Do("wait 0.1");
+				Assert.Equal(new[] { 1, 1 }, Counts(930, 853));
+				Assert.True(CallsManager.instance.isZXJPackage());
+				Assert.Null(Find("GiftUI"));
+
+				// The pets' pack in the same dialog, and the riders' and a skin's as their screens buy them.
+				GiftUI.Show(GiftType.Pet);
+				for (int paid = 0; paid < 2; paid++)
+				{
+					PaymentJoy.PaidByTest = paid == 1;
+					game.Do("click UI Root/GiftUI/BuyButton");
+					PaymentManager.instance.StartPayByTag(-1, "ridergift", -1, null);
+					game.Do("wait 0.1");
+					PaymentManager.instance.StartPayByTag(-1, "skingift_12", 1, null);
+					game.Do("wait 0.1");
+					Assert.Equal(new[] { paid, paid, paid, paid, paid, paid, paid + 1 }, Counts(31, 32, 33, 931, 932, 912, 101));
+				}
+				Assert.Equal(new[] { "13", "14", "18" }, PaymentJoy.Charges.GetRange(4, 3));
+			});
+		}
+
 		[Fact]
 		public void A_role_without_its_model_is_downloaded_before_its_start_and_fails_with_no_network()
 		{

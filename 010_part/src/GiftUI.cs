@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The gift pack dialog: the pack's picture and words and a buy button. The ZXJ package is bought as
-/// item 123, all the roles or pets by their charge tags (rolegift, petgift); the callback hears
-/// whether it was bought (false when closed).
+/// The gift pack dialog: the pack's picture and words and a buy button. Each pack is bought by its
+/// charge tag, which grants its items: the ZXJ package (item 123, shown by its item: the role, rider
+/// and equipment that CallsManager.isZXJPackage checks) by zxjgift, all the roles or pets by rolegift,
+/// petgift; the callback hears whether it was bought (false when closed).
 /// </summary>
 public class GiftUI : MonoBehaviour
 {
@@ -65,6 +66,8 @@ public class GiftUI : MonoBehaviour
 	{
 		switch (type)
 		{
+			case GiftType.ZJGift:
+				return "zxjgift";
 			case GiftType.Role:
 				return "rolegift";
 			default:
@@ -74,14 +77,7 @@ public class GiftUI : MonoBehaviour
 
 	public void OnBuy()
 	{
-		if (type == GiftType.ZJGift)
-		{
-			PaymentManager.instance.StartBuyItem(-1, MethodHelper.c_itemIDZXJPackage, 1, OnBuyResult);
-		}
-		else
-		{
-			PaymentManager.instance.StartPayByTag(-1, GetTag(), 1, OnBuyResult);
-		}
+		PaymentManager.instance.StartPayByTag(-1, GetTag(), 1, OnBuyResult);
 	}
 
 	void OnBuyResult(bool result, int param1, int param2)
