@@ -275,6 +275,51 @@ namespace Tests
 			});
 		}
 
+		static float StageTurn() { return StartSceneCtrl.instance.m_objectStage.transform.localEulerAngles.y; }
+
+		[Fact]
+		public void The_menus_stage_shows_the_models_and_turns_to_the_rider_pet_and_role_stands_and_back_to_the_role_screen()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = ToRoleScreen();
+				// A later start from the home screen plays the camera's clip, then turns to the role.
+				game.Do("click UI Root/MainPanel/BackButton");
+				game.Do("click UI Root/SelectModelUI/btnAdvance");
+				Assert.True(StartSceneCtrl.instance.sceneCamera.GetComponent<Animation>().IsPlaying("Take 001"));
+				Assert.Null(Find("MainPanel"));
+				game.Do("wait 2");
+				Assert.NotNull(Find("MainPanel"));
+				Assert.NotNull(GameObject.Find("Start/RolePos/Player_1(Clone)"));
+				Assert.NotNull(GameObject.Find("Start/PetPos/DefaultPet(Clone)"));
+
+				// The rider's stand: a rider's model, the stage's turn (the rider's screen opens there).
+				game.Do("click UI Root/MainPanel/RiderButton");
+				Assert.Null(Find("MainPanel"));
+				Assert.Equal(1, StartSceneCtrl.instance.riderPos.childCount);
+				game.Do("wait 2");
+				Assert.Equal(270f, StageTurn(), 3);
+				game.Do("send Start cameraBackFromRider");
+				game.Do("wait 3");
+				Assert.Equal(0f, StageTurn(), 3);
+				Assert.NotNull(Find("MainPanel"));
+
+				// The pet's stand and the role's (its equipment), and back.
+				game.Do("click UI Root/MainPanel/randomAnims0");
+				game.Do("wait 2");
+				Assert.Equal(90f, StageTurn(), 3);
+				game.Do("send Start cameraBackFromPet");
+				game.Do("wait 3");
+				game.Do("click UI Root/MainPanel/btnSkin");
+				game.Do("wait 2");
+				Assert.Equal(180f, StageTurn(), 3);
+				Assert.Null(Find("MainPanel"));
+				game.Do("send Start cameraBackFromRole");
+				game.Do("wait 3");
+				Assert.NotNull(Find("MainPanel"));
+			});
+		}
+
 		[Fact]
 		public void A_role_without_its_model_is_downloaded_before_its_start_and_fails_with_no_network()
 		{
