@@ -91,6 +91,7 @@ namespace Launcher
 			stage.m_rotationPet = new Vector3(0, 90, 0);
 			stage.m_rotationRider = new Vector3(0, -90, 0);
 			stage.m_rotationEquipment = new Vector3(0, 180, 0);
+			stage.m_objectTreasurePrefab = Resources.Load<GameObject>("Treasure");
 			stage.sceneCamera.AddComponent<Camera>().tag = "MainCamera";
 			stage.sceneCamera.AddComponent<Animation>();
 		}

@@ -13,7 +13,7 @@ public class AllStarUI : MonoBehaviour
         get
         {
             var attr = RoleManager.instance.getRoleAttr(m_roleID);
-            return attr.skinIds[attr.SelectedSkin];
+            return attr.skinIds[RoleManager.instance.getSkinIDWithRoleID(m_roleID)];
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Java payment SDK com.aldenia.PaymentSdkV2.PaymentJoy. A billing service: a
 // charge answers unpaid (result 2 through UnitySendMessage to JavaInterface.handleResult) unless a
-// test's own call sets PaidByTest. It records the charges it was asked for; the sound switch is on.
+// test's own call sets PaidByTest. It records the charges it was asked for; the sound switch is on;
+// the network is there only when the engine stand-in has one (WWW answers from a local folder).
 using System.Collections.Generic;
 
 namespace AndroidStubs
@@ -29,7 +30,8 @@ namespace AndroidStubs
 
 		public static string getprice() { return "30"; }
 		public static bool isCMuser() { return false; }
-		public static bool IsHaveInternet(Activity activity) { return false; }
+		/// <summary>The device's network as the engine stand-in reports it (WWW_LOCAL_ROOT set).</summary>
+		public static bool IsHaveInternet(Activity activity) { return UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable; }
 		public static void pause(Activity activity) { }
 		public static void exitGame(Activity activity) { }
 		public static bool haveMoreGame() { return false; }
