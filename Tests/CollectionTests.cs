@@ -70,16 +70,20 @@ namespace Tests
 		{
 			Run(() =>
 			{
+				// A pet that came without its model is not on the boat: the screen shows it.
+				ItemManager.instance.AddItem(32, 1);
 				Session game = ToRoleScreen("onPetClick");
+				Assert.Equal("小黄", Text("PetChooseUIV2/namelabel"));
+				Assert.Equal("未召唤", Text("PetChooseUIV2/rlEquip/labStatue"));
+				Assert.Equal("pet_2", StartSceneCtrl.instance.Pet.GetComponentInChildren<UISprite>().spriteName);
+				game.Do("swipe left");
+				Assert.Equal("小黑", Text("PetChooseUIV2/namelabel"));
+				game.Do("click UI Root/PetChooseUIV2/PreButton");
+				game.Do("swipe right");
+				game.Do("wait 0.5");
 				Assert.Equal("小白", Text("PetChooseUIV2/namelabel"));
 				Assert.Equal("金币+5%\n分数+5%\n技能:磁铁", Text("PetChooseUIV2/labDesc"));
 				Assert.Equal("x20", Text("PetChooseUIV2/rlPay/rlPay1/labPrice"));
-				Assert.Equal("pet_1", StartSceneCtrl.instance.Pet.GetComponentInChildren<UISprite>().spriteName);
-				game.Do("swipe left");
-				Assert.Equal("小黄", Text("PetChooseUIV2/namelabel"));
-				game.Do("click UI Root/PetChooseUIV2/PreButton");
-				game.Do("wait 0.5");
-				Assert.Equal("小白", Text("PetChooseUIV2/namelabel"));
 
 				// The egg offers the pet; too few diamonds start an unpaid purchase of 70.
 				game.Do("click UI Root/PetChooseUIV2/rlOpenEgg");

@@ -112,6 +112,11 @@ public class PetChooseUIV2 : BasicSelectItemUI
                 petId = PetManager.SharedPetManager().m_OnBoatPetId;
             }
         }
+        // With no pet on the boat (-1), the first owned pet is shown.
+        if (petId < 0)
+        {
+            petId = khList[0];
+        }
 
         // mhList holds 0-based indices, while m_OnBoatPetId is compared with item ids elsewhere,
         // so ids from 31 up are shifted back. For example, item 33 gives index 2, and index 2
