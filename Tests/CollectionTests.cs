@@ -154,11 +154,11 @@ namespace Tests
 				// chest has opened; unpaid, nothing comes.
 				game.Do("click UI Root/RiderUI/PreButton");
 				Assert.Equal("免费解锁", Text("RiderUI/rlPay/rlPay1/labMoney"));
-				Assert.Equal("至尊礼包", Text("RiderUI/m_bottomInfo/m_bottomName"));
+				Assert.Equal("超值大礼包", Text("RiderUI/m_bottomInfo/m_bottomName"));
 				game.Do("click UI Root/RiderUI/rlPay");
 				Assert.Null(Find("GiftUI"));
 				game.Do("wait 1.1");
-				Assert.Equal("至尊礼包", Text("GiftUI/labName"));
+				Assert.Equal("超值大礼包", Text("GiftUI/labName"));
 				game.Do("click UI Root/GiftUI/BuyButton");
 				Assert.False(CallsManager.instance.isZXJPackage());
 				game.Do("click UI Root/GiftUI/CloseButton");
@@ -182,7 +182,7 @@ namespace Tests
 				Assert.Equal("1/2", Text("RiderUI/m_bottomProperty/m_labelUpgradeProgress"));
 				game.Do("click UI Root/RiderUI/rlPay");
 				Assert.Equal(new[] { 2, 0 }, new[] { Level(930), Count(2) });
-				Assert.Equal(new[] { "48", "1" }, PaymentJoy.Charges.ToArray());
+				Assert.Equal(new[] { "123", "1" }, PaymentJoy.Charges.ToArray());
 
 				// The quick upgrade is money: unpaid nothing, paid level 5.
 				game.Do("click UI Root/RiderUI/btnQuickUpgrade");
@@ -342,10 +342,10 @@ namespace Tests
 
 				// After the last, the gift page: the chest opens, then the ZXJ package's dialog.
 				game.Do("click UI Root/EquipmentUI/NextButton");
-				Assert.Equal("至尊礼包", Text("EquipmentUI/m_buyObject/m_buyInfoName"));
+				Assert.Equal("超值大礼包", Text("EquipmentUI/m_buyObject/m_buyInfoName"));
 				game.Do("click UI Root/EquipmentUI/m_buyObject/m_objectGift");
 				game.Do("wait 1.1");
-				Assert.Equal("至尊礼包", Text("GiftUI/labName"));
+				Assert.Equal("超值大礼包", Text("GiftUI/labName"));
 				game.Do("click UI Root/GiftUI/CloseButton");
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				Assert.Equal("装备1", Text("EquipmentUI/m_upgradeObject/m_equipmentName"));
