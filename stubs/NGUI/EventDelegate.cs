@@ -73,7 +73,7 @@ public class EventDelegate
     {
         get
         {
-            if (mParameters == null)
+            if (mParameters == null || mParameters.Length == 0)
             {
                 MethodInfo m = FindMethod();
                 int n = m != null ? m.GetParameters().Length : 0;

@@ -197,11 +197,24 @@ namespace UnityEngine
 				for (int i = 0; i < list.Count; i++)
 				{
 					if (list[i] == null) list[i] = NewInstance(et);
-					FillInside(list[i], name == null ? owner : (GameObject)ChildCarrying(owner, name + i, typeof(GameObject), depth, false), depth);
+					// The element's objects sit under the child <field><i>, made only when it needs one.
+					bool ownChild = name != null && (owner.m_Transform.m_Children.Exists(ch => ch.m_GameObject.name == name + i) || HasEmptyReference(list[i]));
+					FillInside(list[i], ownChild ? (GameObject)ChildCarrying(owner, name + i, typeof(GameObject), depth, false) : owner, depth);
 				}
 				return;
 			}
 			if (IsPlainClass(t) && IsSerializableType(t, false) && depth <= FillDepth) FillFields(v, owner, depth);
+		}
+
+		static bool HasEmptyReference(object o)
+		{
+			foreach (var f in SerializedFields(o.GetType()))
+			{
+				var v = f.GetValue(o);
+				if ((f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)) && v == null) return true;
+				if (IsPlainClass(f.FieldType) && IsSerializableType(f.FieldType, false) && (v == null || HasEmptyReference(v))) return true;
+			}
+			return false;
 		}
 
 		internal static object MakeDefault(Type t, string fieldName, GameObject owner, int depth)
