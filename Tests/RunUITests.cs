@@ -288,7 +288,7 @@ namespace Tests
 				Assert.False(Shown("UIGameBuyRole"));
 				Assert.Equal(GameState.Running, Master.GameState);
 				Assert.Equal(101, RoleManager.instance.curRoleID);
-				Assert.Equal("Player_2(Clone)", PlayerControl.Instance.shipsContrl.Boat.name);
+				Assert.Equal("role_100", GameRunUI.instance.m_spriteRole.spriteName);
 			});
 		}
 
