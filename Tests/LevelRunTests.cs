@@ -169,6 +169,16 @@ namespace Tests
 			});
 		}
 
+		/// <summary>Past the runner to catch on the right lane, then back on the middle lane ahead of it.</summary>
+		static void PassTheRunner(Session game)
+		{
+			game.Do("swipe right");
+			NPCControl runner = CharacterManager.Instance.npcs[0];
+			for (int i = 0; i < 100 && PlayerControl.Instance.trans.position.z < runner.trans.position.z + 10; i++)
+				game.Do("wait 0.5");
+			game.Do("swipe left");
+		}
+
 		[Fact]
 		public void A_timed_level_run_out_ends_in_the_failure_result_whose_retry_goes_back_by_the_map()
 		{
@@ -176,11 +186,7 @@ namespace Tests
 			{
 				Session game = EnterLevel(5);
 				Skip(game);
-				game.Do("swipe right");
-				NPCControl runner = CharacterManager.Instance.npcs[0];
-				for (int i = 0; i < 100 && PlayerControl.Instance.trans.position.z < runner.trans.position.z + 10; i++)
-					game.Do("wait 0.5");
-				game.Do("swipe left");
+				PassTheRunner(game);
 				RunLevel(game, 100);
 				Assert.Equal(GameState.Pause, Master.GameState);
 				Assert.InRange(DynamicData.RunTime, 90, 91);
@@ -249,7 +255,7 @@ namespace Tests
 				int revived = Amount;
 				RunToDeath(game);
 				Assert.True(Amount > revived);
-				Assert.Equal("立即复活", Text(page + "btnBuy/rlNormal/labNormal"));
+				Assert.Equal("x5", Text(page + "btnBuy/rlPay1/labPrice1"));
 				game.Do("click UI Root/PushPanelV3/btnBuy");
 				Assert.Equal(new[] { "5" }, AndroidStubs.PaymentJoy.Charges);
 				Assert.Equal(GameState.Pause, Master.GameState);
@@ -271,11 +277,13 @@ namespace Tests
 				game.Do("click UI Root/ExcitingEventsUI/AllStarButton");
 				game.Do("click UI Root/AllStarUI/StartButton");
 				Assert.Equal(3, Engine.CurrentScene);
-				Assert.Equal(LevelType.BuffPropMatch, LevelModelManager.Instance.type);
-				game.Do("wait 6");
+				Assert.Equal(LevelType.CatchNPC, LevelModelManager.Instance.type);
+				Skip(game);
+				PassTheRunner(game);
 				Assert.True(Find("BearGameRunPanel/m_objectRedPaper").activeSelf);
 				Assert.Equal("红包:0元", Text("BearGameRunPanel/m_labelEndless"));
-				// The red envelope lies in a buff prop's place on a side lane: the player goes for it past the rocks.
+				// The red envelope lies in a buff prop's place on a side lane: the player goes for it past the rocks,
+				// ahead of the runner to catch, which would end the race.
 				BaseBuffProp envelope = null;
 				for (int i = 0; i < 60 && (envelope == null || PlayerControl.Instance.trans.position.z < 400); i++)
 				{

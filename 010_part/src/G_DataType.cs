@@ -19,7 +19,9 @@
 /// slot) and the game over's JumpCallsNumber; the endless scene's level (G_level, -1 in the endless
 /// run) is the game over's GameLevelPassCount; the model level played (MODEL_LEVEL_VALUE, -999 from
 /// the menu on) is the one entered on the map (ModelLevel) or raced among the all-stars
-/// (CurModelLevel).
+/// (CurModelLevel); the run's coins (G_ENCRYPT_COINS_ROUND, which the runner counts) are also the
+/// HUD's COLLECTION_COIN and the pause page's CURRENT_COINS; the run's revivals
+/// (PLAYER_RESURRECTION) are the revive price's G_resurrection_times.
 /// </para>
 /// </summary>
 public enum G_DataType
@@ -40,8 +42,6 @@ public enum G_DataType
 	Ads_PropCheap_Amount,
 	BLOOD,
 	COLLECTION,
-	COLLECTION_COIN,
-	CURRENT_COINS,
 	CUR_COMPLETE_LEVEL,
 	CUR_MODELLEVELTYPE,
 	CanUseEquip,
@@ -53,12 +53,13 @@ public enum G_DataType
 	GAME_START_FROM,
 	GDT_GOLD,
 	G_ENCRYPT_COINS_ROUND,
+	COLLECTION_COIN = G_ENCRYPT_COINS_ROUND,
+	CURRENT_COINS = G_ENCRYPT_COINS_ROUND,
 	G_GOLD_MAGNET_NUM,
 	G_GOLD_SHIELD_NUM,
 	G_Game_Model,
 	G_level,
 	GameLevelPassCount = G_level,
-	G_resurrection_times,
 	GameOverRewardCards,
 	IS_BASE_IOS_GOLD,
 	I_GuideIndex,
@@ -83,6 +84,7 @@ public enum G_DataType
 	PAY_CONFIRM,
 	PET,
 	PLAYER_RESURRECTION,
+	G_resurrection_times = PLAYER_RESURRECTION,
 	PlayerStream,
 	REDPAPER_COLLECT_GOAL,
 	RIDER,
