@@ -5,21 +5,32 @@
 /// of the same values show: 55 = EndlessRun (the endless calls / red-envelope amount, read with
 /// sub-key 0 there as UI_ModelLevelResultPanel reads EndlessRun), 105 = MODEL_LEVEL_VALUE (MainUI
 /// sets it to -999 when endless mode starts; PushUI takes a value &gt;= 0 as a model level) and
-/// 125 = ENDLESS_GAME (the endless type, as PauseUI reads it). 98, also read by number there, has
-/// no name. The other members start at 200, clear of every number the code casts.
+/// 125 = ENDLESS_GAME (the endless type, as PauseUI reads it); 98 = ModelLevelPoint, the level's
+/// points when its player died (which a refused revival ends the level with). The other members
+/// start at 200, clear of every number the code casts.
 /// </para>
 /// <para>
-/// One value read under several names shares one member: the endless type is also the HUD's
-/// GAME_MODEL and the game over's CurEndlessType; the run's coins (G_ENCRYPT_COINS_ROUND, which the
-/// runner counts) are also the HUD's COLLECTION_COIN and the pause page's CURRENT_COINS; the
-/// endless scene's level (G_level, -1 in the endless run) is the game over's GameLevelPassCount;
-/// the run's revivals (PLAYER_RESURRECTION) are the revive price's G_resurrection_times.
+/// One value read under several names shares one member: the endless type (-1 a plain run, 0 the
+/// world tour's countries, 1 the calls race, 2 the red envelope race, as GameLevelType and
+/// EndlessType number them) is also the HUD's GAME_MODEL, the game over's CurEndlessType, the level
+/// result's EndlessSelectedType, the events screen's choice (ExcitingEventsUI_ModeIndex, which
+/// starts a race) and the road's activity (ActivityType: the countries' invitation, the phone fares,
+/// the red envelopes); the race's amount (EndlessRun) is also the HUD's counts (STATISTICS, each
+/// slot) and the game over's JumpCallsNumber; the endless scene's level (G_level, -1 in the endless
+/// run) is the game over's GameLevelPassCount; the model level played (MODEL_LEVEL_VALUE, -999 from
+/// the menu on) is the one entered on the map (ModelLevel) or raced among the all-stars
+/// (CurModelLevel); the run's coins (G_ENCRYPT_COINS_ROUND, which the runner counts) are also the
+/// HUD's COLLECTION_COIN and the pause page's CURRENT_COINS; the run's revivals
+/// (PLAYER_RESURRECTION) are the revive price's G_resurrection_times.
 /// </para>
 /// </summary>
 public enum G_DataType
 {
 	EndlessRun = 55,
+	ModelLevelPoint = 98,
 	MODEL_LEVEL_VALUE = 105,
+	ModelLevel = MODEL_LEVEL_VALUE,
+	CurModelLevel = MODEL_LEVEL_VALUE,
 	ENDLESS_GAME = 125,
 	GAME_MODEL = ENDLESS_GAME,
 	CurEndlessType = ENDLESS_GAME,
@@ -27,18 +38,17 @@ public enum G_DataType
 	ACCESSORIES_ADV = 200,
 	ACTIVITY_PICK,
 	ALREADY_RED_BOOM,
-	ActivityType,
+	ActivityType = ENDLESS_GAME,
 	Ads_PropCheap_Amount,
 	BLOOD,
 	COLLECTION,
 	CUR_COMPLETE_LEVEL,
 	CUR_MODELLEVELTYPE,
 	CanUseEquip,
-	CurModelLevel,
 	Disposable,
 	EQUIP,
-	EndlessSelectedType,
-	ExcitingEventsUI_ModeIndex,
+	EndlessSelectedType = ENDLESS_GAME,
+	ExcitingEventsUI_ModeIndex = ENDLESS_GAME,
 	FLAGS_ID,
 	GAME_START_FROM,
 	GDT_GOLD,
@@ -57,7 +67,7 @@ public enum G_DataType
 	I_RiderId,
 	JINBI,
 	JUST_SHOW_MAP,
-	JumpCallsNumber,
+	JumpCallsNumber = EndlessRun,
 	LAST_LEVEL_TYPE,
 	LEVEL,
 	LOGINING_TEST,
@@ -68,7 +78,6 @@ public enum G_DataType
 	MONEY,
 	Map,
 	MapType,
-	ModelLevel,
 	ModelLevelDataPurchased,
 	ModelViewType,
 	ORIGINAL_ROLE_LEVEL,
@@ -88,7 +97,7 @@ public enum G_DataType
 	SELEC_COUNTRY,
 	SHIP,
 	SHOW_TENCENT_BTN,
-	STATISTICS,
+	STATISTICS = EndlessRun,
 	STOCK_PILE,
 	ST_SELECT_ROLE,
 	SingleJumpPlatForm,

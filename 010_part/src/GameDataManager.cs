@@ -65,12 +65,12 @@ public static class GameDataManager
 		{ G_DataType.G_GOLD_SHIELD_NUM, 4 },
 	};
 
-	/// <summary>The counters of one run, cleared by ResetInGame.</summary>
+	/// <summary>The counters of one run (with an endless race's amount), cleared by ResetInGame.</summary>
 	static readonly G_DataType[] runCounters =
 	{
 		G_DataType.CURRENT_COINS, G_DataType.COLLECTION_COIN, G_DataType.G_ENCRYPT_COINS_ROUND,
 		G_DataType.ACTIVITY_PICK, G_DataType.PLAYER_RESURRECTION, G_DataType.G_resurrection_times,
-		G_DataType.JINBI, G_DataType.MONEY, G_DataType.COLLECTION,
+		G_DataType.JINBI, G_DataType.MONEY, G_DataType.COLLECTION, G_DataType.EndlessRun,
 	};
 
 	static Dictionary<Key, string> values;
