@@ -350,5 +350,31 @@ namespace Tests
 				Assert.True(Shown("LoadGameScenePanel"));
 			});
 		}
+			[Fact]
+		public void The_new_player_s_level_stops_the_run_at_each_move_s_hint_until_the_swipe()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = LevelRunTests.EnterLevel(1);
+				game.Do("wait 0.5");
+				game.Do("click UI Root/SkipCGPanel/SkipButton");
+				TutorialUI hints = Panel("TutorialPanel").GetComponent<TutorialUI>();
+				GameObject[] panels = { hints.leftPanel, hints.rightPanel, hints.upPanel, hints.downPanel };
+				string[] swipes = { "left", "right", "up", "down" };
+				for (int i = 0; i < 4; i++)
+				{
+					for (int t = 0; t < 40 && !panels[i].activeSelf; t++)
+						game.Do("wait 0.1");
+					float z = PlayerControl.Instance.trans.position.z;
+					game.Do("wait 1");
+					Assert.True(PlayerControl.Instance.trans.position.z < z + 2);
+					game.Do("swipe " + swipes[i]);
+					Assert.False(panels[i].activeSelf);
+				}
+				game.Do("wait 1");
+				Assert.False(TutorialManager.instance.isTutorial);
+				Assert.True(PlayerControl.Instance.trans.position.z > 170);
+			});
+		}
 	}
 }
