@@ -35,7 +35,7 @@ public class RewardItem : MonoBehaviour
 		nextDistance = (isRunStart ? 0f : DynamicData.RunDistance) + Random.Range(minDistance, maxDistance);
 	}
 
-	public void Collect(int money)
+	public virtual void Collect(int money)
 	{
 		GameRunUI.instance.addCallsNumber(money);
 		GameRunUI.instance.showEndlessTargetRed(money);

@@ -1,42 +1,24 @@
-using UnityEngine;
-
 /// <summary>
-/// The phone fare activity (GroundManager's activity 1): every minDistance .. maxDistance metres a
-/// pickup group carries a phone fare of minMoney .. maxMoney; the fares picked up add to the run's
-/// calls (the race's amount, on the HUD).
+/// The phone fare activity (GroundManager's activity 1): RewardItem's timing, a fare of 1 .. 3 every
+/// 200 .. 500 metres on a pickup group; the fares picked up add to the run's calls (the race's amount,
+/// on the HUD).
 /// </summary>
-public class TelephoneFare : MonoBehaviour
+public class TelephoneFare : RewardItem
 {
-	public float minDistance = 200f;
-	public float maxDistance = 500f;
-	public int minMoney = 1;
-	public int maxMoney = 3;
-
-	private float nextDistance;
-
-	public void Init()
+	public TelephoneFare()
 	{
-		Reset(true);
+		minDistance = 200f;
+		maxDistance = 500f;
+		maxMoney = 3;
 	}
 
 	/// <summary>Whether the next pickup group should carry a fare.</summary>
 	public bool OnCreated()
 	{
-		return DynamicData.RunDistance >= nextDistance;
+		return CheckRewardCreated();
 	}
 
-	public int GetMoney()
-	{
-		return Random.Range(minMoney, maxMoney + 1);
-	}
-
-	/// <summary>Waits for the next fare: from the run's start (isRunStart), else from here.</summary>
-	public void Reset(bool isRunStart)
-	{
-		nextDistance = (isRunStart ? 0f : DynamicData.RunDistance) + Random.Range(minDistance, maxDistance);
-	}
-
-	public void Collect(int money)
+	public override void Collect(int money)
 	{
 		GameRunUI.instance.addCallsNumber(money);
 		GameRunUI.instance.showEndlessTargetCalls(money);
