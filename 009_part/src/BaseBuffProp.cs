@@ -22,23 +22,15 @@ public class BaseBuffProp : SpawnBase
 	public BuffPropInfo Serialize()
 	{
 		BuffPropInfo info = new BuffPropInfo();
-		info.spawnID = spawnID;
-		info.showRate = showRate;
+		info.ReadFrom(this);
 		info.type = buffType;
 		info.duration = duration;
-		info.localPosition = transform.localPosition;
-		info.localRotation = transform.localRotation;
-		info.localScale = transform.localScale;
 		return info;
 	}
 
 	public void DeSerialize(BuffPropInfo info)
 	{
-		spawnID = info.spawnID;
-		showRate = info.showRate;
-		transform.localPosition = info.localPosition;
-		transform.localRotation = info.localRotation;
-		transform.localScale = info.localScale;
+		info.WriteTo(this);
 	}
 
 	void OnTriggerEnter(Collider other)

@@ -6,15 +6,10 @@ using UnityEngine;
 /// buffCatser).
 /// </summary>
 [System.Serializable]
-public class BuffPropInfo
+public class BuffPropInfo : PropSpawnInfo
 {
-	public int spawnID;
-	public float showRate = 1f;
 	public int type;
 	public float duration;
-	public Vector3 localPosition;
-	public Quaternion localRotation = Quaternion.identity;
-	public Vector3 localScale = Vector3.one;
 	[System.NonSerialized]
 	public CharacterControl buffCatser;
 }

@@ -16,21 +16,13 @@ public class PropSpawn : SpawnBase
 	public PropSpawnInfo Serialize()
 	{
 		PropSpawnInfo info = new PropSpawnInfo();
-		info.spawnID = spawnID;
-		info.showRate = showRate;
-		info.localPosition = transform.localPosition;
-		info.localRotation = transform.localRotation;
-		info.localScale = transform.localScale;
+		info.ReadFrom(this);
 		return info;
 	}
 
 	public void DeSerialize(PropSpawnInfo info)
 	{
-		spawnID = info.spawnID;
-		showRate = info.showRate;
-		transform.localPosition = info.localPosition;
-		transform.localRotation = info.localRotation;
-		transform.localScale = info.localScale;
+		info.WriteTo(this);
 	}
 
 	void OnTriggerEnter(Collider other)

@@ -9,4 +9,24 @@ public class PropSpawnInfo
 	public Vector3 localPosition;
 	public Quaternion localRotation = Quaternion.identity;
 	public Vector3 localScale = Vector3.one;
+
+	/// <summary>Takes the spawn's id, chance and place.</summary>
+	public void ReadFrom(SpawnBase spawn)
+	{
+		spawnID = spawn.spawnID;
+		showRate = spawn.showRate;
+		localPosition = spawn.transform.localPosition;
+		localRotation = spawn.transform.localRotation;
+		localScale = spawn.transform.localScale;
+	}
+
+	/// <summary>Gives the spawn this id, chance and place.</summary>
+	public void WriteTo(SpawnBase spawn)
+	{
+		spawn.spawnID = spawnID;
+		spawn.showRate = showRate;
+		spawn.transform.localPosition = localPosition;
+		spawn.transform.localRotation = localRotation;
+		spawn.transform.localScale = localScale;
+	}
 }
