@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static Launcher.RunScene;
 
 namespace Launcher
 {
@@ -415,27 +416,12 @@ namespace Launcher
 			e.charControl = e.GetComponent<CharacterController>();
 		}
 
-		// ---- helpers ----
-		static T Add<T>(string name, Transform parent) where T : Component
-		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent;
-			return go.AddComponent<T>();
-		}
-
+		// ---- helpers (Add and Point: RunScene's) ----
 		static T Widget<T>(string name, Transform parent) where T : Component
 		{
 			T c = Add<T>(name, parent);
 			c.gameObject.layer = parent.gameObject.layer;
 			return c;
-		}
-
-		static Transform Point(string name, Transform parent, float x, float y, float z)
-		{
-			Transform t = new GameObject(name).transform;
-			t.parent = parent;
-			t.localPosition = new Vector3(x, y, z);
-			return t;
 		}
 
 		static BoxCollider Box(string name, Transform parent, float x, float y, float z, Vector3 size)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Launcher.RunScene;
 
 namespace Launcher
 {
@@ -71,11 +72,6 @@ namespace Launcher
 			npc.minLaneTime = npc.maxLaneTime = laneTime;
 			go.SetActive(true);
 			return npc;
-		}
-
-		static MapConfig Map(int road)
-		{
-			return new MapConfig { mapID = road, sceneID = 1, obstacleID = 1, decorationID = 1, speed = 20, pathID = 1 };
 		}
 	}
 }

@@ -98,19 +98,19 @@ namespace Launcher
 		}
 
 		// A road of scene 1 with its obstacle set and buildings 1, at the run's speed.
-		static MapConfig Map(int road)
+		internal static MapConfig Map(int road)
 		{
 			return new MapConfig { mapID = road, sceneID = 1, obstacleID = 1, decorationID = 1, speed = 20, pathID = 1 };
 		}
 
-		static T Add<T>(string name, Transform parent) where T : Component
+		internal static T Add<T>(string name, Transform parent) where T : Component
 		{
 			GameObject go = new GameObject(name);
 			go.transform.parent = parent;
 			return go.AddComponent<T>();
 		}
 
-		static Transform Point(string name, Transform parent, float x, float y, float z)
+		internal static Transform Point(string name, Transform parent, float x, float y, float z)
 		{
 			Transform t = new GameObject(name).transform;
 			t.parent = parent;
