@@ -46,8 +46,7 @@ public class UIPanel : UIRect
     {
         get
         {
-            Transform t = transform.parent;
-            UIPanel p = t != null ? NGUITools.FindInParents<UIPanel>(t.gameObject) : null;
+            UIPanel p = parentPanel;
             return p != null ? mAlpha * p.finalAlpha : mAlpha;
         }
     }
@@ -119,14 +118,7 @@ public class UIPanel : UIRect
         }
     }
 
-    public UIPanel parentPanel
-    {
-        get
-        {
-            Transform t = transform.parent;
-            return t != null ? NGUITools.FindInParents<UIPanel>(t.gameObject) : null;
-        }
-    }
+    public UIPanel parentPanel { get { return NGUITools.FindInParents<UIPanel>(transform.parent); } }
 
     protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }

@@ -14,20 +14,7 @@ public abstract class UIRect : MonoBehaviour
     public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(gameObject); } }
 
     /// <summary>The nearest UIRect above this one.</summary>
-    public UIRect parent
-    {
-        get
-        {
-            Transform t = transform.parent;
-            while (t != null)
-            {
-                UIRect r = t.GetComponent<UIRect>();
-                if (r != null) return r;
-                t = t.parent;
-            }
-            return null;
-        }
-    }
+    public UIRect parent { get { return NGUITools.FindInParents<UIRect>(transform.parent); } }
 
     public virtual void Invalidate(bool includeChildren) { }
     public virtual void ParentHasChanged() { }
