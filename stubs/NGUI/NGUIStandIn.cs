@@ -1,5 +1,4 @@
 // Stand-in for the NGUI plug-in: NGUIStandIn, this stand-in's own entry points (not NGUI's) for the Launcher and tests: taps, drags and typing.
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Gives an object the touches a player would, through the NGUI event system: it fills
@@ -8,9 +7,6 @@ using UnityEngine;
 /// game's own OnClick/OnPress/OnDrag handlers alike.</summary>
 public static class NGUIStandIn
 {
-    /// <summary>Names of the clips NGUITools.PlaySound played, in order.</summary>
-    public static readonly List<string> playedSounds = new List<string>();
-
     /// <summary>True when a touch can reach the object: it is active and, if it has colliders,
     /// one of them is enabled (NGUI finds objects by their colliders).</summary>
     public static bool CanTouch(GameObject go)
@@ -77,15 +73,6 @@ public static class NGUIStandIn
         input.value = text;
         input.Submit();
         return true;
-    }
-
-    /// <summary>A key press sent to the selected object (or the given one) as OnKey.</summary>
-    public static void Key(KeyCode key, GameObject go = null)
-    {
-        UICamera.currentKey = key;
-        GameObject target = go != null ? go : UICamera.selectedObject;
-        if (target != null) UICamera.Notify(target, "OnKey", key);
-        UICamera.currentKey = KeyCode.None;
     }
 
     /// <summary>Where the object is on screen, through the UI camera that draws its layer (the

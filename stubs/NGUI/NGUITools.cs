@@ -9,8 +9,8 @@ public static class NGUITools
     /// <summary>Volume of the UI sounds (PlaySound), 0..1.</summary>
     public static float soundVolume { get { return mSoundVolume; } set { mSoundVolume = Mathf.Clamp01(value); } }
 
-    /// <summary>Plays the clip once through the audio listener's (or main camera's) AudioSource and
-    /// notes it in <see cref="NGUIStandIn.playedSounds"/>. Null when there is no clip, no listener, or no volume.</summary>
+    /// <summary>Plays the clip once through the audio listener's (or main camera's) AudioSource.
+    /// Null when there is no clip, no listener, or no volume.</summary>
     public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f, 1f); }
     public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
 
@@ -27,7 +27,6 @@ public static class NGUITools
         if (source == null) source = host.AddComponent<AudioSource>();
         source.pitch = pitch;
         source.PlayOneShot(clip, volume);
-        NGUIStandIn.playedSounds.Add(clip.name);
         return source;
     }
 

@@ -37,9 +37,6 @@ public class UIPanel : UIRect
     public bool generateNormals;
     public bool showInPanelTool = true;
 
-    /// <summary>Counts Refresh/SetDirty/RebuildAllDrawCalls calls (nothing is drawn here).</summary>
-    public int refreshCount { get; private set; }
-
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); SetDirty(); } }
 
     public override float finalAlpha
@@ -123,9 +120,10 @@ public class UIPanel : UIRect
     protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }
 
-    public void SetDirty() { refreshCount++; }
-    public void Refresh() { refreshCount++; }
-    public void RebuildAllDrawCalls() { refreshCount++; }
+    // Nothing is drawn here.
+    public void SetDirty() { }
+    public void Refresh() { }
+    public void RebuildAllDrawCalls() { }
     public void SortWidgets() { }
 
     /// <summary>True when the point (world space) lies inside the clip region.</summary>

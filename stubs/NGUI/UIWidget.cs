@@ -42,9 +42,6 @@ public class UIWidget : UIRect
     /// <summary>The part of the widget that is drawn, x/y/z/w = left/bottom/right/top as 0..1.</summary>
     public Vector4 drawRegion = new Vector4(0f, 0f, 1f, 1f);
 
-    /// <summary>Counts MarkAsChanged calls (nothing is drawn here).</summary>
-    public int changeCount { get; private set; }
-
     public Color color { get { return mColor; } set { mColor = value; MarkAsChanged(); } }
 
     public override float alpha
@@ -153,7 +150,7 @@ public class UIWidget : UIRect
     public virtual Material material { get { return null; } set { } }
     public virtual Shader shader { get { return null; } set { } }
 
-    public virtual void MarkAsChanged() { changeCount++; }
+    public virtual void MarkAsChanged() { } // nothing is drawn here
     public override void ParentHasChanged() { MarkAsChanged(); }
 
     /// <summary>Rounds the position to whole pixels; sprites and textures also take their natural size.</summary>

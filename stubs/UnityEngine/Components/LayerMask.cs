@@ -10,7 +10,7 @@ namespace UnityEngine
         int m_Mask;
 
         // Unity's built-in layers, and the game's named layers (user layers 8..31). The game also uses
-        // layers by number (8, 11, 12, 20); a name can be given to any layer with SetLayerName.
+        // layers by number (8, 11, 12, 20).
         static readonly string[] s_Names = NewNames();
         static string[] NewNames()
         {
@@ -40,9 +40,6 @@ namespace UnityEngine
                 foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
             return m;
         }
-
-        /// <summary>Stand-in control: names a layer (what the project's tag manager does in the editor).</summary>
-        internal static void SetLayerName(int layer, string name) { if (layer >= 0 && layer < 32) s_Names[layer] = name; }
 
         public override string ToString() => m_Mask.ToString();
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Light (settings only), Gizmos (no-ops) and Handheld (records vibrations).
+// Stand-in for the Unity engine (UnityEngine): Light (settings only), Gizmos and Handheld (no-ops).
 namespace UnityEngine
 {
     public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
@@ -30,8 +30,6 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        /// <summary>How many times Vibrate was called (the stand-in's record of it).</summary>
-        public static int vibrations { get; internal set; }
-        public static void Vibrate() { vibrations++; }
+        public static void Vibrate() { }
     }
 }

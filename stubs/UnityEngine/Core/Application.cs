@@ -51,9 +51,8 @@ namespace UnityEngine
 		public static string dataPath => AppContext.BaseDirectory;
 		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-		// Recorded only: nothing is closed or opened.
+		// Recorded only: nothing is closed.
 		public static void Quit() { Engine.QuitRequested = true; }
-		public static void OpenURL(string url) { Engine.s_OpenedUrls.Add(url); }
 
 		// ---- levels (scenes registered with Engine.RegisterScene) ----
 		public static int loadedLevel => Engine.CurrentScene;

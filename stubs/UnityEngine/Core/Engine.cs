@@ -20,8 +20,6 @@ namespace UnityEngine.StandIn
 		static readonly Queue<(string Obj, string Method, string Arg)> s_Later = new Queue<(string, string, string)>();
 
 		public static bool QuitRequested { get; internal set; }
-		internal static readonly List<string> s_OpenedUrls = new List<string>();
-		public static IReadOnlyList<string> OpenedUrls => s_OpenedUrls; // Application.OpenURL records, opens nothing
 		public static int CurrentScene => s_Scene;
 
 		// ---- scenes ----

@@ -23,7 +23,6 @@ namespace UnityEngine
 		static readonly bool[] s_MHeld = new bool[3], s_MDown = new bool[3], s_MUp = new bool[3];
 		static Vector3 s_Mouse;
 		static Touch[] s_Touches = new Touch[0];
-		internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool simulateMouseWithTouches { get; set; } = true;
@@ -45,8 +44,6 @@ namespace UnityEngine
 		public static int touchCount => s_Touches.Length;
 		public static Touch[] touches => (Touch[])s_Touches.Clone();
 		public static Touch GetTouch(int index) => s_Touches[index];
-
-		public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
 
 		static readonly Dictionary<string, KeyCode> s_Names = new Dictionary<string, KeyCode>
 		{

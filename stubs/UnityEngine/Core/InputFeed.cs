@@ -59,8 +59,5 @@ namespace UnityEngine.StandIn
 			for (int k = 1; k <= SwipeFrames; k++) At(i + k).Pointer = (Vector2.Lerp(from, to, k / (float)SwipeFrames), TouchPhase.Moved);
 			At(i + SwipeFrames + 1).Pointer = (to, TouchPhase.Ended);
 		}
-
-		// Input.GetAxis(name) answers this value from now on.
-		public static void Axis(string name, float value) => Input.s_Axes[name] = value;
 	}
 }
