@@ -86,7 +86,6 @@ namespace UnityEngine
                     if (e.State == m_State) m_Pending.Add(e.Method);
         }
 
-        /// <summary>Stand-in control (the prefab loader's `event` line): send method when state starts playing.</summary>
         // Sends the events of states that started (Animator and Animation), until the object goes inactive.
         internal static void SendPending(Component owner, List<string> pending)
         {
@@ -100,6 +99,7 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Stand-in control (the prefab loader's `event` line): send method when state starts playing.</summary>
         internal void AddStateEvent(string state, string method)
         {
             m_Events.Add((state, method));
