@@ -37,17 +37,13 @@ public class UIPanel : UIRect
     public bool generateNormals;
     public bool showInPanelTool = true;
 
-    /// <summary>Counts Refresh/SetDirty/RebuildAllDrawCalls calls (nothing is drawn here).</summary>
-    public int refreshCount { get; private set; }
-
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); SetDirty(); } }
 
     public override float finalAlpha
     {
         get
         {
-            Transform t = transform.parent;
-            UIPanel p = t != null ? NGUITools.FindInParents<UIPanel>(t.gameObject) : null;
+            UIPanel p = parentPanel;
             return p != null ? mAlpha * p.finalAlpha : mAlpha;
         }
     }
@@ -119,21 +115,15 @@ public class UIPanel : UIRect
         }
     }
 
-    public UIPanel parentPanel
-    {
-        get
-        {
-            Transform t = transform.parent;
-            return t != null ? NGUITools.FindInParents<UIPanel>(t.gameObject) : null;
-        }
-    }
+    public UIPanel parentPanel { get { return NGUITools.FindInParents<UIPanel>(transform.parent); } }
 
     protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }
 
-    public void SetDirty() { refreshCount++; }
-    public void Refresh() { refreshCount++; }
-    public void RebuildAllDrawCalls() { refreshCount++; }
+    // Nothing is drawn here.
+    public void SetDirty() { }
+    public void Refresh() { }
+    public void RebuildAllDrawCalls() { }
     public void SortWidgets() { }
 
     /// <summary>True when the point (world space) lies inside the clip region.</summary>
