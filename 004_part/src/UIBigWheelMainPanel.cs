@@ -39,8 +39,7 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 
 	private UIBigWheelManager m_Mgr;
 	private BigWheelConfig m_Config;
-	private List<int> m_ResultIds;
-	private List<int> m_ResultNums;
+	private List<Item> m_Results;//格子的奖励
 	private List<int> m_UseIds;
 	private List<int> m_UseNums;
 	private int m_Result;//转到的格子
@@ -54,19 +53,12 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 		m_Config = m_Mgr.curcompetition_version_bigwheelconfigList.Find(c => c.id == m_Mgr.bigWheelCfgId);
 		if(m_Config == null)
 			m_Config = m_Mgr.curcompetition_version_bigwheelconfigList[0];
-		m_ResultIds = new List<int>();
-		m_ResultNums = new List<int>();
-		foreach(string result in m_Config.results.Split(','))
+		m_Results = ModelLevelUtil.ChangeStringToItems(m_Config.results);
+		m_UseIds = ModelLevelUtil.ChangeStringToIntList(m_Config.use_itemids);
+		m_UseNums = ModelLevelUtil.ChangeStringToIntList(m_Config.use_itemnums);
+		for(int i = 0;i < m_Wheels.Length && i < m_Results.Count;i++)
 		{
-			string[] arr = result.Split('_');
-			m_ResultIds.Add(int.Parse(arr[0]));
-			m_ResultNums.Add(int.Parse(arr[1]));
-		}
-		m_UseIds = ToInts(m_Config.use_itemids);
-		m_UseNums = ToInts(m_Config.use_itemnums);
-		for(int i = 0;i < m_Wheels.Length && i < m_ResultIds.Count;i++)
-		{
-			m_Wheels[i].starsprite.spriteName = ItemManager.instance.GetItem(m_ResultIds[i]).spriteName;
+			m_Wheels[i].starsprite.spriteName = m_Results[i].spriteName;
 		}
 		wheelState = BigWheelState.Wheelstart;
 		m_RewardInfo.RewardItem.SetActive(false);
@@ -74,14 +66,6 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 		m_BroadCastPanel.BroadCastPanelObj.SetActive(false);
 		m_BroadCastDaoJiShi = Random.Range(0,m_Mgr.BroadCast_MaxTime);
 		RefreshInfo();
-	}
-
-	static List<int> ToInts(string str)
-	{
-		List<int> list = new List<int>();
-		foreach(string s in str.Split(','))
-			list.Add(int.Parse(s));
-		return list;
 	}
 
 	//根据已有道具刷新顶部和花费的显示
@@ -155,10 +139,10 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 	//按当前星级的概率抽出格子
 	private int DrawResult()
 	{
-		List<int> chanceIds = ToInts(m_Config.chancesid);
+		List<int> chanceIds = ModelLevelUtil.ChangeStringToIntList(m_Config.chancesid);
 		int star = Mathf.Min(PlayerUtils.GetInt(StarKey(),0),chanceIds.Count - 1);
 		BigWheelChanceConfig chance = m_Mgr.bigWheelChanceConfigList.Find(c => c.id == chanceIds[star]);
-		List<int> weights = ToInts(chance.chances);
+		List<int> weights = ModelLevelUtil.ChangeStringToIntList(chance.chances);
 		int all = 0;
 		foreach(int w in weights)
 			all += w;
@@ -180,7 +164,7 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 		m_WheelTime += Time.deltaTime;
 		// Turns WheelTurns times and a bit more, slowing down, to stop on the drawn segment.
 		float t = Mathf.Min(m_WheelTime / WheelTime,1);
-		float angle = (WheelTurns * 360f + 360f * m_Result / m_ResultIds.Count) * (1 - (1 - t) * (1 - t));
+		float angle = (WheelTurns * 360f + 360f * m_Result / m_Results.Count) * (1 - (1 - t) * (1 - t));
 		m_WheelObj.transform.localEulerAngles = new Vector3(0,0,-angle);
 		int colorcount = m_Mgr.bwdColorsConfigList.Count;
 		for(int i = 0;i < m_Lights.Length;i++)
@@ -196,16 +180,17 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 	private void EndWheel()
 	{
 		wheelState = BigWheelState.Wheelend;
-		Item item = ItemManager.instance.AddItem(m_ResultIds[m_Result],m_ResultNums[m_Result]);
+		Item reward = m_Results[m_Result];
+		Item item = ItemManager.instance.AddItem(reward.itemId,reward.Count);
 		m_RewardInfo.RewardItem.SetActive(true);
 		m_RewardInfo.RewardName.text = item.name;
-		m_RewardInfo.NumLabel.text = "x"+m_ResultNums[m_Result];
-		if(m_ResultIds[m_Result] == m_Config.rewarditem_id)
+		m_RewardInfo.NumLabel.text = "x"+reward.Count;
+		if(reward.itemId == m_Config.rewarditem_id)
 		{
 			PlayerUtils.Save(StarKey(),0);
 			m_BigWinPanel.rewardItemSprite.spriteName = item.spriteName;
 			m_BigWinPanel.rewardItemName.text = item.name;
-			m_BigWinPanel.HintLabel.text = "x"+m_ResultNums[m_Result];
+			m_BigWinPanel.HintLabel.text = "x"+reward.Count;
 			m_BigWinPanel.BigWinPanelObj.SetActive(true);
 		}
 		else
