@@ -64,7 +64,6 @@ public abstract class LTAnimation : MonoBehaviour
         {
             gameObject.SetActive(true);
         }
-        OnPlay(intro);
         Apply(progress);
         if (callback != null)
         {
@@ -102,10 +101,6 @@ public abstract class LTAnimation : MonoBehaviour
     protected virtual float Duration()
     {
         return duration;
-    }
-
-    protected virtual void OnPlay(bool intro)
-    {
     }
 
     protected virtual void OnFinish(bool intro)

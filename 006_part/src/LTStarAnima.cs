@@ -7,14 +7,6 @@ public class LTStarAnima : LTAnimation
 {
     public float startScale = 3f;
 
-    protected override void OnPlay(bool intro)
-    {
-        if (intro)
-        {
-            gameObject.SetActive(true);
-        }
-    }
-
     protected override void Apply(float t)
     {
         transform.localScale = Vector3.one * Mathf.Lerp(startScale, 1f, t);
