@@ -40,7 +40,13 @@ public class PhysicalSystem
             {
                 ItemManager.instance.AddItem(ItemID.PHYSICAL, PHYSICAL_LIMIT - physical.Count);
             }
-            PlayerUtils.Save(RECOVER_KEY, Now.ToString());
+            // The clock stands at now while full. The map's stamina widget reads this five times a
+            // second, so the saved time is written only when it has moved on.
+            string now = Now.ToString();
+            if (PlayerUtils.GetString(RECOVER_KEY, "") != now)
+            {
+                PlayerUtils.Save(RECOVER_KEY, now);
+            }
             return physical.Count;
         }
         long from = RecoverFrom();
