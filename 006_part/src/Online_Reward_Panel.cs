@@ -73,9 +73,6 @@ public class Online_Reward_Panel : MonoBehaviour {
 		// carries no date.
 		if (m_isFirst) {
 			m_isFirst = false;
-			int tryTime = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime(),0) + 1;
-			if(tryTime > manager.rewardDatas.Count)
-				tryTime = manager.rewardDatas.Count;
 			manager.TryeGetDoubleReward ();
 			List<Item> rewards = shownDoubleRewards;
 			GetRewards (rewards);
@@ -92,9 +89,6 @@ public class Online_Reward_Panel : MonoBehaviour {
 			return;
 		}
 		// The rewards granted are the group shown for the claim just made.
-		int tryTime = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime(),0) + 1;
-		if(tryTime > manager.rewardDatas.Count)
-			tryTime = manager.rewardDatas.Count;
 		manager.TrueGetNormalReward ();
 		List<Item> rewards = shownRewards;
 		GetRewards (rewards);
@@ -107,9 +101,6 @@ public class Online_Reward_Panel : MonoBehaviour {
 		// If the items can be spent, the double reward is granted. Otherwise the items are bought,
 		// and on success this method runs again to spend them.
 		if(ItemManager.instance.UseItem(c_costKind,c_costNumber)){
-			int tryTime = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime(),0) + 1;
-			if(tryTime > manager.rewardDatas.Count)
-				tryTime = manager.rewardDatas.Count;
 			manager.TryeGetDoubleReward ();
 			List<Item> rewards = shownDoubleRewards;
 			GetRewards (rewards);
