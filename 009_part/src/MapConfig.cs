@@ -13,4 +13,9 @@ public class MapConfig
 	public int decorationID = 1;
 	public float speed = 20f;
 	public int pathID = 1;
+
+	public MapConfig Clone()
+	{
+		return (MapConfig)MemberwiseClone();
+	}
 }

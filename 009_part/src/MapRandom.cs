@@ -35,14 +35,8 @@ public class MapRandom : MonoBehaviour
 		MapConfig config = list[SceneMapId++];
 		if (config.type == MapType.Normal && config.obstacleID == 0)
 		{
-			MapConfig picked = new MapConfig();
-			picked.type = config.type;
-			picked.mapID = config.mapID;
-			picked.sceneID = config.sceneID;
+			MapConfig picked = config.Clone();
 			picked.obstacleID = Random.Range(1, randomObstacleCount + 1);
-			picked.decorationID = config.decorationID;
-			picked.speed = config.speed;
-			picked.pathID = config.pathID;
 			return picked;
 		}
 		return config;
