@@ -194,8 +194,8 @@ public class RowingUIGameInterface : UIInterface
 
 	public void playHumanHello(GameObject player)
 	{
-		AnimatorControl ani = player != null ? player.GetComponentInChildren<AnimatorControl>() : null;
-		if (ani != null && ani.animator != null)
+		AnimatorControl ani = MenuAnimator(player);
+		if (ani != null)
 			ani.playOpenningShow();
 	}
 
