@@ -113,7 +113,7 @@ public static class GameDataManager
 
 	public static T getVali<T>(G_DataType key)
 	{
-		return ConvertTo<T>(Read(typeof(G_DataType), (int)key, 0), Default(key));
+		return ConvertTo<T>(getVali(key));
 	}
 
 	/// <summary>A value kept under another table's key (a PickUpType count, a GlobalConfigID setting).</summary>
@@ -124,7 +124,7 @@ public static class GameDataManager
 
 	public static T getVali<T>(Enum key)
 	{
-		return ConvertTo<T>(Read(TableOf(key), IdOf(key), 0), 0);
+		return ConvertTo<T>(getVali(key));
 	}
 
 	public static void setVal(G_DataType key, int value)
@@ -242,30 +242,10 @@ public static class GameDataManager
 		return f != null ? f.ToString(null, CultureInfo.InvariantCulture) : value.ToString();
 	}
 
-	static T ConvertTo<T>(string text, int defaultValue)
+	// Every value is set as an int; the typed reads convert the int read.
+	static T ConvertTo<T>(int value)
 	{
-		Type t = typeof(T);
-		if (t == typeof(string))
-			return (T)(object)(text ?? Format(defaultValue));
-		if (text == null)
-			text = Format(defaultValue);
-		try
-		{
-			if (t.IsEnum)
-				return (T)Enum.ToObject(t, long.Parse(text, CultureInfo.InvariantCulture));
-			if (t == typeof(bool))
-			{
-				long n;
-				if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out n))
-					return (T)(object)(n != 0);
-				return (T)(object)bool.Parse(text);
-			}
-			return (T)System.Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
-		}
-		catch (Exception)
-		{
-			return default(T);
-		}
+		return (T)System.Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
 	}
 
 	static int ReadInt(Type table, int id, int sub, int defaultValue)
