@@ -139,16 +139,9 @@ public class ItemManager
 	/// </summary>
 	public bool UseItem(int itemId, int count)
 	{
-		if (count < 0)
+		if (count < 0 || GetItem(itemId).Count < count)
 			return false;
-		Item item = GetItem(itemId);
-		if (item.Count < count)
-			return false;
-		if (count == 0)
-			return true;
-		item.Count -= count;
-		Changed(item);
-		GameEventDispatcher.dispatcherEvent(this, new ItemCountChangeEvent((ItemID)itemId, item.Count));
+		AddItem(itemId, -count);
 		return true;
 	}
 
