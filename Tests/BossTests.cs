@@ -3,6 +3,7 @@ using System.Globalization;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -89,8 +90,8 @@ namespace Tests
 				Session game = StartBoss(false);
 				game.Do("wait 2.5");
 				Assert.Equal(GameState.START, GameManager.gameState);
-				Assert.Equal(10, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
-				Assert.Equal(10, ItemManager.instance.GetItem(ItemID.GRASS_BULLET).Count);
+				Assert.Equal(10, Count(ItemID.PLASTIC));
+				Assert.Equal(10, Count(ItemID.GRASS_BULLET));
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 				Assert.Equal("10", WeaponUI.instance.weaponButton[1].weaponCount.text);
 				Assert.True(NpcManager.instance.firstHelpPanel.activeSelf);
@@ -114,7 +115,7 @@ namespace Tests
 				Assert.Equal(WeaponUI.instance.weaponButton[1].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
 				game.Do("wait 1.5");
 				NpcEnermy monkey = TapAnEnemy(game);
-				Assert.Equal(4, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(4, Count(ItemID.PLASTIC));
 				Assert.True(WeaponUI.instance.weaponButton[1].cdSprite.fillAmount > 0);
 				game.Do("wait 1");
 				Assert.Equal(0f, WeaponUI.instance.weaponButton[1].cdSprite.fillAmount);
@@ -147,7 +148,7 @@ namespace Tests
 				Assert.True(BossWarTest.instance.isPlayerDead);
 				Assert.Equal(GameState.END, GameManager.gameState);
 				// The death ends the boss war level as failed.
-				Assert.Equal("result_lose", LevelTests.Find("ModelLevelResultPanel/winOrLoseLabel").GetComponent<UISprite>().spriteName);
+				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(7));
 				Assert.Empty(LevelTests.Exceptions);
 
@@ -264,7 +265,7 @@ namespace Tests
 				// The level is won with the stars of the health left (30, 60, 90).
 				int health = BossWarTest.instance.playerHealth;
 				Assert.Equal(health >= 90 ? 3 : health >= 60 ? 2 : 1, ModelLevelCompleteManager.instance.GetStarNum(7));
-				Assert.Equal("result_win", LevelTests.Find("ModelLevelResultPanel/winOrLoseLabel").GetComponent<UISprite>().spriteName);
+				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.Empty(LevelTests.Exceptions);
 			});
 		}
@@ -290,8 +291,8 @@ namespace Tests
 				game.Do("click UI Root/PushPanel/btnBuy");
 				game.Do("wait 0.1");
 				Assert.Equal(new[] { "12" }, AndroidStubs.PaymentJoy.Charges);
-				Assert.Equal(1, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
-				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.GRASS).Count);
+				Assert.Equal(1, Count(ItemID.PLASTIC));
+				Assert.Equal(0, Count(ItemID.GRASS));
 				game.Do("click UI Root/PushPanel/rlClose");
 				Assert.Equal(1f, Time.timeScale);
 				Assert.Equal(1, FireManager.instance.weaponIndex);
@@ -301,18 +302,18 @@ namespace Tests
 				TapAnEnemy(game);
 				game.Do("click UI Root/NoticeBuyBulletUI/ConfirmButton");
 				game.Do("wait 0.1");
-				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(0, Count(ItemID.PLASTIC));
 				Assert.Equal(0, FireManager.instance.weaponIndex);
 				Assert.Equal(WeaponUI.instance.weaponButton[0].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
 				Assert.Equal(new[] { "12", "12" }, AndroidStubs.PaymentJoy.Charges);
 
 				// A purchase the host reports is the bomb's ammunition, thrown without asking again.
 				GameManager.instence.SucceedSdkBuy(5);
-				Assert.Equal(5, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(5, Count(ItemID.PLASTIC));
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 				game.Do("wait 1");
 				TapAnEnemy(game);
-				Assert.Equal(4, ItemManager.instance.GetItem(ItemID.PLASTIC).Count);
+				Assert.Equal(4, Count(ItemID.PLASTIC));
 				Assert.Equal(2, AndroidStubs.PaymentJoy.Charges.Count);
 			});
 		}

@@ -5,7 +5,7 @@ using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using static Tests.LevelTests;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -17,9 +17,6 @@ namespace Tests
 	/// </summary>
 	public class CollectionTests
 	{
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
-
 		/// <summary>
 		/// The game started, today's reward (500 coins) taken and the role screen up (the first start's
 		/// map closed, its speech over); with a handler, the role screen's button that turns the stage
@@ -27,10 +24,7 @@ namespace Tests
 		/// </summary>
 		static Session ToRoleScreen(string handler = null)
 		{
-			Session game = Session.Start();
-			game.Do("click UI Root/SevenDayReward/SureButton");
-			game.Do("click UI Root/SelectModelUI/btnAdvance");
-			game.Do("send UI Root/LevelMap1 OnClose");
+			Session game = RoleTests.ToRoleScreen();
 			game.Do("wait 7");
 			if (handler != null)
 			{
@@ -148,7 +142,7 @@ namespace Tests
 				Session game = ToRoleScreen("OnSelectRide");
 				Assert.Equal("坐骑1", Text("RiderUI/namelabel"));
 				Assert.Equal("坐骑1", Text("RiderUI/m_bottomInfo/m_bottomName"));
-				Assert.Equal("zhujiemian_8", Find("RiderUI/rlNodes/m_listPreviewNodes0").GetComponent<UISprite>().spriteName);
+				Assert.Equal("zhujiemian_8", Sprite("RiderUI/rlNodes/m_listPreviewNodes0"));
 
 				// Before the first rider, the gift page: the ZXJ package, whose dialog opens once the
 				// chest has opened; unpaid, nothing comes.
@@ -176,7 +170,7 @@ namespace Tests
 				ItemManager.instance.AddItem(ItemID.Coin, 1500);
 				game.Do("click UI Root/RiderUI/rlPay");
 				Assert.Equal(2, Level(930));
-				Assert.Equal("blood_light", Find("RiderUI/m_spriteStar1").GetComponent<UISprite>().spriteName);
+				Assert.Equal("blood_light", Sprite("RiderUI/m_spriteStar1"));
 				game.Do("click UI Root/RiderUI/rlPay");
 				Assert.Equal(2, Level(930));
 				Assert.Equal("1/2", Text("RiderUI/m_bottomProperty/m_labelUpgradeProgress"));
@@ -311,7 +305,7 @@ namespace Tests
 				ItemManager.instance.AddItem(ItemID.Coin, 1500);
 				game.Do("click UI Root/EquipmentUI/m_upgradeObject/btnUpgrade");
 				Assert.Equal(2, Level(850));
-				Assert.Equal("star", Find("EquipmentUI/m_upgradeObject/stars/star1").GetComponent<UISprite>().spriteName);
+				Assert.Equal("star", Sprite("EquipmentUI/m_upgradeObject/stars/star1"));
 				game.Do("click UI Root/EquipmentUI/m_upgradeObject/btnUpgrade");
 				Assert.Equal(2, Level(850));
 				Assert.Equal("1/2", Text("EquipmentUI/m_upgradeObject/m_labelUpgradeProgress"));

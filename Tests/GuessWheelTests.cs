@@ -2,6 +2,7 @@ using System;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -11,8 +12,6 @@ namespace Tests
 		const string TestPanel = "UI Root/TestPanel";
 		const string Guess = "UI Root/UIGuessMainPanel";
 		const string Wheel = "UI Root/UIBigWheelMainPanel";
-
-		static int Count(int itemId) => ItemManager.instance.GetItem(itemId).Count;
 
 		/// <summary>Opens the guess game with the Test panel's button.</summary>
 		static UIGuessMainPanel OpenGuess(Session game)
@@ -198,7 +197,7 @@ namespace Tests
 				Assert.Equal("coin", panel.m_Wheels[0].starsprite.spriteName);
 				Assert.Equal("diamond", panel.m_Wheels[5].starsprite.spriteName);
 				game.Do("click " + Wheel + "/WheelButton");
-				Assert.True(UIManager.instance.GetPanel("StorePanel").activeSelf);
+				Assert.True(Panel("StorePanel").activeSelf);
 				Assert.Equal(BigWheelState.Wheelstart, panel.wheelState);
 
 				ItemManager.instance.AddItem(ItemID.Diamond, 15);
@@ -256,14 +255,14 @@ namespace Tests
 				Assert.Equal(10000, Count(2));
 				Assert.Equal(300, Count(1));
 				game.Do("key C");
-				Assert.True(UIManager.instance.GetPanel("UIGuessMainPanel").activeSelf);
+				Assert.True(Panel("UIGuessMainPanel").activeSelf);
 				Assert.True(PlayerPrefs.HasKey("GuessCompetitionVersion.1"));
 				// Left and opened again in the same run: the opening plays again.
 				game.Do("click " + Guess + "/CloseButton");
 				game.Do("click " + Guess + "/AlertPanel/ExitButton");
-				Assert.Null(UIManager.instance.GetPanel("UIGuessMainPanel"));
+				Assert.Null(Panel("UIGuessMainPanel"));
 				game.Do("key C");
-				Assert.True(UIManager.instance.GetPanel("UIGuessMainPanel").activeSelf);
+				Assert.True(Panel("UIGuessMainPanel").activeSelf);
 				game.Do("send " + TestPanel + " OnClearClick");
 				Assert.False(PlayerPrefs.HasKey("GuessCompetitionVersion.1"));
 				game.Do("send " + TestPanel + " OnBeginWheelClick");

@@ -5,18 +5,13 @@ using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
 	/// <summary>The level mode's gifts (006_part): the map's drop box, the chapter gift, the task cards, the online reward.</summary>
 	public class LevelGiftTests
 	{
-		static GameObject Find(string path) { return LevelTests.Find(path); }
-
-		static string Text(string path) { return LevelTests.Text(path); }
-
-		static int Count(ItemID id) { return ItemManager.instance.GetItem(id).Count; }
-
 		// The player comes back to the map from the menu and taps the box when one has dropped;
 		// returns the opened box's panel, or null when none dropped.
 		static GameObject EnterAndOpenBox(Session game)
@@ -55,7 +50,7 @@ namespace Tests
 				EnterAndOpenBox(game);
 				Assert.Equal("x1", Text("DropBoxUI/labSingleNum"));
 				Item prop = new[] { ItemID.PETBOOK, ItemID.Skull, ItemID.doubleFireForce, ItemID.doubleCoin, ItemID.depthBomb }
-					.Select(id => ItemManager.instance.GetItem(id)).Single(item => item.spriteName == Find("DropBoxUI/spSingleLogo").GetComponent<UISprite>().spriteName);
+					.Select(id => ItemManager.instance.GetItem(id)).Single(item => item.spriteName == Sprite("DropBoxUI/spSingleLogo"));
 				game.Do("send UI Root/DropBoxUI GetReward");
 				Assert.Equal(1, prop.Count);
 				Assert.Equal("获得1个" + prop.name, Text("AlertTip/Label"));
@@ -147,7 +142,7 @@ namespace Tests
 				UIMapManager.instance.ShowMap();
 				game.Do("send UI Root/LevelMap1 onClickTaskCards");
 				Assert.Equal("收集300金币==0", Text("TaskCardsUI/m_objectTaskItems0/Labeltask"));
-				Assert.Equal("coin", Find("TaskCardsUI/m_objectTaskItems0/taskIcon").GetComponent<UISprite>().spriteName);
+				Assert.Equal("coin", Sprite("TaskCardsUI/m_objectTaskItems0/taskIcon"));
 				Assert.Equal(new[] { "金币X2000", "钻石X10" }, new[] { 0, 1 }.Select(i => Text("TaskCardsUI/m_objectReward" + i + "/Label")));
 				Assert.Null(Find("TaskCardsUI/m_buttonGetReward"));
 				game.Do("send UI Root/TaskCardsUI onClickClose");
@@ -189,7 +184,7 @@ namespace Tests
 		// then what came since, and what a group of the panel shows, each as "sprite count" lines.
 		static readonly int[] RewardItems = { 1, 2, 311 };
 
-		static int[] Owned() { return RewardItems.Select(id => ItemManager.instance.GetItem(id).Count).ToArray(); }
+		static int[] Owned() { return RewardItems.Select(id => Count(id)).ToArray(); }
 
 		static string Got(int[] before)
 		{

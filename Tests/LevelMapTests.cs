@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 using static Tests.LevelTests;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -25,8 +26,6 @@ namespace Tests
 		{
 			public new float getLettryFreeNumic() { return 2; }
 		}
-
-		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
 
 		static int Won() { return int.Parse(Text("PrivilegePanel/m_labelResult").Substring(1)); }
 
@@ -159,7 +158,7 @@ namespace Tests
 
 				ItemManager.instance.AddItem(ItemID.Diamond, 1500);
 				won += Spin(game);
-				Assert.Equal(500, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+				Assert.Equal(500, Count(ItemID.Diamond));
 				Privilege prize = PrivilegeManage.instance.getPrivilegeAward();
 				Assert.Equal(won, Total(prize));
 				PrivilegeManage.instance.UsePrivilege();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -39,11 +40,6 @@ namespace Tests
 				game.Do("wait 1");
 			}
 		}
-
-		static GameObject Find(string path) { return LevelTests.Find(path); }
-		static string Text(string path) { return LevelTests.Text(path); }
-		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
 
 		[Fact]
 		public void The_HUD_shows_the_goal_progress_and_stars_and_counts_the_last_seconds_down_to_the_fail_banner()
@@ -97,7 +93,7 @@ namespace Tests
 				// completion 100, first clear 1000, stars 1 and 2: 200 and 400
 				Assert.Equal(coins + 1700, Count(2));
 				Assert.Equal(2, ModelLevelCompleteManager.instance.GetStarNum(11));
-				Assert.Equal(11, ItemManager.instance.GetItem(ItemID.CUR_OPEN_LEVEL_ID).Count);
+				Assert.Equal(11, Count(ItemID.CUR_OPEN_LEVEL_ID));
 
 				game.Do("wait 3");
 				game.Do("send UI Root/ModelLevelResultPanel OnClose");

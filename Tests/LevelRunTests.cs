@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 using static Tests.LevelTests;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -31,8 +32,6 @@ namespace Tests
 				game.Do("wait 0.5");
 		}
 
-		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
-
 		/// <summary>A won level's card draw (a card, its reward collected), then the result closed to the menu, whose start opens the map.</summary>
 		static void DrawACardAndBackToTheMap(Session game)
 		{
@@ -57,7 +56,7 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				Session game = EnterLevel(3);
-				Assert.Equal(32, ItemManager.instance.GetItem(ItemID.PHYSICAL).Count);
+				Assert.Equal(32, Count(ItemID.PHYSICAL));
 				Assert.Equal(3, Engine.CurrentScene);
 				Assert.Equal(LevelType.GetCoin, LevelModelManager.Instance.type);
 				game.Do("wait 0.5");
@@ -74,7 +73,7 @@ namespace Tests
 				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.Equal("ye_light_1", Sprite("ModelLevelResultPanel/starts2/spLogo"));
 				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(3));
-				Assert.Equal(3, ItemManager.instance.GetItem(ItemID.CUR_OPEN_LEVEL_ID).Count);
+				Assert.Equal(3, Count(ItemID.CUR_OPEN_LEVEL_ID));
 
 				DrawACardAndBackToTheMap(game);
 				Assert.NotNull(Find("LevelMap1"));
@@ -145,7 +144,7 @@ namespace Tests
 				game.Do("click UI Root/UIGameBuy/BuyButton");
 				game.Do("wait 0.5");
 				Assert.Equal(new[] { "5" }, AndroidStubs.PaymentJoy.Charges);
-				Assert.Equal(0, ItemManager.instance.GetItem(931).Count);
+				Assert.Equal(0, Count(931));
 				game.Do("click UI Root/UIGameBuy/CloseButton");
 				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(4));
 				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
@@ -193,7 +192,7 @@ namespace Tests
 				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.Equal("再来一次", Text("ModelLevelResultPanel/m_labelButton"));
 				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(5));
-				Assert.Equal(4, ItemManager.instance.GetItem(ItemID.CUR_OPEN_LEVEL_ID).Count);
+				Assert.Equal(4, Count(ItemID.CUR_OPEN_LEVEL_ID));
 
 				game.Do("send UI Root/ModelLevelResultPanel OnClose");
 				game.Do("wait 1");
@@ -203,7 +202,7 @@ namespace Tests
 				game.Do("send UI Root/PrivilegePanel onClickStartGame");
 				Assert.Equal(3, Engine.CurrentScene);
 				Assert.Equal(LevelType.CatchNPC, LevelModelManager.Instance.type);
-				Assert.Equal(24, ItemManager.instance.GetItem(ItemID.PHYSICAL).Count);
+				Assert.Equal(24, Count(ItemID.PHYSICAL));
 				Assert.Empty(Exceptions);
 			});
 		}
@@ -312,7 +311,7 @@ namespace Tests
 				Assert.Null(Find("PushPanelV3"));
 				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.True(Find("ModelLevelResultPanel/m_objectRed").activeSelf);
-				Assert.Equal(amount, ItemManager.instance.GetItem(2008).Count);
+				Assert.Equal(amount, Count(2008));
 				Assert.Empty(Exceptions);
 			});
 		}
@@ -402,10 +401,10 @@ namespace Tests
 
 				Assert.NotNull(Find("LevelMap1/box"));
 				game.Do("send UI Root/LevelMap1 OpenBox");
-				int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
+				int coins = Count(ItemID.Coin);
 				int found = int.Parse(Text("DropBoxUI/labSingleNum").Substring(1));
 				game.Do("send UI Root/DropBoxUI GetReward");
-				Assert.Equal(coins + found, ItemManager.instance.GetItem(ItemID.Coin).Count);
+				Assert.Equal(coins + found, Count(ItemID.Coin));
 				Assert.Empty(Exceptions);
 			});
 		}

@@ -3,6 +3,7 @@ using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -35,10 +36,6 @@ namespace Tests
 				ModelLevelManager.instance.gameOverAndGetReward(ModelLevelManager.instance.getModelLevelMessage(id).getStarCondition()[1], true);
 			}
 		}
-
-		internal static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-
-		internal static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 		[Fact]
 		public void Level_data_loads_and_entering_needs_the_level_before_and_spends_8_stamina()

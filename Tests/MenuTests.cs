@@ -3,15 +3,13 @@ using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
 	/// <summary>The home screen's other screens (010_part): the shop, tasks, the daily rewards, rank and nickname, the events, the exchanges and the player level.</summary>
 	public class MenuTests
 	{
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
 		static string Charges() { return string.Join(",", AndroidStubs.PaymentJoy.Charges); }
 
 		/// <summary>The role screen, as a later start from the home screen reaches it (the stage's camera turns to it).</summary>
@@ -127,7 +125,7 @@ namespace Tests
 				PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.AddDays(-1).Day + "_3_1"));
 				Session game = Session.Start();
 				Assert.True(Find("SevenDayReward/items3/arrow").activeSelf);
-				Assert.False(GameObject.Find("UI Root/SevenDayReward/items4/arrow"));
+				Assert.False(Find("SevenDayReward/items4/arrow"));
 				game.Do("click UI Root/SevenDayReward/SureButton");
 				Assert.Equal(3, Count((int)ItemID.DOUBLE_COIN));
 				Assert.Equal("获得3双倍金币", Text("AlertTip/Label"));

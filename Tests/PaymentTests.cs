@@ -4,6 +4,7 @@ using System.IO;
 using AndroidStubs;
 using Launcher;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -60,13 +61,13 @@ namespace Tests
 				game.Do("wait 0.1");
 				Assert.Equal(new[] { "1" }, PaymentJoy.Charges);
 				Assert.Equal(new[] { "False 1 10000" }, results);
-				Assert.Equal(0, ItemManager.instance.GetItem(ItemID.COIN).Count);
+				Assert.Equal(0, Count(ItemID.COIN));
 
 				PaymentJoy.PaidByTest = true;
 				pay.StartBuyItem(1, (int)ItemID.COIN, 20000, Record);
 				game.Do("wait 0.1");
 				Assert.Equal("True 2 30000", results[1]);
-				Assert.Equal(30000, ItemManager.instance.GetItem(ItemID.COIN).Count);
+				Assert.Equal(30000, Count(ItemID.COIN));
 				Assert.Equal(10, pay.getChargeCount());
 				Assert.Equal(2, pay.getChargeInfo().chargeCount);
 
@@ -74,8 +75,8 @@ namespace Tests
 				Assert.True(pay.StartPayByTag(2, "rolegift", 1, Record));
 				game.Do("wait 0.1");
 				Assert.Equal("True 11 100", results[2]);
-				Assert.Equal(50000, ItemManager.instance.GetItem(ItemID.COIN).Count);
-				Assert.Equal(100, ItemManager.instance.GetItem(ItemID.DIAMOND).Count);
+				Assert.Equal(50000, Count(ItemID.COIN));
+				Assert.Equal(100, Count(ItemID.DIAMOND));
 			});
 		}
 
@@ -96,7 +97,7 @@ namespace Tests
 				Session.Start();
 				Assert.Equal(5, PaymentManager.instance.getChargeCount());
 				Assert.Equal(5, PaymentManager.instance.getChargePriceCountForToday());
-				Assert.Equal(20, ItemManager.instance.GetItem(ItemID.DIAMOND).Count);
+				Assert.Equal(20, Count(ItemID.DIAMOND));
 			}, dir);
 		}
 

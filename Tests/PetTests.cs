@@ -5,6 +5,7 @@ using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -13,11 +14,6 @@ namespace Tests
 	{
 
 		static PetManager Pets { get { return PetManager.SharedPetManager(); } }
-
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 		[Fact]
 		public void Pet_data_loads_answers_the_lookups_and_keeps_the_pets_state()
@@ -264,7 +260,7 @@ namespace Tests
 				ItemManager.instance.AddItem(71, 3);
 				UIManager.instance.ShowPanel(PetFoodUI.Name);
 				Assert.Equal("x3", Text("PetFoodPanel/petTr/food1/foodNum"));
-				Assert.Equal("fish_2", Find("PetFoodPanel/petTr/food2/foodSprite").GetComponent<UISprite>().spriteName);
+				Assert.Equal("fish_2", Sprite("PetFoodPanel/petTr/food2/foodSprite"));
 				Find(PetFoodUI.Name).GetComponent<PetFoodUI>().OnClickFood(Find("PetFoodPanel/petTr/food2"));
 				Assert.Equal("大鱼干", Text(BuyPetFoodUI.Name + "/labName"));
 				Assert.Equal("x0", Text(BuyPetFoodUI.Name + "/labCount"));
@@ -273,7 +269,7 @@ namespace Tests
 				UIManager.instance.ShowPanel(ConfirmChangeShowPetUI.Name);
 				game.Do("send UI Root/ConfirmChangeShowPetPanel OnConfirm");
 				Assert.Equal(31, PetManager.SharedPetManager().m_OnBoatPetId);
-				Assert.False(UIManager.instance.GetPanel(ConfirmChangeShowPetUI.Name).activeSelf);
+				Assert.False(Panel(ConfirmChangeShowPetUI.Name).activeSelf);
 
 				// As PetChooseUIV2.DownloadPet does; the player stops the download at the warning.
 				PetModelManager models = PetModelManager.SharedPetModelManager();

@@ -4,20 +4,15 @@ using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
 	/// <summary>The role screen (MainUI), the role's upgrades, the gift packs and the menu's stage (010_part).</summary>
 	public class RoleTests
 	{
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
-
 		/// <summary>The game from its start to the role screen: the first start's map, closed.</summary>
-		static Session ToRoleScreen()
+		internal static Session ToRoleScreen()
 		{
 			Session game = Session.Start();
 			game.Do("click UI Root/SevenDayReward/SureButton");

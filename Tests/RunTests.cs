@@ -1,6 +1,7 @@
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -37,11 +38,6 @@ namespace Tests
 			for (int i = 0; i < 400 && Player.trans.position.z < z; i++)
 				game.Do("wait 0.1");
 			Assert.True(Player.trans.position.z >= z);
-		}
-
-		static GameObject Panel(string name)
-		{
-			return UIManager.instance.GetPanel(name);
 		}
 
 		// The score beyond the distance run: what combos and bonuses added.

@@ -2,6 +2,7 @@ using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -14,20 +15,10 @@ namespace Tests
 	{
 		const string Hud = "UI Root/BearGameRunPanel/";
 
-		static GameObject Panel(string name)
-		{
-			return UIManager.instance.GetPanel(name);
-		}
-
 		static bool Shown(string name)
 		{
 			GameObject panel = Panel(name);
 			return panel != null && panel.activeSelf;
-		}
-
-		static int Count(ItemID id)
-		{
-			return ItemManager.instance.GetItem(id).Count;
 		}
 
 		[Fact]
@@ -92,7 +83,7 @@ namespace Tests
 				game.Do("wait 3");
 				Assert.InRange(GameRunUI.instance.m_spriteRiderSkill.fillAmount, 0.5f, 0.95f);
 				game.Do("click " + Hud + "m_buttonRiderSkill");
-				Assert.Equal("冷却中，暂时无法使用！", GameObject.Find("UI Root/AlertTip/Label").GetComponent<UILabel>().text);
+				Assert.Equal("冷却中，暂时无法使用！", Text("AlertTip/Label"));
 
 				game.Do("click " + Hud + "m_buttonEquipmentSkill");
 				Assert.True(GameRunUI.instance.m_spriteEquipmentSkill.fillAmount > 0.9f);
@@ -249,7 +240,7 @@ namespace Tests
 				game.Do("click UI Root/LockEquipmentAlertView/BuyButton");
 				game.Do("wait 0.5");
 				Assert.Single(PaymentJoy.Charges);
-				Assert.Equal(0, ItemManager.instance.GetItem(850).Count);
+				Assert.Equal(0, Count(850));
 				game.Do("click UI Root/LockEquipmentAlertView/CloseButton");
 				Assert.False(Shown(UILockEquipmentAlertView.c_name));
 				Assert.Equal(GameState.Running, Master.GameState);
@@ -273,7 +264,7 @@ namespace Tests
 				game.Do("click UI Root/UpgradeGaming/rlPay/UpgradeButton");
 				game.Do("wait 0.5");
 				Assert.Equal(3, PaymentJoy.Charges.Count);
-				Assert.Equal(1, ItemManager.instance.GetItem(100).Level);
+				Assert.Equal(1, Level(100));
 				game.Do("click UI Root/UpgradeGaming/traClose");
 				Assert.False(Shown("UpgradeGaming"));
 				Assert.Equal(GameState.Pause, Master.GameState);
@@ -302,7 +293,7 @@ namespace Tests
 				GameDataManager.setVal(G_DataType.ENDLESS_GAME, 2);
 				ModelLevelManager.instance.CurLevelID = 1;
 				game.Do("wait 5");
-				Assert.Equal(5, ItemManager.instance.GetItem(808).Count);
+				Assert.Equal(5, Count(808));
 				for (int i = 0; i < 5; i++)
 					game.Do("click " + Hud + "m_objectRedPaper");
 				Assert.Equal("X0", GameRunUI.instance.m_labelRedPaper.text);
@@ -316,7 +307,7 @@ namespace Tests
 				Assert.True(Shown(UIGameProp.c_name));
 				game.Do("click UI Root/GamePropUI/CloseButton");
 				Assert.Equal(GameState.Running, Master.GameState);
-				Assert.Equal(0, ItemManager.instance.GetItem(808).Count);
+				Assert.Equal(0, Count(808));
 			});
 		}
 

@@ -2,17 +2,13 @@ using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
 	/// <summary>The game's own start (010_part): the loading screen, DataController's boot, the home screen and its screens, going to a run and back.</summary>
 	public class StartTests
 	{
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-
 		[Fact]
 		public void The_loading_bar_leads_to_the_home_screen_the_task_banner_and_a_first_days_reward()
 		{
@@ -99,8 +95,8 @@ namespace Tests
 				Assert.Equal(500, Count(2));
 				Assert.Equal(30, Count(1));
 				Assert.Equal(1, Count(101));
-				Assert.Equal(2, ItemManager.instance.GetItem(101).Level);
-				Assert.Equal(3, ItemManager.instance.GetItem(32).Level);
+				Assert.Equal(2, Level(101));
+				Assert.Equal(3, Level(32));
 				Assert.Equal(2, VIPManager.getVipLevel());
 				// The double skills never carry over; today's reward is taken.
 				Assert.Equal(0, Count((int)ItemID.CoinDoubleSkill));

@@ -2,6 +2,7 @@ using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -18,9 +19,6 @@ namespace Tests
 			}
 			return game;
 		}
-
-		static string Text(string path) { return GameObject.Find("UI Root/" + path).GetComponent<UILabel>().text; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
 
 		[Fact]
 		public void The_VIP_table_answers_the_other_screens_queries()
@@ -54,12 +52,12 @@ namespace Tests
 				VIPUI.Show();
 				Assert.Equal("白银VIP", Text("VIPUI/labLevel"));
 				Assert.Equal("x1000", Text("VIPUI/rewards0/labNum"));
-				Assert.Equal("coin", GameObject.Find("UI Root/VIPUI/rewards0/spLogo").GetComponent<UISprite>().spriteName);
+				Assert.Equal("coin", Sprite("VIPUI/rewards0/spLogo"));
 				Assert.Equal("x10", Text("VIPUI/rewards1/labNum"));
-				Assert.Null(GameObject.Find("UI Root/VIPUI/rewards2"));
+				Assert.Null(Find("VIPUI/rewards2"));
 				Assert.Equal("白银舵手", Text("VIPUI/m_labelTitle"));
 				Assert.Equal("金币+5%\n分数+5%", Text("VIPUI/labDesc"));
-				Assert.Equal("grade_C", GameObject.Find("UI Root/VIPUI/spLevel").GetComponent<UISprite>().spriteName);
+				Assert.Equal("grade_C", Sprite("VIPUI/spLevel"));
 				Assert.Equal("领 取", Text("VIPUI/CollectButton/labBtn"));
 
 				game.Do("swipe left");
@@ -121,7 +119,7 @@ namespace Tests
 				game.Do("wait 0.1");
 				Assert.Equal(2, VIPManager.getVipLevel());
 				Assert.Equal(1, Count(102));
-				Assert.Equal(2, ItemManager.instance.GetItem(102).Level);
+				Assert.Equal(2, Level(102));
 				Assert.Equal("恭喜您已经升级为：黄金VIP!\n金币 x 2000\n钻石 x 20", Text("AlertTip/Label"));
 				Assert.Equal(2000, Count(2));
 				game.Do("wait 1.5");
@@ -167,14 +165,14 @@ namespace Tests
 				game.Do("wait 0.1");
 				Assert.Equal(1, VIPManager.getVipLevel());
 				Assert.Equal("恭喜您已经升级为：白银VIP!", Text("AlertTip/Label"));
-				Assert.Null(GameObject.Find("UI Root/VIPPurchasePanel"));
+				Assert.Null(Find("VIPPurchasePanel"));
 
 				VIPPurchaseUI.Show("黄金VIP");
 				Assert.Equal("黄金VIP", VIPPurchaseUI.instance.labVipName.text);
 				game.Do("click UI Root/VIPPurchasePanel/VIPPurchaseUI/BuyButton");
 				game.Do("wait 0.1");
 				Assert.Equal(2, VIPManager.getVipLevel());
-				Assert.Null(GameObject.Find("UI Root/VIPPurchasePanel"));
+				Assert.Null(Find("VIPPurchasePanel"));
 				Assert.Equal(new[] { "20", "20", "21" }, PaymentJoy.Charges);
 			});
 		}
