@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
@@ -34,35 +32,10 @@ namespace Tests
 			return game;
 		}
 
-		/// <summary>A folder WWW answers from (a network), holding those files under it.</summary>
-		static void Network(params string[] files)
-		{
-			string root = Isolated.NewDataDir();
-			foreach (string file in files)
-			{
-				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, file)));
-				File.WriteAllText(Path.Combine(root, file), "bundle");
-			}
-			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
-		}
-
-		/// <summary>Runs the body as Isolated.Run does; the network it may set (Network) goes with it.</summary>
-		static void Run(Action body)
-		{
-			try
-			{
-				Isolated.Run(body);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-			}
-		}
-
 		[Fact]
 		public void The_pet_screen_previews_unlocks_and_upgrades_a_pet_equips_it_once_downloaded_and_opens_the_egg_and_the_atlas()
 		{
-			Run(() =>
+			Isolated.Run(() =>
 			{
 				// A pet that came without its model is not on the boat: the screen shows it.
 				ItemManager.instance.AddItem(32, 1);
@@ -107,7 +80,7 @@ namespace Tests
 				Assert.Equal(2, Level(31));
 
 				// With a network the model comes, and the pet goes on the boat.
-				Network("assets.example/u3d/pet/Pet1.unity3d");
+				Isolated.Network("assets.example/u3d/pet/Pet1.unity3d");
 				game.Do("click UI Root/PetChooseUIV2/rlEquip");
 				game.Do("wait 0.5");
 				Assert.Equal(31, PetManager.SharedPetManager().m_OnBoatPetId);
@@ -137,7 +110,7 @@ namespace Tests
 		[Fact]
 		public void The_rider_screen_pages_to_the_gift_unlocks_upgrades_and_equips_a_rider_and_downloads_one()
 		{
-			Run(() =>
+			Isolated.Run(() =>
 			{
 				Session game = ToRoleScreen("OnSelectRide");
 				Assert.Equal("坐骑1", Text("RiderUI/namelabel"));
@@ -195,7 +168,7 @@ namespace Tests
 				game.Do("send UI Root/OpenEggPanel OnClose");
 				game.Do("click UI Root/RiderUI/rlDownload");
 				Assert.Equal("网络异常，请检查网络", Text("AlertTip/Label"));
-				Network("assets.example/u3d/232/Driver2.unity3d");
+				Isolated.Network("assets.example/u3d/232/Driver2.unity3d");
 				ItemManager.instance.AddItem(931, 1);
 				Assert.Equal("正在下载坐骑 坐骑2 ,请稍等", Text("DownRiderModelUI/labInfo"));
 				game.Do("wait 0.5");
@@ -285,7 +258,7 @@ namespace Tests
 		[Fact]
 		public void Equipment_is_bought_upgraded_step_by_step_short_of_fragments_unpaid_for_money_and_downloaded()
 		{
-			Run(() =>
+			Isolated.Run(() =>
 			{
 				Session game = ToRoleScreen("OnSelectWeapon");
 				Assert.Equal("装备1", Text("EquipmentUI/m_buyObject/m_buyInfoName"));
@@ -327,7 +300,7 @@ namespace Tests
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				game.Do("click UI Root/EquipmentUI/m_buttonDownload");
 				Assert.Equal("网络异常，请检查网络", Text("AlertTip/Label"));
-				Network("cdn.example/u3d/232/Player3.unity3d");
+				Isolated.Network("cdn.example/u3d/232/Player3.unity3d");
 				game.Do("click UI Root/EquipmentUI/m_buttonDownload");
 				Assert.Equal("正在下载装备 装备4 ,请稍等", Text("DownEquipmentModelUI/m_labelInfo"));
 				game.Do("wait 0.5");

@@ -1,4 +1,3 @@
-using System;
 using Launcher;
 using UnityEngine;
 using Xunit;
@@ -75,61 +74,54 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				// A network, which the broadcast ticker waits for.
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", Isolated.NewDataDir());
-				try
-				{
-					Session game = Session.Start();
-					ItemManager.instance.AddItem(ItemID.Coin, 10000);
-					ItemManager.instance.AddItem(ItemID.Diamond, 100);
-					UIGuessMainPanel panel = OpenGuess(game);
-					Assert.False(PaoMaDengsBegin.instance.doingPaoMaDengsBegin);
-					Assert.Equal("100", panel.m_CostInfo.daibi_num.text);
-					Assert.Equal("10", panel.m_RefreshLine.daibi_num.text);
-					game.Do("click " + Guess + "/StartButtonObj");
-					UISprite light = panel.transform.Find("PaoMaDengs/PMDeng_0/Point").GetComponent<UISprite>();
-					Color before = light.color;
-					game.Do("wait 0.4");
-					Assert.NotEqual(before, light.color);
+				Isolated.Network();
+				Session game = Session.Start();
+				ItemManager.instance.AddItem(ItemID.Coin, 10000);
+				ItemManager.instance.AddItem(ItemID.Diamond, 100);
+				UIGuessMainPanel panel = OpenGuess(game);
+				Assert.False(PaoMaDengsBegin.instance.doingPaoMaDengsBegin);
+				Assert.Equal("100", panel.m_CostInfo.daibi_num.text);
+				Assert.Equal("10", panel.m_RefreshLine.daibi_num.text);
+				game.Do("click " + Guess + "/StartButtonObj");
+				UISprite light = panel.transform.Find("PaoMaDengs/PMDeng_0/Point").GetComponent<UISprite>();
+				Color before = light.color;
+				game.Do("wait 0.4");
+				Assert.NotEqual(before, light.color);
 
-					bool won = false, lost = false;
-					for (int i = 0; i < 20 && !(won && lost); i++)
-					{
-						int level = PlayerUtils.GetInt("GuessManager.0", 0);
-						int coins = Count(2);
-						game.Do("click " + Guess + "/BigButton");
-						Assert.Equal(coins - 100, Count(2));
-						Assert.Equal(GuessState.Choosed, panel.guessState);
-						bool lose = panel.guessResult == GuessResult.Lose;
-						Assert.Equal(lose, panel.randNumber <= 5);
-						// The big button's group shows the guess: a win hides the small button, a loss dims the big one.
-						Assert.Equal(lose, panel.m_SmallButton.ButtonObj.activeSelf);
-						Assert.Equal(lose ? 0.5f : 1f, panel.m_BigButton.MainSprite.alpha);
-						Assert.Equal(panel.randNumber == 1 ? "A" : "" + panel.randNumber, panel.transform.Find("PuKePai/NumLT").GetComponent<UILabel>().text);
-						game.Do("wait 2");
-						if (!lose)
-						{
-							won = true;
-							Assert.Equal(level + 1, PlayerUtils.GetInt("GuessManager.0", 0));
-							continue;
-						}
-						lost = true;
-						Assert.True(panel.m_AlertPanel.AlertPanelObj.activeSelf);
-						Assert.True(panel.m_AlertPanel.SecondLine_Lose.SecondLine_LoseObj.activeSelf);
-						Assert.Equal("Lose", PlayerUtils.GetString("GuessManager.0." + level, ""));
-						int diamonds = Count(1);
-						game.Do("click " + Guess + "/AlertPanel/ContinueButton");
-						Assert.Equal(diamonds - 5, Count(1));
-						Assert.False(panel.m_AlertPanel.AlertPanelObj.activeSelf);
-						// Paid: starting again on that star doesn't ask again.
-						Assert.Equal("", PlayerUtils.GetString("GuessManager.0." + level, ""));
-					}
-					Assert.True(won && lost);
-					Assert.StartsWith("玩家：*******", panel.m_BroadCastPanel.showInfo.text);
-				}
-				finally
+				bool won = false, lost = false;
+				for (int i = 0; i < 20 && !(won && lost); i++)
 				{
-					Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
+					int level = PlayerUtils.GetInt("GuessManager.0", 0);
+					int coins = Count(2);
+					game.Do("click " + Guess + "/BigButton");
+					Assert.Equal(coins - 100, Count(2));
+					Assert.Equal(GuessState.Choosed, panel.guessState);
+					bool lose = panel.guessResult == GuessResult.Lose;
+					Assert.Equal(lose, panel.randNumber <= 5);
+					// The big button's group shows the guess: a win hides the small button, a loss dims the big one.
+					Assert.Equal(lose, panel.m_SmallButton.ButtonObj.activeSelf);
+					Assert.Equal(lose ? 0.5f : 1f, panel.m_BigButton.MainSprite.alpha);
+					Assert.Equal(panel.randNumber == 1 ? "A" : "" + panel.randNumber, panel.transform.Find("PuKePai/NumLT").GetComponent<UILabel>().text);
+					game.Do("wait 2");
+					if (!lose)
+					{
+						won = true;
+						Assert.Equal(level + 1, PlayerUtils.GetInt("GuessManager.0", 0));
+						continue;
+					}
+					lost = true;
+					Assert.True(panel.m_AlertPanel.AlertPanelObj.activeSelf);
+					Assert.True(panel.m_AlertPanel.SecondLine_Lose.SecondLine_LoseObj.activeSelf);
+					Assert.Equal("Lose", PlayerUtils.GetString("GuessManager.0." + level, ""));
+					int diamonds = Count(1);
+					game.Do("click " + Guess + "/AlertPanel/ContinueButton");
+					Assert.Equal(diamonds - 5, Count(1));
+					Assert.False(panel.m_AlertPanel.AlertPanelObj.activeSelf);
+					// Paid: starting again on that star doesn't ask again.
+					Assert.Equal("", PlayerUtils.GetString("GuessManager.0." + level, ""));
 				}
+				Assert.True(won && lost);
+				Assert.StartsWith("玩家：*******", panel.m_BroadCastPanel.showInfo.text);
 			});
 		}
 

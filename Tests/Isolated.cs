@@ -11,8 +11,9 @@ namespace Tests
 {
 	/// <summary>
 	/// Runs a test body in a fresh load context, so the game, the engine stand-in and their statics
-	/// start new, as a fresh start of the program does; the saved data lives in the given folder.
-	/// The body must capture nothing (it is run again from its own method in the new context).
+	/// start new, as a fresh start of the program does; the saved data lives in the given folder, and
+	/// a network (Network) lasts until the body ends. The body must capture nothing (it is run again
+	/// from its own method in the new context).
 	/// </summary>
 	public sealed class Isolated : AssemblyLoadContext
 	{
@@ -31,6 +32,18 @@ namespace Tests
 			string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			return dir;
+		}
+
+		/// <summary>A network: a folder WWW answers from, holding those files under it.</summary>
+		public static void Network(params string[] files)
+		{
+			string root = NewDataDir();
+			foreach (string file in files)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, file)));
+				File.WriteAllText(Path.Combine(root, file), "bundle");
+			}
+			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
 		}
 
 		public static void Run(Action body, string dataDir = null)
@@ -59,6 +72,7 @@ namespace Tests
 			finally
 			{
 				context.Unload();
+				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
 				if (dataDir == null)
 					Directory.Delete(dir, true);
 			}

@@ -159,38 +159,31 @@ namespace Tests
 		[Fact]
 		public void The_leaderboards_first_showing_asks_a_nickname_which_the_sdk_refuses_and_an_empty_one_is_refused_first()
 		{
-			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", Isolated.NewDataDir());
-			try
+			Isolated.Network();
+			Isolated.Run(() =>
 			{
-				Isolated.Run(() =>
-				{
-					Session game = Session.Start();
-					game.Do("click UI Root/SevenDayReward/SureButton");
-					RankManager.instance.HandlePlayerScoreOnGameOver(1234);
-					// As the game over screen's rank button does.
-					SDKManager.instance.sdkInstance.ShowRank("RankPanel");
-					game.Do("wait 0.1");
-					game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
-					Assert.Equal("昵称不能为空", Text("AlertTip/Label"));
-					game.Do("type UI Root/UpdateNicknamePanel/Input 小熊");
-					game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
-					Assert.Contains("UpdateNickName 小熊", AldeniaSDK.Calls);
-					Assert.NotNull(Find("UpdateNicknamePanel"));
-					// Closed, the board is asked for: none (no server), the player's own best score.
-					game.Do("click UI Root/UpdateNicknamePanel/CloseButton");
-					Assert.Null(Find("UpdateNicknamePanel"));
-					Assert.Equal("1234", Text("RankPanel/scoreLabel"));
-					Assert.Equal(0, Find("RankPanel/DragPanel/grid").transform.childCount);
-					game.Do("click UI Root/RankPanel/rewardBtn");
-					Assert.Contains("openOldRank  dailyRank", AldeniaSDK.Calls);
-					game.Do("click UI Root/RankPanel/CloseButton");
-					Assert.Null(Find("RankPanel"));
-				});
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-			}
+				Session game = Session.Start();
+				game.Do("click UI Root/SevenDayReward/SureButton");
+				RankManager.instance.HandlePlayerScoreOnGameOver(1234);
+				// As the game over screen's rank button does.
+				SDKManager.instance.sdkInstance.ShowRank("RankPanel");
+				game.Do("wait 0.1");
+				game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
+				Assert.Equal("昵称不能为空", Text("AlertTip/Label"));
+				game.Do("type UI Root/UpdateNicknamePanel/Input 小熊");
+				game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
+				Assert.Contains("UpdateNickName 小熊", AldeniaSDK.Calls);
+				Assert.NotNull(Find("UpdateNicknamePanel"));
+				// Closed, the board is asked for: none (no server), the player's own best score.
+				game.Do("click UI Root/UpdateNicknamePanel/CloseButton");
+				Assert.Null(Find("UpdateNicknamePanel"));
+				Assert.Equal("1234", Text("RankPanel/scoreLabel"));
+				Assert.Equal(0, Find("RankPanel/DragPanel/grid").transform.childCount);
+				game.Do("click UI Root/RankPanel/rewardBtn");
+				Assert.Contains("openOldRank  dailyRank", AldeniaSDK.Calls);
+				game.Do("click UI Root/RankPanel/CloseButton");
+				Assert.Null(Find("RankPanel"));
+			});
 		}
 
 		[Fact]

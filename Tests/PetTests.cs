@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
@@ -303,48 +302,38 @@ namespace Tests
 		[Fact]
 		public void A_downloaded_pet_model_shows_the_model_of_its_evolution_level()
 		{
-			string root = Isolated.NewDataDir();
-			Directory.CreateDirectory(Path.Combine(root, "assets.example/u3d/pet"));
-			File.WriteAllText(Path.Combine(root, "assets.example/u3d/pet/Pet1.unity3d"), "bundle");
-			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
-			try
+			Isolated.Network("assets.example/u3d/pet/Pet1.unity3d");
+			Isolated.Run(() =>
 			{
-				Isolated.Run(() =>
-				{
-					Session game = Session.Start();
-					PetManager pets = Pets;
-					PetModelManager models = PetModelManager.SharedPetModelManager();
-					GameEventDispatcher.addListener(OnPetModelDownloadedEvent.EVENT_TYPE, (s, e) => downloaded = ((OnPetModelDownloadedEvent)e).petId);
-					models.StartCoroutine("LoadPetAsset", 31);
-					game.Do("wait 0.1");
-					Assert.True(models.HasPetModel(31));
-					Assert.Equal(31, downloaded);
+				Session game = Session.Start();
+				PetManager pets = Pets;
+				PetModelManager models = PetModelManager.SharedPetModelManager();
+				GameEventDispatcher.addListener(OnPetModelDownloadedEvent.EVENT_TYPE, (s, e) => downloaded = ((OnPetModelDownloadedEvent)e).petId);
+				models.StartCoroutine("LoadPetAsset", 31);
+				game.Do("wait 0.1");
+				Assert.True(models.HasPetModel(31));
+				Assert.Equal(31, downloaded);
 
-					// As PetAtlasUI does with a loaded model.
-					PetModelCtrl ctrl = new GameObject("PetPrefab").AddComponent<PetModelCtrl>();
-					UnityEngine.Object.Instantiate(models.m_PetModels[0]).transform.parent = ctrl.transform;
-					ctrl.petID = 31;
-					ctrl.AutoFit();
-					Assert.Equal(new[] { true, false, false, false, false }, Array.ConvertAll(ctrl.LevelModels, m => m.activeSelf));
-					ItemManager.instance.AddItem(31, 1);
-					pets.PetLevelUpTo(31, 3);
-					pets.PetEvolve(31, EvoMode.Advanced);
-					ctrl.UpdatePetModel();
-					Assert.True(ctrl.LevelModels[1].activeSelf);
-					Assert.False(ctrl.LevelModels[0].activeSelf);
-					ctrl.ShowNextModel();
-					Assert.True(ctrl.LevelModels[2].activeSelf);
+				// As PetAtlasUI does with a loaded model.
+				PetModelCtrl ctrl = new GameObject("PetPrefab").AddComponent<PetModelCtrl>();
+				UnityEngine.Object.Instantiate(models.m_PetModels[0]).transform.parent = ctrl.transform;
+				ctrl.petID = 31;
+				ctrl.AutoFit();
+				Assert.Equal(new[] { true, false, false, false, false }, Array.ConvertAll(ctrl.LevelModels, m => m.activeSelf));
+				ItemManager.instance.AddItem(31, 1);
+				pets.PetLevelUpTo(31, 3);
+				pets.PetEvolve(31, EvoMode.Advanced);
+				ctrl.UpdatePetModel();
+				Assert.True(ctrl.LevelModels[1].activeSelf);
+				Assert.False(ctrl.LevelModels[0].activeSelf);
+				ctrl.ShowNextModel();
+				Assert.True(ctrl.LevelModels[2].activeSelf);
 
-					// The carried pet's model is missing: the first owned pet with a model goes on the boat.
-					pets.m_OnBoatPetId = 33;
-					pets.UseValidatePet();
-					Assert.Equal(31, pets.m_OnBoatPetId);
-				});
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-			}
+				// The carried pet's model is missing: the first owned pet with a model goes on the boat.
+				pets.m_OnBoatPetId = 33;
+				pets.UseValidatePet();
+				Assert.Equal(31, pets.m_OnBoatPetId);
+			});
 		}
 	}
 }

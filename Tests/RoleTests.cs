@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
@@ -333,24 +332,14 @@ namespace Tests
 				Assert.NotNull(Find("MainPanel"));
 
 				// With a network (the bundle in the local folder), the model comes and the stage shows it.
-				string root = Isolated.NewDataDir();
-				Directory.CreateDirectory(Path.Combine(root, "cdn.example/u3d/232"));
-				File.WriteAllText(Path.Combine(root, "cdn.example/u3d/232/Player1.unity3d"), "bundle");
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
-				try
-				{
-					game.Do("click UI Root/MainPanel/rlDownload/DownloadButton");
-					game.Do("wait 0.1");
-					Assert.True(RoleModelManager.Instance.HasRoleModel(101));
-					Assert.NotNull(GameObject.Find("Start/RolePos/Player_2(Clone)"));
-					Assert.Null(Find("MainPanel/rlDownload"));
-					game.Do("click UI Root/MainPanel/btnStartGame");
-					Assert.NotNull(Find("LevelMap1"));
-				}
-				finally
-				{
-					Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-				}
+				Isolated.Network("cdn.example/u3d/232/Player1.unity3d");
+				game.Do("click UI Root/MainPanel/rlDownload/DownloadButton");
+				game.Do("wait 0.1");
+				Assert.True(RoleModelManager.Instance.HasRoleModel(101));
+				Assert.NotNull(GameObject.Find("Start/RolePos/Player_2(Clone)"));
+				Assert.Null(Find("MainPanel/rlDownload"));
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				Assert.NotNull(Find("LevelMap1"));
 			});
 		}
 	}
