@@ -59,8 +59,7 @@ namespace Tests
 				Assert.Equal(32, Count(ItemID.PHYSICAL));
 				Assert.Equal(3, Engine.CurrentScene);
 				Assert.Equal(LevelType.GetCoin, LevelModelManager.Instance.type);
-				game.Do("wait 0.5");
-				game.Do("click UI Root/SkipCGPanel/SkipButton");
+				Skip(game);
 				game.Do("wait 5");
 				const string top = "ModelLevelGamePanel/mTopProgress/";
 				Assert.Equal("[FFFFFF]第3关[-][E8EA35]收集金币[-]", Text(top + "rlTopInfo/labTarget"));
@@ -81,7 +80,7 @@ namespace Tests
 			});
 		}
 	
-		static void Skip(Session game)
+		internal static void Skip(Session game)
 		{
 			game.Do("wait 0.5");
 			game.Do("click UI Root/SkipCGPanel/SkipButton");

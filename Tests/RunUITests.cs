@@ -341,14 +341,14 @@ namespace Tests
 				Assert.True(Shown("LoadGameScenePanel"));
 			});
 		}
-			[Fact]
+
+		[Fact]
 		public void The_new_player_s_level_stops_the_run_at_each_move_s_hint_until_the_swipe()
 		{
 			Isolated.Run(() =>
 			{
 				Session game = LevelRunTests.EnterLevel(1);
-				game.Do("wait 0.5");
-				game.Do("click UI Root/SkipCGPanel/SkipButton");
+				LevelRunTests.Skip(game);
 				TutorialUI hints = Panel("TutorialPanel").GetComponent<TutorialUI>();
 				GameObject[] panels = { hints.leftPanel, hints.rightPanel, hints.upPanel, hints.downPanel };
 				string[] swipes = { "left", "right", "up", "down" };
