@@ -6,14 +6,7 @@ public class WordConfig
 	public static Item ParseReward(string reward)
 	{
 		string[] parts = reward.Split('_');
-		Item item = new Item();
-		item.itemId = int.Parse(parts[0]);
-		item.Count = parts.Length > 1 ? int.Parse(parts[1]) : 1;
-		Item row = ItemManager.instance.GetItem(item.itemId);
-		item.name = row.name;
-		item.spriteName = row.spriteName;
-		item.tag = row.tag;
-		return item;
+		return ItemManager.instance.CloneItem(int.Parse(parts[0]), parts.Length > 1 ? int.Parse(parts[1]) : 1);
 	}
 
 	/// <summary>The alert of a reward given: "获得金币x100".</summary>
