@@ -205,9 +205,9 @@ public class UpgradeAllUI : MonoBehaviour
         RoleAttr rAttr = RoleManager.instance.getRoleAttr(roleId);
         Equipment equip = EquipmentManage.instance.getEquipment(equipID);
         Rider rider = RiderManager.instance.getRider(riderId);
-        // The role's icon comes from its selected skin (the first while none is chosen). Skin ids
-        // are stored relative to 900, so a skinIds entry of 3 loads skin 903.
-        int sIndex = Mathf.Max(0, rAttr.SelectedSkin);
+        // The role's icon comes from its selected skin. Skin ids are stored relative to 900, so a
+        // skinIds entry of 3 loads skin 903.
+        int sIndex = RoleManager.instance.getSkinIDWithRoleID(roleId);
         Skin skin0 = RoleManager.instance.getSkin(900 + rAttr.skinIds[sIndex]);
         RefreshItem(items[0], skin0.smallLogo, item1, "", rAttr.maxLevel);
         RefreshItem(items[1], equip.smallLogo, item4, "", 5);
