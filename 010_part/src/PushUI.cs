@@ -326,8 +326,7 @@ public class PushUI : MonoBehaviour {
     {
         while (m_resurretTime > 0)
         {
-            for (float end = Time.realtimeSinceStartup + 1.0f; Time.realtimeSinceStartup < end; )
-                yield return null;
+            yield return new WaitForSecondsRealtime(1.0f);
             m_resurretTime--;
             refreshRedPaperCountDown();
         }
