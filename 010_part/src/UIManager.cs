@@ -24,8 +24,6 @@ public class UIManager : MonoBehaviour
 {
 	// Where the panel prefabs are under Resources.
 	const string PANEL_PATH = "UI/";
-	// The prefab of the alert tip, if the build has one (else a plain label is made).
-	const string ALERT_TIP_PREFAB = "UI/AlertTip";
 	// How long an alert tip stays up, in seconds, and its depth (above any panel).
 	const float ALERT_TIP_SECONDS = 2f;
 	const int ALERT_TIP_DEPTH = 10000;
@@ -45,7 +43,6 @@ public class UIManager : MonoBehaviour
 	// Panels hidden with destroy: still in the hierarchy until the end of the frame.
 	readonly HashSet<GameObject> destroying = new HashSet<GameObject>();
 	int showCount;
-	GameObject root;
 	GameObject alertTip;
 
 	void Awake()
@@ -59,24 +56,6 @@ public class UIManager : MonoBehaviour
 	{
 		if (instance == this)
 			instance = null;
-	}
-
-	/// <summary>The GameObject panels are put under: the UIRoot this sits on, else the scene's UIRoot, else this.</summary>
-	GameObject Root
-	{
-		get
-		{
-			if (root == null)
-			{
-				UIRoot r = GetComponent<UIRoot>();
-				if (r == null)
-					r = NGUITools.FindInParents<UIRoot>(gameObject);
-				if (r == null)
-					r = (UIRoot)FindObjectOfType(typeof(UIRoot));
-				root = r != null ? r.gameObject : gameObject;
-			}
-			return root;
-		}
 	}
 
 	// ---- showing and hiding ----
@@ -110,7 +89,7 @@ public class UIManager : MonoBehaviour
 				Debug.LogError("UIManager.ShowPanel: no panel prefab Resources/" + PANEL_PATH + panelName);
 				return null;
 			}
-			GameObject go = NGUITools.AddChild(Root, prefab);
+			GameObject go = NGUITools.AddChild(gameObject, prefab);
 			if (go == null)
 			{
 				Debug.LogError("UIManager.ShowPanel: cannot make panel " + panelName);
@@ -180,17 +159,15 @@ public class UIManager : MonoBehaviour
 
 	/// <summary>
 	/// Shows a short message above every panel for 2 seconds, as the child "AlertTip" of the UI
-	/// root (the prefab Resources/UI/AlertTip when the build has one, else a plain UILabel "Label");
-	/// a new message replaces the one shown. The tip is no panel: GetTopPanel does not see it.
+	/// root (a UILabel "Label"); a new message replaces the one shown. The tip is no panel:
+	/// GetTopPanel does not see it.
 	/// </summary>
 	public void showAlertTip(string message)
 	{
 		Debug.Log("UIManager.showAlertTip: " + message);
 		if (alertTip == null)
 			alertTip = MakeAlertTip();
-		UILabel label = alertTip.GetComponentInChildren<UILabel>(true);
-		if (label != null)
-			label.text = message ?? "";
+		alertTip.GetComponentInChildren<UILabel>(true).text = message ?? "";
 		alertTip.transform.localPosition = new Vector3(0f, 0f, -ALERT_TIP_DEPTH);
 		alertTip.SetActive(true);
 		CancelInvoke("HideAlertTip");
@@ -217,7 +194,7 @@ public class UIManager : MonoBehaviour
 			panels.Remove(panelName);
 		}
 		// A panel the scene put under the UI root itself.
-		Transform child = Root.transform.Find(panelName);
+		Transform child = transform.Find(panelName);
 		if (child == null || child.gameObject == alertTip || destroying.Contains(child.gameObject))
 			return null;
 		panel = Register(panelName, child.gameObject);
@@ -273,22 +250,12 @@ public class UIManager : MonoBehaviour
 
 	GameObject MakeAlertTip()
 	{
-		GameObject go;
-		GameObject prefab = Resources.Load(ALERT_TIP_PREFAB, typeof(GameObject)) as GameObject;
-		if (prefab != null)
-		{
-			go = NGUITools.AddChild(Root, prefab);
-		}
-		else
-		{
-			go = NGUITools.AddChild(Root);
-			UIPanel panel = go.AddComponent<UIPanel>();
-			panel.depth = ALERT_TIP_DEPTH;
-			GameObject labelGo = NGUITools.AddChild(go);
-			labelGo.name = "Label";
-			labelGo.AddComponent<UILabel>();
-		}
+		GameObject go = NGUITools.AddChild(gameObject);
 		go.name = "AlertTip";
+		go.AddComponent<UIPanel>().depth = ALERT_TIP_DEPTH;
+		GameObject labelGo = NGUITools.AddChild(go);
+		labelGo.name = "Label";
+		labelGo.AddComponent<UILabel>();
 		return go;
 	}
 }
