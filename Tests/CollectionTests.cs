@@ -1,11 +1,9 @@
-using System;
-using System.IO;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using static Tests.LevelTests;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -17,9 +15,6 @@ namespace Tests
 	/// </summary>
 	public class CollectionTests
 	{
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
-
 		/// <summary>
 		/// The game started, today's reward (500 coins) taken and the role screen up (the first start's
 		/// map closed, its speech over); with a handler, the role screen's button that turns the stage
@@ -27,10 +22,7 @@ namespace Tests
 		/// </summary>
 		static Session ToRoleScreen(string handler = null)
 		{
-			Session game = Session.Start();
-			game.Do("click UI Root/SevenDayReward/SureButton");
-			game.Do("click UI Root/SelectModelUI/btnAdvance");
-			game.Do("send UI Root/LevelMap1 OnClose");
+			Session game = RoleTests.ToRoleScreen();
 			game.Do("wait 7");
 			if (handler != null)
 			{
@@ -40,35 +32,10 @@ namespace Tests
 			return game;
 		}
 
-		/// <summary>A folder WWW answers from (a network), holding those files under it.</summary>
-		static void Network(params string[] files)
-		{
-			string root = Isolated.NewDataDir();
-			foreach (string file in files)
-			{
-				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, file)));
-				File.WriteAllText(Path.Combine(root, file), "bundle");
-			}
-			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
-		}
-
-		/// <summary>Runs the body as Isolated.Run does; the network it may set (Network) goes with it.</summary>
-		static void Run(Action body)
-		{
-			try
-			{
-				Isolated.Run(body);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-			}
-		}
-
 		[Fact]
 		public void The_pet_screen_previews_unlocks_and_upgrades_a_pet_equips_it_once_downloaded_and_opens_the_egg_and_the_atlas()
 		{
-			Run(() =>
+			Isolated.Run(() =>
 			{
 				// A pet that came without its model is not on the boat: the screen shows it.
 				ItemManager.instance.AddItem(32, 1);
@@ -113,7 +80,7 @@ namespace Tests
 				Assert.Equal(2, Level(31));
 
 				// With a network the model comes, and the pet goes on the boat.
-				Network("assets.example/u3d/pet/Pet1.unity3d");
+				Isolated.Network("assets.example/u3d/pet/Pet1.unity3d");
 				game.Do("click UI Root/PetChooseUIV2/rlEquip");
 				game.Do("wait 0.5");
 				Assert.Equal(31, PetManager.SharedPetManager().m_OnBoatPetId);
@@ -143,12 +110,12 @@ namespace Tests
 		[Fact]
 		public void The_rider_screen_pages_to_the_gift_unlocks_upgrades_and_equips_a_rider_and_downloads_one()
 		{
-			Run(() =>
+			Isolated.Run(() =>
 			{
 				Session game = ToRoleScreen("OnSelectRide");
 				Assert.Equal("坐骑1", Text("RiderUI/namelabel"));
 				Assert.Equal("坐骑1", Text("RiderUI/m_bottomInfo/m_bottomName"));
-				Assert.Equal("zhujiemian_8", Find("RiderUI/rlNodes/m_listPreviewNodes0").GetComponent<UISprite>().spriteName);
+				Assert.Equal("zhujiemian_8", Sprite("RiderUI/rlNodes/m_listPreviewNodes0"));
 
 				// Before the first rider, the gift page: the ZXJ package, whose dialog opens once the
 				// chest has opened; unpaid, nothing comes.
@@ -176,7 +143,7 @@ namespace Tests
 				ItemManager.instance.AddItem(ItemID.Coin, 1500);
 				game.Do("click UI Root/RiderUI/rlPay");
 				Assert.Equal(2, Level(930));
-				Assert.Equal("blood_light", Find("RiderUI/m_spriteStar1").GetComponent<UISprite>().spriteName);
+				Assert.Equal("blood_light", Sprite("RiderUI/m_spriteStar1"));
 				game.Do("click UI Root/RiderUI/rlPay");
 				Assert.Equal(2, Level(930));
 				Assert.Equal("1/2", Text("RiderUI/m_bottomProperty/m_labelUpgradeProgress"));
@@ -201,7 +168,7 @@ namespace Tests
 				game.Do("send UI Root/OpenEggPanel OnClose");
 				game.Do("click UI Root/RiderUI/rlDownload");
 				Assert.Equal("网络异常，请检查网络", Text("AlertTip/Label"));
-				Network("assets.example/u3d/232/Driver2.unity3d");
+				Isolated.Network("assets.example/u3d/232/Driver2.unity3d");
 				ItemManager.instance.AddItem(931, 1);
 				Assert.Equal("正在下载坐骑 坐骑2 ,请稍等", Text("DownRiderModelUI/labInfo"));
 				game.Do("wait 0.5");
@@ -291,7 +258,7 @@ namespace Tests
 		[Fact]
 		public void Equipment_is_bought_upgraded_step_by_step_short_of_fragments_unpaid_for_money_and_downloaded()
 		{
-			Run(() =>
+			Isolated.Run(() =>
 			{
 				Session game = ToRoleScreen("OnSelectWeapon");
 				Assert.Equal("装备1", Text("EquipmentUI/m_buyObject/m_buyInfoName"));
@@ -311,7 +278,7 @@ namespace Tests
 				ItemManager.instance.AddItem(ItemID.Coin, 1500);
 				game.Do("click UI Root/EquipmentUI/m_upgradeObject/btnUpgrade");
 				Assert.Equal(2, Level(850));
-				Assert.Equal("star", Find("EquipmentUI/m_upgradeObject/stars/star1").GetComponent<UISprite>().spriteName);
+				Assert.Equal("star", Sprite("EquipmentUI/m_upgradeObject/stars/star1"));
 				game.Do("click UI Root/EquipmentUI/m_upgradeObject/btnUpgrade");
 				Assert.Equal(2, Level(850));
 				Assert.Equal("1/2", Text("EquipmentUI/m_upgradeObject/m_labelUpgradeProgress"));
@@ -333,7 +300,7 @@ namespace Tests
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				game.Do("click UI Root/EquipmentUI/m_buttonDownload");
 				Assert.Equal("网络异常，请检查网络", Text("AlertTip/Label"));
-				Network("cdn.example/u3d/232/Player3.unity3d");
+				Isolated.Network("cdn.example/u3d/232/Player3.unity3d");
 				game.Do("click UI Root/EquipmentUI/m_buttonDownload");
 				Assert.Equal("正在下载装备 装备4 ,请稍等", Text("DownEquipmentModelUI/m_labelInfo"));
 				game.Do("wait 0.5");

@@ -1,7 +1,7 @@
-using System;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -11,8 +11,6 @@ namespace Tests
 		const string TestPanel = "UI Root/TestPanel";
 		const string Guess = "UI Root/UIGuessMainPanel";
 		const string Wheel = "UI Root/UIBigWheelMainPanel";
-
-		static int Count(int itemId) => ItemManager.instance.GetItem(itemId).Count;
 
 		/// <summary>Opens the guess game with the Test panel's button.</summary>
 		static UIGuessMainPanel OpenGuess(Session game)
@@ -76,61 +74,54 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				// A network, which the broadcast ticker waits for.
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", Isolated.NewDataDir());
-				try
-				{
-					Session game = Session.Start();
-					ItemManager.instance.AddItem(ItemID.Coin, 10000);
-					ItemManager.instance.AddItem(ItemID.Diamond, 100);
-					UIGuessMainPanel panel = OpenGuess(game);
-					Assert.False(PaoMaDengsBegin.instance.doingPaoMaDengsBegin);
-					Assert.Equal("100", panel.m_CostInfo.daibi_num.text);
-					Assert.Equal("10", panel.m_RefreshLine.daibi_num.text);
-					game.Do("click " + Guess + "/StartButtonObj");
-					UISprite light = panel.transform.Find("PaoMaDengs/PMDeng_0/Point").GetComponent<UISprite>();
-					Color before = light.color;
-					game.Do("wait 0.4");
-					Assert.NotEqual(before, light.color);
+				Isolated.Network();
+				Session game = Session.Start();
+				ItemManager.instance.AddItem(ItemID.Coin, 10000);
+				ItemManager.instance.AddItem(ItemID.Diamond, 100);
+				UIGuessMainPanel panel = OpenGuess(game);
+				Assert.False(PaoMaDengsBegin.instance.doingPaoMaDengsBegin);
+				Assert.Equal("100", panel.m_CostInfo.daibi_num.text);
+				Assert.Equal("10", panel.m_RefreshLine.daibi_num.text);
+				game.Do("click " + Guess + "/StartButtonObj");
+				UISprite light = panel.transform.Find("PaoMaDengs/PMDeng_0/Point").GetComponent<UISprite>();
+				Color before = light.color;
+				game.Do("wait 0.4");
+				Assert.NotEqual(before, light.color);
 
-					bool won = false, lost = false;
-					for (int i = 0; i < 20 && !(won && lost); i++)
-					{
-						int level = PlayerUtils.GetInt("GuessManager.0", 0);
-						int coins = Count(2);
-						game.Do("click " + Guess + "/BigButton");
-						Assert.Equal(coins - 100, Count(2));
-						Assert.Equal(GuessState.Choosed, panel.guessState);
-						bool lose = panel.guessResult == GuessResult.Lose;
-						Assert.Equal(lose, panel.randNumber <= 5);
-						// The big button's group shows the guess: a win hides the small button, a loss dims the big one.
-						Assert.Equal(lose, panel.m_SmallButton.ButtonObj.activeSelf);
-						Assert.Equal(lose ? 0.5f : 1f, panel.m_BigButton.MainSprite.alpha);
-						Assert.Equal(panel.randNumber == 1 ? "A" : "" + panel.randNumber, panel.transform.Find("PuKePai/NumLT").GetComponent<UILabel>().text);
-						game.Do("wait 2");
-						if (!lose)
-						{
-							won = true;
-							Assert.Equal(level + 1, PlayerUtils.GetInt("GuessManager.0", 0));
-							continue;
-						}
-						lost = true;
-						Assert.True(panel.m_AlertPanel.AlertPanelObj.activeSelf);
-						Assert.True(panel.m_AlertPanel.SecondLine_Lose.SecondLine_LoseObj.activeSelf);
-						Assert.Equal("Lose", PlayerUtils.GetString("GuessManager.0." + level, ""));
-						int diamonds = Count(1);
-						game.Do("click " + Guess + "/AlertPanel/ContinueButton");
-						Assert.Equal(diamonds - 5, Count(1));
-						Assert.False(panel.m_AlertPanel.AlertPanelObj.activeSelf);
-						// Paid: starting again on that star doesn't ask again.
-						Assert.Equal("", PlayerUtils.GetString("GuessManager.0." + level, ""));
-					}
-					Assert.True(won && lost);
-					Assert.StartsWith("玩家：*******", panel.m_BroadCastPanel.showInfo.text);
-				}
-				finally
+				bool won = false, lost = false;
+				for (int i = 0; i < 20 && !(won && lost); i++)
 				{
-					Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
+					int level = PlayerUtils.GetInt("GuessManager.0", 0);
+					int coins = Count(2);
+					game.Do("click " + Guess + "/BigButton");
+					Assert.Equal(coins - 100, Count(2));
+					Assert.Equal(GuessState.Choosed, panel.guessState);
+					bool lose = panel.guessResult == GuessResult.Lose;
+					Assert.Equal(lose, panel.randNumber <= 5);
+					// The big button's group shows the guess: a win hides the small button, a loss dims the big one.
+					Assert.Equal(lose, panel.m_SmallButton.ButtonObj.activeSelf);
+					Assert.Equal(lose ? 0.5f : 1f, panel.m_BigButton.MainSprite.alpha);
+					Assert.Equal(panel.randNumber == 1 ? "A" : "" + panel.randNumber, panel.transform.Find("PuKePai/NumLT").GetComponent<UILabel>().text);
+					game.Do("wait 2");
+					if (!lose)
+					{
+						won = true;
+						Assert.Equal(level + 1, PlayerUtils.GetInt("GuessManager.0", 0));
+						continue;
+					}
+					lost = true;
+					Assert.True(panel.m_AlertPanel.AlertPanelObj.activeSelf);
+					Assert.True(panel.m_AlertPanel.SecondLine_Lose.SecondLine_LoseObj.activeSelf);
+					Assert.Equal("Lose", PlayerUtils.GetString("GuessManager.0." + level, ""));
+					int diamonds = Count(1);
+					game.Do("click " + Guess + "/AlertPanel/ContinueButton");
+					Assert.Equal(diamonds - 5, Count(1));
+					Assert.False(panel.m_AlertPanel.AlertPanelObj.activeSelf);
+					// Paid: starting again on that star doesn't ask again.
+					Assert.Equal("", PlayerUtils.GetString("GuessManager.0." + level, ""));
 				}
+				Assert.True(won && lost);
+				Assert.StartsWith("玩家：*******", panel.m_BroadCastPanel.showInfo.text);
 			});
 		}
 
@@ -198,7 +189,7 @@ namespace Tests
 				Assert.Equal("coin", panel.m_Wheels[0].starsprite.spriteName);
 				Assert.Equal("diamond", panel.m_Wheels[5].starsprite.spriteName);
 				game.Do("click " + Wheel + "/WheelButton");
-				Assert.True(UIManager.instance.GetPanel("StorePanel").activeSelf);
+				Assert.True(Panel("StorePanel").activeSelf);
 				Assert.Equal(BigWheelState.Wheelstart, panel.wheelState);
 
 				ItemManager.instance.AddItem(ItemID.Diamond, 15);
@@ -256,14 +247,14 @@ namespace Tests
 				Assert.Equal(10000, Count(2));
 				Assert.Equal(300, Count(1));
 				game.Do("key C");
-				Assert.True(UIManager.instance.GetPanel("UIGuessMainPanel").activeSelf);
+				Assert.True(Panel("UIGuessMainPanel").activeSelf);
 				Assert.True(PlayerPrefs.HasKey("GuessCompetitionVersion.1"));
 				// Left and opened again in the same run: the opening plays again.
 				game.Do("click " + Guess + "/CloseButton");
 				game.Do("click " + Guess + "/AlertPanel/ExitButton");
-				Assert.Null(UIManager.instance.GetPanel("UIGuessMainPanel"));
+				Assert.Null(Panel("UIGuessMainPanel"));
 				game.Do("key C");
-				Assert.True(UIManager.instance.GetPanel("UIGuessMainPanel").activeSelf);
+				Assert.True(Panel("UIGuessMainPanel").activeSelf);
 				game.Do("send " + TestPanel + " OnClearClick");
 				Assert.False(PlayerPrefs.HasKey("GuessCompetitionVersion.1"));
 				game.Do("send " + TestPanel + " OnBeginWheelClick");

@@ -3,15 +3,13 @@ using Launcher;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
 	/// <summary>The home screen's other screens (010_part): the shop, tasks, the daily rewards, rank and nickname, the events, the exchanges and the player level.</summary>
 	public class MenuTests
 	{
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
 		static string Charges() { return string.Join(",", AndroidStubs.PaymentJoy.Charges); }
 
 		/// <summary>The role screen, as a later start from the home screen reaches it (the stage's camera turns to it).</summary>
@@ -127,7 +125,7 @@ namespace Tests
 				PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.AddDays(-1).Day + "_3_1"));
 				Session game = Session.Start();
 				Assert.True(Find("SevenDayReward/items3/arrow").activeSelf);
-				Assert.False(GameObject.Find("UI Root/SevenDayReward/items4/arrow"));
+				Assert.False(Find("SevenDayReward/items4/arrow"));
 				game.Do("click UI Root/SevenDayReward/SureButton");
 				Assert.Equal(3, Count((int)ItemID.DOUBLE_COIN));
 				Assert.Equal("获得3双倍金币", Text("AlertTip/Label"));
@@ -161,38 +159,31 @@ namespace Tests
 		[Fact]
 		public void The_leaderboards_first_showing_asks_a_nickname_which_the_sdk_refuses_and_an_empty_one_is_refused_first()
 		{
-			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", Isolated.NewDataDir());
-			try
+			Isolated.Network();
+			Isolated.Run(() =>
 			{
-				Isolated.Run(() =>
-				{
-					Session game = Session.Start();
-					game.Do("click UI Root/SevenDayReward/SureButton");
-					RankManager.instance.HandlePlayerScoreOnGameOver(1234);
-					// As the game over screen's rank button does.
-					SDKManager.instance.sdkInstance.ShowRank("RankPanel");
-					game.Do("wait 0.1");
-					game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
-					Assert.Equal("昵称不能为空", Text("AlertTip/Label"));
-					game.Do("type UI Root/UpdateNicknamePanel/Input 小熊");
-					game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
-					Assert.Contains("UpdateNickName 小熊", AldeniaSDK.Calls);
-					Assert.NotNull(Find("UpdateNicknamePanel"));
-					// Closed, the board is asked for: none (no server), the player's own best score.
-					game.Do("click UI Root/UpdateNicknamePanel/CloseButton");
-					Assert.Null(Find("UpdateNicknamePanel"));
-					Assert.Equal("1234", Text("RankPanel/scoreLabel"));
-					Assert.Equal(0, Find("RankPanel/DragPanel/grid").transform.childCount);
-					game.Do("click UI Root/RankPanel/rewardBtn");
-					Assert.Contains("openOldRank  dailyRank", AldeniaSDK.Calls);
-					game.Do("click UI Root/RankPanel/CloseButton");
-					Assert.Null(Find("RankPanel"));
-				});
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-			}
+				Session game = Session.Start();
+				game.Do("click UI Root/SevenDayReward/SureButton");
+				RankManager.instance.HandlePlayerScoreOnGameOver(1234);
+				// As the game over screen's rank button does.
+				SDKManager.instance.sdkInstance.ShowRank("RankPanel");
+				game.Do("wait 0.1");
+				game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
+				Assert.Equal("昵称不能为空", Text("AlertTip/Label"));
+				game.Do("type UI Root/UpdateNicknamePanel/Input 小熊");
+				game.Do("click UI Root/UpdateNicknamePanel/ConfirmButton");
+				Assert.Contains("UpdateNickName 小熊", AldeniaSDK.Calls);
+				Assert.NotNull(Find("UpdateNicknamePanel"));
+				// Closed, the board is asked for: none (no server), the player's own best score.
+				game.Do("click UI Root/UpdateNicknamePanel/CloseButton");
+				Assert.Null(Find("UpdateNicknamePanel"));
+				Assert.Equal("1234", Text("RankPanel/scoreLabel"));
+				Assert.Equal(0, Find("RankPanel/DragPanel/grid").transform.childCount);
+				game.Do("click UI Root/RankPanel/rewardBtn");
+				Assert.Contains("openOldRank  dailyRank", AldeniaSDK.Calls);
+				game.Do("click UI Root/RankPanel/CloseButton");
+				Assert.Null(Find("RankPanel"));
+			});
 		}
 
 		[Fact]

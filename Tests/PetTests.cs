@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -13,11 +13,6 @@ namespace Tests
 	{
 
 		static PetManager Pets { get { return PetManager.SharedPetManager(); } }
-
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 		[Fact]
 		public void Pet_data_loads_answers_the_lookups_and_keeps_the_pets_state()
@@ -264,7 +259,7 @@ namespace Tests
 				ItemManager.instance.AddItem(71, 3);
 				UIManager.instance.ShowPanel(PetFoodUI.Name);
 				Assert.Equal("x3", Text("PetFoodPanel/petTr/food1/foodNum"));
-				Assert.Equal("fish_2", Find("PetFoodPanel/petTr/food2/foodSprite").GetComponent<UISprite>().spriteName);
+				Assert.Equal("fish_2", Sprite("PetFoodPanel/petTr/food2/foodSprite"));
 				Find(PetFoodUI.Name).GetComponent<PetFoodUI>().OnClickFood(Find("PetFoodPanel/petTr/food2"));
 				Assert.Equal("大鱼干", Text(BuyPetFoodUI.Name + "/labName"));
 				Assert.Equal("x0", Text(BuyPetFoodUI.Name + "/labCount"));
@@ -273,7 +268,7 @@ namespace Tests
 				UIManager.instance.ShowPanel(ConfirmChangeShowPetUI.Name);
 				game.Do("send UI Root/ConfirmChangeShowPetPanel OnConfirm");
 				Assert.Equal(31, PetManager.SharedPetManager().m_OnBoatPetId);
-				Assert.False(UIManager.instance.GetPanel(ConfirmChangeShowPetUI.Name).activeSelf);
+				Assert.False(Panel(ConfirmChangeShowPetUI.Name).activeSelf);
 
 				// As PetChooseUIV2.DownloadPet does; the player stops the download at the warning.
 				PetModelManager models = PetModelManager.SharedPetModelManager();
@@ -307,48 +302,38 @@ namespace Tests
 		[Fact]
 		public void A_downloaded_pet_model_shows_the_model_of_its_evolution_level()
 		{
-			string root = Isolated.NewDataDir();
-			Directory.CreateDirectory(Path.Combine(root, "assets.example/u3d/pet"));
-			File.WriteAllText(Path.Combine(root, "assets.example/u3d/pet/Pet1.unity3d"), "bundle");
-			Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
-			try
+			Isolated.Network("assets.example/u3d/pet/Pet1.unity3d");
+			Isolated.Run(() =>
 			{
-				Isolated.Run(() =>
-				{
-					Session game = Session.Start();
-					PetManager pets = Pets;
-					PetModelManager models = PetModelManager.SharedPetModelManager();
-					GameEventDispatcher.addListener(OnPetModelDownloadedEvent.EVENT_TYPE, (s, e) => downloaded = ((OnPetModelDownloadedEvent)e).petId);
-					models.StartCoroutine("LoadPetAsset", 31);
-					game.Do("wait 0.1");
-					Assert.True(models.HasPetModel(31));
-					Assert.Equal(31, downloaded);
+				Session game = Session.Start();
+				PetManager pets = Pets;
+				PetModelManager models = PetModelManager.SharedPetModelManager();
+				GameEventDispatcher.addListener(OnPetModelDownloadedEvent.EVENT_TYPE, (s, e) => downloaded = ((OnPetModelDownloadedEvent)e).petId);
+				models.StartCoroutine("LoadPetAsset", 31);
+				game.Do("wait 0.1");
+				Assert.True(models.HasPetModel(31));
+				Assert.Equal(31, downloaded);
 
-					// As PetAtlasUI does with a loaded model.
-					PetModelCtrl ctrl = new GameObject("PetPrefab").AddComponent<PetModelCtrl>();
-					UnityEngine.Object.Instantiate(models.m_PetModels[0]).transform.parent = ctrl.transform;
-					ctrl.petID = 31;
-					ctrl.AutoFit();
-					Assert.Equal(new[] { true, false, false, false, false }, Array.ConvertAll(ctrl.LevelModels, m => m.activeSelf));
-					ItemManager.instance.AddItem(31, 1);
-					pets.PetLevelUpTo(31, 3);
-					pets.PetEvolve(31, EvoMode.Advanced);
-					ctrl.UpdatePetModel();
-					Assert.True(ctrl.LevelModels[1].activeSelf);
-					Assert.False(ctrl.LevelModels[0].activeSelf);
-					ctrl.ShowNextModel();
-					Assert.True(ctrl.LevelModels[2].activeSelf);
+				// As PetAtlasUI does with a loaded model.
+				PetModelCtrl ctrl = new GameObject("PetPrefab").AddComponent<PetModelCtrl>();
+				UnityEngine.Object.Instantiate(models.m_PetModels[0]).transform.parent = ctrl.transform;
+				ctrl.petID = 31;
+				ctrl.AutoFit();
+				Assert.Equal(new[] { true, false, false, false, false }, Array.ConvertAll(ctrl.LevelModels, m => m.activeSelf));
+				ItemManager.instance.AddItem(31, 1);
+				pets.PetLevelUpTo(31, 3);
+				pets.PetEvolve(31, EvoMode.Advanced);
+				ctrl.UpdatePetModel();
+				Assert.True(ctrl.LevelModels[1].activeSelf);
+				Assert.False(ctrl.LevelModels[0].activeSelf);
+				ctrl.ShowNextModel();
+				Assert.True(ctrl.LevelModels[2].activeSelf);
 
-					// The carried pet's model is missing: the first owned pet with a model goes on the boat.
-					pets.m_OnBoatPetId = 33;
-					pets.UseValidatePet();
-					Assert.Equal(31, pets.m_OnBoatPetId);
-				});
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-			}
+				// The carried pet's model is missing: the first owned pet with a model goes on the boat.
+				pets.m_OnBoatPetId = 33;
+				pets.UseValidatePet();
+				Assert.Equal(31, pets.m_OnBoatPetId);
+			});
 		}
 	}
 }

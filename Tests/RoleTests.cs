@@ -1,23 +1,17 @@
 using System;
-using System.IO;
 using AndroidStubs;
 using Launcher;
 using UnityEngine;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
 	/// <summary>The role screen (MainUI), the role's upgrades, the gift packs and the menu's stage (010_part).</summary>
 	public class RoleTests
 	{
-		static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-		static string Sprite(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
-		static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
-		static int Level(int itemId) { return ItemManager.instance.GetItem(itemId).Level; }
-
 		/// <summary>The game from its start to the role screen: the first start's map, closed.</summary>
-		static Session ToRoleScreen()
+		internal static Session ToRoleScreen()
 		{
 			Session game = Session.Start();
 			game.Do("click UI Root/SevenDayReward/SureButton");
@@ -338,24 +332,14 @@ namespace Tests
 				Assert.NotNull(Find("MainPanel"));
 
 				// With a network (the bundle in the local folder), the model comes and the stage shows it.
-				string root = Isolated.NewDataDir();
-				Directory.CreateDirectory(Path.Combine(root, "cdn.example/u3d/232"));
-				File.WriteAllText(Path.Combine(root, "cdn.example/u3d/232/Player1.unity3d"), "bundle");
-				Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", root);
-				try
-				{
-					game.Do("click UI Root/MainPanel/rlDownload/DownloadButton");
-					game.Do("wait 0.1");
-					Assert.True(RoleModelManager.Instance.HasRoleModel(101));
-					Assert.NotNull(GameObject.Find("Start/RolePos/Player_2(Clone)"));
-					Assert.Null(Find("MainPanel/rlDownload"));
-					game.Do("click UI Root/MainPanel/btnStartGame");
-					Assert.NotNull(Find("LevelMap1"));
-				}
-				finally
-				{
-					Environment.SetEnvironmentVariable("WWW_LOCAL_ROOT", null);
-				}
+				Isolated.Network("cdn.example/u3d/232/Player1.unity3d");
+				game.Do("click UI Root/MainPanel/rlDownload/DownloadButton");
+				game.Do("wait 0.1");
+				Assert.True(RoleModelManager.Instance.HasRoleModel(101));
+				Assert.NotNull(GameObject.Find("Start/RolePos/Player_2(Clone)"));
+				Assert.Null(Find("MainPanel/rlDownload"));
+				game.Do("click UI Root/MainPanel/btnStartGame");
+				Assert.NotNull(Find("LevelMap1"));
 			});
 		}
 	}
