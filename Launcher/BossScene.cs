@@ -378,42 +378,14 @@ namespace Launcher
 			Dictionary<string, GameObject> prefab = new Dictionary<string, GameObject>();
 			foreach (string name in new[] { "Stone", "Bullet", "GrassHaystack", "BoomBox", "Monkey", "BossRock", "BossRockBullet", "Road", "MovieRoad", "HitEffect", "BoomEffect", "SoundSource", "CoinBoom", "HeldItem" })
 				prefab[name] = Resources.Load<GameObject>("Boss/" + name);
-			Attack(prefab["Stone"], 20, 3);
-			Attack(prefab["Bullet"], 40, 3);
-			Attack(prefab["GrassHaystack"], 30, 3);
-			Attack(prefab["BoomBox"], 20, 0.5f);
-			prefab["BoomBox"].transform.localScale = new Vector3(6, 2, 6);
-			Enemy(prefab["Monkey"], 14, 50);
-			Enemy(prefab["BossRock"], 14, 100);
 			Transform road = prefab["Road"].transform;
-			road.Find("End").localPosition = new Vector3(0, 0, 40);
 			for (int i = 0; i < LaneNames.Length; i++)
 			{
 				Transform lane = road.Find(LaneNames[i]);
 				lane.localPosition = new Vector3(LaneX[i], -1.5f, 20);
 				lane.localScale = new Vector3(3, 1, 40);
 			}
-			prefab["MovieRoad"].transform.Find("End").localPosition = new Vector3(0, 0, 40);
 			return prefab;
-		}
-
-		static void Attack(GameObject item, int attack, float lifeTime)
-		{
-			ItemBase b = item.GetComponent<ItemBase>();
-			b.itemAtt.attack = attack;
-			b.itemAtt.lifeTime = lifeTime;
-		}
-
-		static void Enemy(GameObject enemy, float speed, int health)
-		{
-			NpcEnermy e = enemy.GetComponent<NpcEnermy>();
-			e.avaAtt.speed = speed;
-			e.avaAtt.health = health;
-			e.model.ani = e.model.GetComponent<Animator>();
-			// The loader gave the unset charControl a controller of its own; the enemy moves by the one on it.
-			if (e.charControl.gameObject != enemy)
-				Object.DestroyImmediate(e.charControl.gameObject, true);
-			e.charControl = e.GetComponent<CharacterController>();
 		}
 
 		// ---- helpers (Add and Point: RunScene's) ----
