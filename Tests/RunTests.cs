@@ -213,7 +213,7 @@ namespace Tests
 
 				RunTo(game, 370);
 				Transform zones = GroundManager.instance.curGround.transform;
-				Assert.False(zones.Find("Burger").gameObject.activeSelf);
+				Assert.False(zones.Find("Group1/Burger").gameObject.activeSelf);
 				Assert.NotNull(Panel("BearGameRunPanel").transform.Find("Gold50Particle(Clone)"));
 				Assert.Equal("pingguo", GameRunUI.instance.bingganSprite.spriteName);
 
@@ -221,11 +221,17 @@ namespace Tests
 				Assert.True(GameControl.instance.playerFlags.isShield);
 				RunTo(game, 390);
 				Assert.False(GameControl.instance.playerFlags.isShield);
-				Assert.False(zones.Find("Bomb").gameObject.activeSelf);
+				Assert.False(zones.Find("Group1/Bomb").gameObject.activeSelf);
 				Assert.Equal(50, Bonus);
 				Assert.Equal(3, Healthy.instance.HealthyValue);
 				RunTo(game, 400);
 				Assert.Equal(2, Healthy.instance.HealthyValue);
+
+				// The road comes round again from the cache (at 600) with its one-shot zones back on.
+				RunTo(game, 610);
+				Assert.Same(zones, GroundManager.instance.curGround.transform);
+				Assert.True(zones.Find("Group1/Burger").gameObject.activeSelf);
+				Assert.True(zones.Find("Group1/Bomb").gameObject.activeSelf);
 			});
 		}
 	}
