@@ -78,12 +78,14 @@ namespace Tests
 				game.Do("wait 5");
 
 				game.Do("click " + Hud + "m_buttonRiderSkill");
-				Assert.True(PlayerControl.Instance.character.isMagnet);
+				Assert.True(PlayerControl.Instance.character.isRide);
 				Assert.True(GameRunUI.instance.m_spriteRiderSkill.fillAmount > 0.9f);
 				game.Do("wait 3");
 				Assert.InRange(GameRunUI.instance.m_spriteRiderSkill.fillAmount, 0.5f, 0.95f);
 				game.Do("click " + Hud + "m_buttonRiderSkill");
 				Assert.Equal("冷却中，暂时无法使用！", Text("AlertTip/Label"));
+				game.Do("wait 3");
+				Assert.False(PlayerControl.Instance.character.isRide);
 
 				game.Do("click " + Hud + "m_buttonEquipmentSkill");
 				Assert.True(GameRunUI.instance.m_spriteEquipmentSkill.fillAmount > 0.9f);
