@@ -321,6 +321,8 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				Session game = EnterLevel(3);
+				// The role past level 1: no first-time guide holds the revive page.
+				ItemManager.instance.UpgradeItemTo(ItemID.GIRL, 2);
 				Skip(game);
 				// Onto the left lane past its buff prop, into the obstacle road's rock.
 				for (int i = 0; i < 30 && PlayerControl.Instance.trans.position.z < 250; i++)
@@ -359,6 +361,8 @@ namespace Tests
 			Isolated.Run(() =>
 			{
 				Session game = Boot();
+				// The role past level 1: no first-time guide holds the revive page.
+				ItemManager.instance.UpgradeItemTo(ItemID.GIRL, 2);
 				game.Do("click UI Root/SelectModelUI/btnAdvance");
 				game.Do("send UI Root/LevelMap1 EnterEndless");
 				Skip(game);

@@ -153,6 +153,9 @@ namespace Tests
 				game.Do("swipe left");
 				RunToDeath(game, 245);
 				Assert.Equal("继续比赛", Revive.labNormal.text);
+				// The first death's page guides the player (role 100 at level 1): its close holds.
+				game.Do("click UI Root/PushPanel/rlClose");
+				Assert.True(Shown(PushUI.Name));
 				game.Do("click UI Root/PushPanel/btnContinue");
 				Assert.False(Shown(PushUI.Name));
 				Assert.Equal(GameState.Running, Master.GameState);
