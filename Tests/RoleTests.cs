@@ -40,8 +40,8 @@ namespace Tests
 				Assert.Equal(3, Hearts());
 				Assert.Equal("金币翻倍", Text("MainPanel/m_skillName0"));
 				Assert.Equal("分数翻倍", Text("MainPanel/m_skillName1"));
-				Assert.Equal("升 级", Text("MainPanel/labUpgrade"));
-				Assert.Equal("4", Text("MainPanel/labNum"));
+				Assert.Equal("升 级", Text("MainPanel/rlPayUpgrade/labUpgrade"));
+				Assert.Equal("4", Text("MainPanel/rlNums/labNum"));
 				Assert.NotNull(GameObject.Find("Start/RolePos/Player_1(Clone)"));
 				Assert.Null(Find("MainPanel/rlDownload"));
 
@@ -50,7 +50,7 @@ namespace Tests
 				Assert.Equal("白银舵手", Text("MainPanel/labName"));
 				Assert.Equal(1.3f, MainUI.instance.mButtonInfo.nodes[1].transform.localScale.x);
 				Assert.Equal(1f, MainUI.instance.mButtonInfo.nodes[0].transform.localScale.x);
-				Assert.Equal("解 锁", Text("MainPanel/labUpgrade"));
+				Assert.Equal("解 锁", Text("MainPanel/rlPayUpgrade/labUpgrade"));
 				Assert.Null(Find("MainPanel/m_skillName1"));
 				Assert.Equal("role_101", GameObject.Find("Start/RolePos/DefaultPlayer(Clone)/rlLogo").GetComponent<UISprite>().spriteName);
 				Assert.NotNull(Find("MainPanel/rlDownload"));
@@ -132,7 +132,7 @@ namespace Tests
 				game.Do("wait 0.5");
 				Assert.Null(Find("SkillPanel"));
 				game.Do("click UI Root/UpgradePanel/CloseButton");
-				Assert.Equal("1", Text("MainPanel/labNum"));
+				Assert.Equal("1", Text("MainPanel/rlNums/labNum"));
 
 				// The top level's panel: the role on its boat, the top bonuses, its purchase unpaid.
 				UpgradeMaxUI.Show(100);
@@ -168,7 +168,7 @@ namespace Tests
 				Assert.Equal(1, Count(101));
 				Assert.Equal(0, Count(2));
 				Assert.Equal(1, Level(100));
-				Assert.Equal("升 级", Text("MainPanel/labUpgrade"));
+				Assert.Equal("升 级", Text("MainPanel/rlPayUpgrade/labUpgrade"));
 
 				// The lock view of a role priced in diamonds: bought with them, it closes and the role is owned.
 				game.Do("click UI Root/MainPanel/NextButton");
