@@ -11,9 +11,9 @@ namespace Tests
 {
 	/// <summary>
 	/// Runs a test body in a fresh load context, so the game, the engine stand-in and their statics
-	/// start new, as a fresh start of the program does; the saved data lives in the given folder, and
-	/// a network (Network) lasts until the body ends. The body must capture nothing (it is run again
-	/// from its own method in the new context).
+	/// start new, as a fresh start of the program does; the saved data lives in the given folder, Random
+	/// starts from seed 0 (repeatable), and a network (Network) lasts until the body ends. The body must
+	/// capture nothing (it is run again from its own method in the new context).
 	/// </summary>
 	public sealed class Isolated : AssemblyLoadContext
 	{
@@ -53,6 +53,7 @@ namespace Tests
 				throw new ArgumentException("an isolated test body must capture nothing");
 			string dir = dataDir ?? NewDataDir();
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+			Environment.SetEnvironmentVariable("UNITY_RANDOM_SEED", "0");
 			Isolated context = new Isolated();
 			try
 			{

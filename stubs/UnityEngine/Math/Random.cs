@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): Random, backed by System.Random (seedable, repeatable).
 namespace UnityEngine
 {
+    // Seeded afresh at each start, as Unity does; UNITY_RANDOM_SEED names a seed for repeatable runs.
     public static class Random
     {
-        static System.Random rng = new System.Random(0);
-        static int s_seed;
+        static int s_seed = int.TryParse(System.Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED"), out int s) ? s : new System.Random().Next();
+        static System.Random rng = new System.Random(s_seed);
 
         public static int seed { get => s_seed; set { s_seed = value; rng = new System.Random(value); } }
         public static void InitState(int newSeed) { seed = newSeed; }
