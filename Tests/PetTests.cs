@@ -335,5 +335,26 @@ namespace Tests
 				Assert.Equal(31, pets.m_OnBoatPetId);
 			});
 		}
+
+		[Fact]
+		public void A_downloaded_pet_model_stays_after_a_restart_without_a_network_and_its_pet_on_the_boat()
+		{
+			string dir = Isolated.NewDataDir();
+			Isolated.Network("assets.example/u3d/pet/Pet1.unity3d");
+			Isolated.Run(() =>
+			{
+				Session game = Session.Start();
+				PetModelManager.SharedPetModelManager().StartCoroutine("LoadPetAsset", 31);
+				game.Do("wait 0.1");
+				ItemManager.instance.AddItem(31, 1);
+				Pets.m_OnBoatPetId = 31;
+			}, dir);
+			Isolated.Run(() =>
+			{
+				Session.Start();
+				Assert.True(PetModelManager.SharedPetModelManager().HasPetModel(31));
+				Assert.Equal(31, Pets.m_OnBoatPetId);
+			}, dir);
+		}
 	}
 }

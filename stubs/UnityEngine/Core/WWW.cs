@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		readonly int m_Frame;
 		readonly byte[] m_Bytes;
-		readonly string m_Error;
+		string m_Error;
 		Texture2D m_Texture;
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
@@ -45,7 +45,8 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
 		{
 			var w = new WWW(url);
-			if (w.m_Error == null) Caching.s_Cached.Add(url + "|" + version);
+			if (Caching.IsVersionCached(url, version)) w.m_Error = null; // from the cache, no network needed
+			else if (w.m_Error == null) File.AppendAllText(Caching.CacheFile, url + "|" + version + "\n");
 			return w;
 		}
 	}
@@ -74,11 +75,13 @@ namespace UnityEngine
 		}
 	}
 
-	// Asset bundles "downloaded" in this run count as cached.
+	// Asset bundles "downloaded" count as cached, kept (one "url|version" a line) under
+	// Application.persistentDataPath, so they stay cached after a restart.
 	public static class Caching
 	{
-		internal static readonly HashSet<string> s_Cached = new HashSet<string>();
-		public static bool IsVersionCached(string url, int version) => s_Cached.Contains(url + "|" + version);
-		public static bool CleanCache() { s_Cached.Clear(); return true; }
+		internal static string CacheFile => Path.Combine(Application.persistentDataPath, "Caching.txt");
+		public static bool IsVersionCached(string url, int version)
+			=> File.Exists(CacheFile) && Array.IndexOf(File.ReadAllLines(CacheFile), url + "|" + version) >= 0;
+		public static bool CleanCache() { File.Delete(CacheFile); return true; }
 	}
 }
