@@ -44,7 +44,9 @@ namespace Launcher
 			player.curModel.aniController = new RuntimeAnimatorController[0];
 			player.model = new ModelControl[0];
 			player.woodBreak = new[] { Wood("Wood0", p), Wood("Wood1", p) };
-			player.rolesAni = Controllers(3);
+			// A controller for each role (Resources/Boss/Role<n>); roles 0 and 1 hold their items as
+			// xiongDa does, role 2 as guangTou does.
+			player.rolesAni = Controllers(6);
 			player.handStone = player.handBoom = player.handGrass = player.hammer = prefab["HeldItem"];
 			player.xiongDahandStonePV3 = player.xiongDahandStoneRV3 = player.xiongDahandBoomPV3 = player.xiongDahandBoomRV3 = new Vector3[3];
 			player.xiongDahandGrassPV3 = player.xiongDahandGrassRV3 = new Vector3[2];
@@ -52,10 +54,12 @@ namespace Launcher
 			player.xiongDahandStoneSV3 = player.xiongDahandBoomSV3 = new[] { Vector3.one, Vector3.one, Vector3.one };
 			player.xiongDahandGrassSV3 = new[] { Vector3.one, Vector3.one };
 			player.xiongDahandHammerSV3 = new[] { Vector3.one };
-			player.guangTouhandStonePV3 = player.guangTouhandStoneRV3 = player.guangTouhandStoneSV3 = new Vector3[0];
-			player.guangTouhandBoomPV3 = player.guangTouhandBoomRV3 = player.guangTouhandBoomSV3 = new Vector3[0];
-			player.guangTouhandGrassPV3 = player.guangTouhandGrassRV3 = player.guangTouhandGrassSV3 = new Vector3[0];
-			player.guangTouhandHammerPV3 = player.guangTouhandHammerRV3 = player.guangTouhandHammerSV3 = new Vector3[0];
+			player.guangTouhandStonePV3 = player.guangTouhandStoneRV3 = player.guangTouhandBoomPV3 = player.guangTouhandBoomRV3 = new Vector3[3];
+			player.guangTouhandGrassPV3 = player.guangTouhandGrassRV3 = new Vector3[2];
+			player.guangTouhandHammerPV3 = player.guangTouhandHammerRV3 = new Vector3[1];
+			player.guangTouhandStoneSV3 = player.guangTouhandBoomSV3 = player.xiongDahandStoneSV3;
+			player.guangTouhandGrassSV3 = player.xiongDahandGrassSV3;
+			player.guangTouhandHammerSV3 = player.xiongDahandHammerSV3;
 			player.helpPoint = Point("HelpPoint", p, 0, 0, -1);
 
 			Camera camera = Add<Camera>("GameCamera", p);
@@ -94,7 +98,7 @@ namespace Launcher
 			movie.moveSpeed = 20;
 			movie.roadMovie = prefab["MovieRoad"];
 			movie.roadInitPoint = Point("RoadInitPoint", movie.transform, 0, 0, 0);
-			movie.rolesAni = Controllers(3);
+			movie.rolesAni = Controllers(6);
 			movie.Roles = new GameObject[0];
 			MovieEvent movieEvent = Add<MovieEvent>("MovieRole", movie.transform);
 			movie.curRoles = movieEvent.gameObject;

@@ -83,6 +83,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void The_level_starts_for_an_owned_role_other_than_the_first_with_that_roles_model()
+		{
+			Isolated.Run(() =>
+			{
+				ItemManager.instance.AddItem(101, 1);
+				RoleManager.instance.curRoleID = 101;
+				Session game = StartBoss(true);
+				game.Do("wait 2.5");
+				Assert.Equal(1, GameManager.roleId);
+				Assert.True(Playing);
+				Assert.Null(Find("LoadGameScenePanel"));
+				Assert.NotNull(GameObject.Find("BossWar/Player_Root/Model/Role1(Clone)(Clone)"));
+				Assert.Empty(LevelTests.Exceptions);
+			});
+		}
+
+		[Fact]
 		public void A_first_game_gives_both_ammunitions_and_calls_back_after_the_tutorial()
 		{
 			Isolated.Run(() =>
