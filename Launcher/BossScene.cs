@@ -297,7 +297,7 @@ namespace Launcher
 			return ui;
 		}
 
-		// The QTE button prefab: QTE's button lists make their buttons from it.
+		// The QTE button prefab: QTE's button lists make their buttons from it; a tap hits it.
 		static GameObject QTESprite(Transform r)
 		{
 			GameObject holder = new GameObject("Prefabs");
@@ -305,6 +305,7 @@ namespace Launcher
 			holder.SetActive(false);
 			QTEButton button = Widget<QTEButton>("QTEButton", holder.transform);
 			button.gameObject.AddComponent<BoxCollider>();
+			EventDelegate.Add(button.gameObject.AddComponent<UIButton>().onClick, button.HitKeyEnable);
 			button.backGroundTA = Widget<UISprite>("BackGround", button.transform).gameObject.AddComponent<TweenAlpha>();
 			button.forwardGroundTA = Widget<UISprite>("ForwardGround", button.transform).gameObject.AddComponent<TweenAlpha>();
 			button.uilabTA = Widget<UILabel>("Label", button.transform).gameObject.AddComponent<TweenAlpha>();

@@ -195,7 +195,7 @@ namespace Tests
 				NpcEnermy boss = NpcManager.instance.curRockBoss.GetComponent<NpcEnermy>();
 				Assert.Equal(0.5f, Time.timeScale);
 				Assert.Single(Object.FindObjectsOfType<BossRockBullet>());
-				game.Do("send BossUI/QTE/QTEList1/Key0/QTEButton(Clone) HitKeyEnable");
+				game.Do("click BossUI/QTE/QTEList1/Key0/QTEButton(Clone)");
 				game.Do("wait 0.1");
 				Assert.Equal(1f, Time.timeScale);
 				Assert.Empty(Object.FindObjectsOfType<BossRockBullet>());
