@@ -21,7 +21,7 @@ namespace Tests
 			game.Do("wait 1");
 			if (Find("LevelMap1/box") == null)
 				return null;
-			game.Do("send UI Root/LevelMap1 OpenBox");
+			game.Do("click UI Root/LevelMap1/box");
 			Assert.Null(Find("LevelMap1/box"));
 			return Find("DropBoxUI");
 		}
@@ -159,7 +159,7 @@ namespace Tests
 				Assert.NotNull(Find("TaskCardsUI/m_objectTaskItems2/Spritestamp"));
 				int coins = Count(ItemID.Coin), diamonds = Count(ItemID.Diamond);
 				Assert.NotNull(Find("TaskCardsUI/m_buttonGetReward"));
-				game.Do("send UI Root/TaskCardsUI onClickGotReward");
+				game.Do("click UI Root/TaskCardsUI/m_buttonGetReward");
 				game.Do("wait 1");
 				Assert.Equal(coins + 2000, Count(ItemID.Coin));
 				Assert.Equal(diamonds + 10, Count(ItemID.Diamond));
@@ -171,7 +171,7 @@ namespace Tests
 				foreach (int score in new[] { 3000, 8000 })
 				{
 					WinAndOpenTaskCard(game, score);
-					game.Do("send UI Root/TaskCardsUI onClickGotReward");
+					game.Do("click UI Root/TaskCardsUI/m_buttonGetReward");
 					game.Do("wait 1");
 				}
 				game.Do("send UI Root/LevelMap1 onClickTaskCards");
