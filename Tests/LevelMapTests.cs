@@ -182,7 +182,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void The_stamina_widget_shows_the_points_the_countdown_to_the_next_and_permanent_stamina()
+		public void The_stamina_widget_shows_the_points_the_countdown_to_the_next_and_its_button_buys_stamina_by_money()
 		{
 			Isolated.Run(() =>
 			{
@@ -199,13 +199,26 @@ namespace Tests
 				Assert.Equal("x32", Text("LevelMap1/Physical/physicalPoint"));
 				Assert.Matches("^(5:00|4:5[0-9])$", Text("LevelMap1/Physical/remainTime"));
 
-				// Permanent stamina, as the buy panel would buy it with diamonds.
-				ItemManager.instance.AddItem(ItemID.Diamond, 300);
-				Assert.True(ModelLevelManager.instance.buyPermanent());
+				// The widget's button opens the purchase by money: unpaid, its charges change nothing;
+				// paid, 10 points, then permanent stamina.
+				game.Do("click UI Root/LevelMap1/Physical/button");
+				game.Do("click UI Root/ModelLeveBuyPhysicalPanel/BuyButton");
+				game.Do("click UI Root/ModelLeveBuyPhysicalPanel/PermanentButton");
+				game.Do("wait 1");
+				Assert.Equal(new[] { "48", "49" }, PaymentJoy.Charges);
+				Assert.Equal("x32", Text("LevelMap1/Physical/physicalPoint"));
+				Assert.False(ModelLevelManager.instance.isPermanent());
+				PaymentJoy.PaidByTest = true;
+				game.Do("click UI Root/ModelLeveBuyPhysicalPanel/BuyButton");
+				game.Do("wait 1");
+				Assert.Null(Find("ModelLeveBuyPhysicalPanel"));
+				Assert.Equal("x42", Text("LevelMap1/Physical/physicalPoint"));
+				game.Do("click UI Root/LevelMap1/Physical/button");
+				game.Do("click UI Root/ModelLeveBuyPhysicalPanel/PermanentButton");
 				game.Do("wait 1");
 				Assert.Equal(ConstType.PERMANENT_PHYSICAL, Text("LevelMap1/Physical/physicalPoint"));
 				Assert.Equal("", Text("LevelMap1/Physical/remainTime"));
-				Assert.Equal(40, ModelLevelManager.instance.getPhysicalNumber());
+				Assert.Equal(42, ModelLevelManager.instance.getPhysicalNumber());
 				Assert.Empty(Exceptions);
 			});
 		}

@@ -3,14 +3,13 @@ using System;
 /// <summary>
 /// Stamina: the PHYSICAL item's count. Below the limit it comes back one point every
 /// RECOVER_SECONDS of the device clock (counted from the saved time of the last point, so it
-/// recovers while the game is closed too). More is bought with diamonds at the pay config's price
-/// for ModelLevelConfig.physicAdd points; bought permanent stamina never runs short.
+/// recovers while the game is closed too). More is bought by money (ModelLeveBuyPhysicalPanel), points
+/// or permanent stamina, which never runs short.
 /// </summary>
 public class PhysicalSystem
 {
     public const int PHYSICAL_LIMIT = 40;
     public const int RECOVER_SECONDS = 300;
-    public const int PERMANENT_PRICE_IN_DIAMOND = 300;
     private const string RECOVER_KEY = "physical_recover_from";
     private const string PERMANENT_KEY = "physical_permanent";
 
@@ -87,15 +86,9 @@ public class PhysicalSystem
         return from;
     }
 
-    /// <summary>Buys points of stamina with diamonds; false when the diamonds fall short.</summary>
+    /// <summary>Adds the points of stamina bought (paid by money).</summary>
     public bool buyPhysicalByPoint(int point)
     {
-        PayConfigItem price = PayConfigManager.getPayConfig(ModelLevelConfig.physicPayConfigId);
-        int cost = price.priceInDiamond * point / ModelLevelConfig.physicAdd;
-        if (!ItemManager.instance.UseItem(ItemID.Diamond, cost))
-        {
-            return false;
-        }
         ItemManager.instance.AddItem(ItemID.PHYSICAL, point);
         return true;
     }
@@ -105,10 +98,6 @@ public class PhysicalSystem
         if (isPermanent())
         {
             return true;
-        }
-        if (!ItemManager.instance.UseItem(ItemID.Diamond, PERMANENT_PRICE_IN_DIAMOND))
-        {
-            return false;
         }
         PlayerUtils.Save(PERMANENT_KEY, 1);
         getPhysicalPoint();
