@@ -254,10 +254,10 @@ namespace Tests
 				RunToDeath(game);
 				Assert.True(Amount > revived);
 				Assert.Equal("x5", Text(page + "btnBuy/rlPay1/labPrice1"));
+				int calls = Amount;
 				game.Do("click UI Root/PushPanelV3/btnBuy");
 				Assert.Equal(new[] { "5" }, AndroidStubs.PaymentJoy.Charges);
 				Assert.Equal(GameState.Pause, Master.GameState);
-				int calls = Amount;
 				game.Do("click UI Root/PushPanelV3/m_buttonClose");
 				game.Do("wait 0.5");
 				Assert.Equal(calls + "/100", Text("GameOverPanel/m_labelCalls"));

@@ -243,7 +243,7 @@ public class PushUI : MonoBehaviour {
             m_objectCalls1.SetActive(true);
             m_objetcCalls2.SetActive(false);
             // Random.Range on ints excludes the upper bound, so the bonus is 10 to 14. The value
-            // is kept for OnContinue, which adds it to the run.
+            // is kept for the revive, which adds it to the run (Hide).
             m_callsAddNumber = Random.Range(c_resurretTime, 15);
             m_labelNextMoney.text = m_callsAddNumber.ToString();
         }
@@ -338,6 +338,12 @@ public class PushUI : MonoBehaviour {
 	/// </summary>
 	public static void Hide(bool destroy = false) {
         Debug.LogError("Hide PushUI");
+        // The revive (LTUIInterface.PlayerResurrection) hides the page: it brings the bonus rolled in
+        // ShowCallsPanel; only endless type 1 rolls one.
+        if (instance != null && instance.m_endlessType == 1 && GameRunUI.instance != null && instance.m_callsAddNumber > 0) {
+            GameRunUI.instance.addCallsNumber(instance.m_callsAddNumber);
+            GameRunUI.instance.showEndlessTargetCalls(instance.m_callsAddNumber);
+        }
         UIManager.instance.HidePanel(Name,true);
         UIManager.instance.HidePanel(c_name,true);
 	}
@@ -1588,12 +1594,6 @@ public class PushUI : MonoBehaviour {
     #region 响应事件
     public void OnContinue() {
 
-
-        // Adds the bonus rolled in ShowCallsPanel; only endless type 1 rolls one.
-        if (m_endlessType == 1 && GameRunUI.instance != null && m_callsAddNumber > 0) {
-            GameRunUI.instance.addCallsNumber(m_callsAddNumber);
-            GameRunUI.instance.showEndlessTargetCalls(m_callsAddNumber);
-        }
 
         if (mPageType == PushPageType.Normal)
         { ClickChanllageTimes += 1; }
