@@ -183,7 +183,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Skins_are_bought_and_worn_the_swimsuit_is_sold_unpaid_or_paid_and_the_all_star_race_is_free_five_times()
+		public void Skins_are_bought_and_worn_the_swimsuit_is_sold_unpaid_or_paid_and_the_all_star_race_is_free_five_times_then_offers_the_all_star_buy()
 		{
 			Isolated.Run(() =>
 			{
@@ -252,6 +252,10 @@ namespace Tests
 				game.Do("click UI Root/AllStarUI/PreButton");
 				Assert.Equal("开始比赛", Text("AllStarUI/StartButton/m_labelButton"));
 				Assert.Null(Find("AllStarUI/StartButton/m_objectFree"));
+				// Its free races used, the role not owned: the lock view and the all-star buy offer.
+				game.Do("click UI Root/AllStarUI/StartButton");
+				Assert.NotNull(Find("LockRoleAlertView"));
+				Assert.NotNull(Find("UIBuyAllStar/BuyButton"));
 			});
 		}
 
