@@ -57,7 +57,7 @@ namespace Tests
 				Assert.Equal(2, guess.curcompetition_version_guessconfigList.Count);
 
 				UIBigWheelManager wheel = UIBigWheelManager.SharedUIBigWheelManager();
-				Assert.Equal(4, wheel.bigWheelConfigList.Count);
+				Assert.Equal(6, wheel.bigWheelConfigList.Count);
 				Assert.Equal(3, wheel.bigWheelChanceConfigList.Count);
 				Assert.Equal(3, wheel.bwdColorsConfigList.Count);
 				Assert.Equal("钻石", wheel.bwBroadCastConfigList[0].itemname);

@@ -161,7 +161,7 @@ public class UIBigWheelMainPanel : UIBigWheelInf {
 		DoBroadCast();
 		if(wheelState != BigWheelState.Wheeling)
 			return;
-		m_WheelTime += Time.deltaTime;
+		m_WheelTime += Time.unscaledDeltaTime;
 		// Turns WheelTurns times and a bit more, slowing down, to stop on the drawn segment.
 		float t = Mathf.Min(m_WheelTime / WheelTime,1);
 		float angle = (WheelTurns * 360f + 360f * m_Result / m_Results.Count) * (1 - (1 - t) * (1 - t));
