@@ -89,7 +89,7 @@ namespace Tests
 				game.Do("send UI Root/LevelMap1 ShowLevelGift");
 				Assert.Equal("第一章", Text("LevelGift/labTitle"));
 				Assert.Equal(new[] { "10", "20", "30" }, new[] { 0, 1, 2 }.Select(i => Text("LevelGift/uiItems" + i + "/labCount")));
-				Assert.Equal("宠物经验书", Text("LevelGift/uiItems2/labShownName"));
+				Assert.Equal("友谊值", Text("LevelGift/uiItems2/labShownName"));
 				UIProgressBar bar = Find("LevelGift").GetComponent<LevelGiftUI>().spProgress;
 				Assert.False(bar.foregroundWidget.gameObject.activeSelf);
 				game.Do("send UI Root/LevelGift GetReward");
@@ -180,9 +180,9 @@ namespace Tests
 			});
 		}
 
-		// The online reward's items (diamonds, coins, pet books): how many of each the player owns;
-		// then what came since, and what a group of the panel shows, each as "sprite count" lines.
-		static readonly int[] RewardItems = { 1, 2, 311 };
+		// The online reward's items (diamonds, coins, pet books, passes): how many of each the player
+		// owns; then what came since, and what a group of the panel shows, each as "sprite count" lines.
+		static readonly int[] RewardItems = { 1, 2, 311, 905 };
 
 		static int[] Owned() { return RewardItems.Select(id => Count(id)).ToArray(); }
 
@@ -195,7 +195,7 @@ namespace Tests
 
 		static string Shown(string group)
 		{
-			return string.Join(",", new[] { 0, 1 }.Where(i => Find("Online_Reward_Panel/" + group + i + "/rlContent") != null)
+			return string.Join(",", new[] { 0, 1, 2 }.Where(i => Find("Online_Reward_Panel/" + group + i + "/rlContent") != null)
 				.Select(i => Find("Online_Reward_Panel/" + group + i + "/spLogo").GetComponent<UISprite>().spriteName + " " + Text("Online_Reward_Panel/" + group + i + "/labNums").Substring(2)).OrderBy(line => line));
 		}
 
