@@ -1,7 +1,8 @@
 // Stand-in for the Java payment SDK com.aldenia.PaymentSdkV2.PaymentJoy. A billing service: a
 // charge answers unpaid (result 2 through UnitySendMessage to JavaInterface.handleResult) unless a
 // test's own call sets PaidByTest. It records the charges it was asked for; the sound switch is on;
-// it has a network when the engine stand-in reports one (WWW_LOCAL_ROOT set).
+// it has a network when the engine stand-in reports one (WWW_LOCAL_ROOT set); the help page's text
+// is its own.
 using System.Collections.Generic;
 
 namespace AndroidStubs
@@ -39,7 +40,7 @@ namespace AndroidStubs
 		public static bool MusicOn = true;
 		public static bool isMusicon() { return MusicOn; }
 		public static string getaboutstr() { return ""; }
-		public static string gethelpstr() { return ""; }
+		public static string gethelpstr() { return "左右滑动屏幕换道，上滑跳跃，下滑翻滚；收集金币升级角色，划得越远得分越高。"; }
 		public static bool isCT() { return false; }
 	}
 }
