@@ -205,6 +205,9 @@ namespace Tests
 				Assert.Equal(400, Count(2));
 				Assert.Equal(1, Level(170) + Level(171));
 				Assert.Equal("(200金币)", Text("UpgradeAll/items3/labPrice"));
+				// The paid level gives the skill: its row reads its level and upgrades.
+				Assert.Equal("1/5", Text("UpgradeAll/items3/labLevel"));
+				Assert.Equal("升级", Text("UpgradeAll/items3/labBtn"));
 				// The role at its first level: the one-key top level, a money purchase, unpaid.
 				game.Do("click UI Root/UpgradeAll/items0/UpgradeButton");
 				game.Do("wait 0.1");

@@ -1,4 +1,4 @@
-/// <summary>Levels the player's skills once paid (UpgradePayment), to toLevel and never past maxLevel.</summary>
+/// <summary>Levels the player's skills once paid (UpgradePayment), to toLevel and never past maxLevel; the first paid level gives the skill.</summary>
 public class SkillUpgradeManager
 {
 	static PayConfigItem _payItem;
@@ -16,6 +16,8 @@ public class SkillUpgradeManager
 		if (!UpgradePayment.Pay(payItem, (int)skillId, level, UpgradePayment.Kind.Upgrade, force, OnPayResult))
 			return;
 
+		if (ItemManager.instance.GetItem(skillId).Count <= 0)
+			ItemManager.instance.AddItem(skillId, 1);
 		if (ItemManager.instance.GetItem(skillId).Level < level)
 			ItemManager.instance.UpgradeItemTo(skillId, level);
 	}
