@@ -290,9 +290,11 @@ namespace Tests
 				Assert.Equal(new[] { "5", "46" }, PaymentJoy.Charges.ToArray());
 				Assert.Equal(2, Level(850));
 
-				// The third is sold for fragments only.
+				// The third is sold for fragments only, its price shown in them.
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				game.Do("click UI Root/EquipmentUI/NextButton");
+				Assert.Equal("x10", Text("EquipmentUI/m_buyObject/m_buttonBuy/labCost"));
+				Assert.Equal("equip_fragment", Sprite("EquipmentUI/m_buyObject/m_buttonBuy/spKind"));
 				game.Do("click UI Root/EquipmentUI/m_buyObject/m_buttonBuy");
 				Assert.Equal("碎片不足", Text("AlertTip/Label"));
 				Assert.Equal(0, Count(852));

@@ -229,9 +229,12 @@ public class EquipmentUI : MonoBehaviour {
 			bool isFree = false;
 			ItemID kinditemID = ItemID.INVALID_ID;
 			int cost = 0;
-			// The price kind is chosen in the order coin, diamond, money. This must match
+			// The price kind is chosen in the order fragments, coin, diamond, money. This must match
 			// payForItem so that the button shows what will actually be charged.
-			if (payConfig.priceInCoin > 0) {
+			if (payConfig.buyInFragmentId > 0) {
+				kinditemID = (ItemID)payConfig.buyInFragmentId;
+				cost = payConfig.priceInFragment;
+			} else if (payConfig.priceInCoin > 0) {
 				kinditemID = ItemID.COIN;
 				cost = payConfig.priceInCoin;
 			} else if (payConfig.priceInDiamond > 0) {
