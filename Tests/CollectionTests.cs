@@ -183,7 +183,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Skins_are_bought_and_worn_the_swimsuit_is_sold_unpaid_or_paid_and_the_all_star_race_is_free_five_times()
+		public void Skins_are_bought_and_worn_the_swimsuit_is_sold_unpaid_or_paid_and_the_all_star_race_is_free_five_times_then_offers_the_all_star_buy()
 		{
 			Isolated.Run(() =>
 			{
@@ -252,6 +252,10 @@ namespace Tests
 				game.Do("click UI Root/AllStarUI/PreButton");
 				Assert.Equal("开始比赛", Text("AllStarUI/StartButton/m_labelButton"));
 				Assert.Null(Find("AllStarUI/StartButton/m_objectFree"));
+				// Its free races used, the role not owned: the lock view and the all-star buy offer.
+				game.Do("click UI Root/AllStarUI/StartButton");
+				Assert.NotNull(Find("LockRoleAlertView"));
+				Assert.NotNull(Find("UIBuyAllStar/BuyButton"));
 			});
 		}
 
@@ -286,9 +290,11 @@ namespace Tests
 				Assert.Equal(new[] { "5", "46" }, PaymentJoy.Charges.ToArray());
 				Assert.Equal(2, Level(850));
 
-				// The third is sold for fragments only.
+				// The third is sold for fragments only, its price shown in them.
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				game.Do("click UI Root/EquipmentUI/NextButton");
+				Assert.Equal("x10", Text("EquipmentUI/m_buyObject/m_buttonBuy/labCost"));
+				Assert.Equal("equip_fragment", Sprite("EquipmentUI/m_buyObject/m_buttonBuy/spKind"));
 				game.Do("click UI Root/EquipmentUI/m_buyObject/m_buttonBuy");
 				Assert.Equal("碎片不足", Text("AlertTip/Label"));
 				Assert.Equal(0, Count(852));
