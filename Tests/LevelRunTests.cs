@@ -340,6 +340,9 @@ namespace Tests
 				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.Equal("再来一次", Text("ModelLevelResultPanel/m_labelButton"));
 				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(3));
+				// The ended level's result runs on the paused run: its chest opens to the card draw.
+				game.Do("wait 2");
+				Assert.NotNull(Find("CardUI"));
 				Assert.Empty(Exceptions);
 			});
 		}

@@ -732,6 +732,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
     void ShowPage(GameOverMessage message) {
         // Cleared on every showing so a lock left from an earlier run cannot block closing.
         lockPanel = false;
+        // The level has ended: its result (the chest, the cards, the stars) runs in time, whatever
+        // paused the run before it (the item offer, the revive page).
+        Time.timeScale = 1f;
         ModelLeveLDebugLog.SendPageLog(ModelLevelPageID.关卡结算界面);
         rlFinger.SetActive(ModelLevelUIController.ModelLevelImpl.ShowFingerInButton());
         this.message = message;
