@@ -243,7 +243,7 @@ namespace Tests
 					game.Do("wait 0.5");
 					Assert.Equal(3, Engine.CurrentScene);
 					Assert.Equal(i, PlayerUtils.GetInt("all_star_enter_times___"));
-					Assert.Equal(5, GameDataManager.getVali(G_DataType.CurModelLevel, false));
+					Assert.Equal(6, GameDataManager.getVali(G_DataType.CurModelLevel, false));
 					LTUIInterface.instance.GotoMenuScene(false);
 					game.Do("wait 0.5");
 					game.Do("click UI Root/MainPanel/btnPK");

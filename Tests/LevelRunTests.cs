@@ -265,36 +265,43 @@ namespace Tests
 			});
 		}
 
+		/// <summary>
+		/// The red envelope race from the all-stars, on the prop race's level 6 among its racers: the player
+		/// goes for a red envelope, in a buff prop's place on a side lane past the rocks, and takes it.
+		/// </summary>
+		static int TakeARedEnvelope(Session game)
+		{
+			game.Do("click UI Root/SelectModelUI/btnEndless");
+			game.Do("click UI Root/ExcitingEventsUI/AllStarButton");
+			game.Do("click UI Root/AllStarUI/StartButton");
+			Assert.Equal(3, Engine.CurrentScene);
+			Assert.Equal(LevelType.BuffPropMatch, LevelModelManager.Instance.type);
+			Skip(game);
+			game.Do("wait 1");
+			Assert.True(Find("BearGameRunPanel/m_objectRedPaper").activeSelf);
+			Assert.Equal("红包:0元", Text("BearGameRunPanel/m_labelEndless"));
+			BaseBuffProp envelope = null;
+			for (int i = 0; i < 60 && (envelope == null || PlayerControl.Instance.trans.position.z < 400); i++)
+			{
+				game.Do("wait 0.5");
+				foreach (BaseBuffProp prop in Object.FindObjectsOfType<BaseBuffProp>())
+					if (prop.isReward)
+						envelope = prop;
+			}
+			game.Do(envelope.transform.position.x < 0 ? "swipe left" : "swipe right");
+			for (int i = 0; i < 20 && Amount == 0; i++)
+				game.Do("wait 0.5");
+			Assert.True(Amount > 0);
+			return Amount;
+		}
+
 		[Fact]
 		public void The_red_envelope_race_from_the_all_stars_counts_its_envelopes_and_ranks_and_a_death_counts_down_to_the_levels_failure_with_them()
 		{
 			Isolated.Run(() =>
 			{
 				Session game = Boot();
-				game.Do("click UI Root/SelectModelUI/btnEndless");
-				game.Do("click UI Root/ExcitingEventsUI/AllStarButton");
-				game.Do("click UI Root/AllStarUI/StartButton");
-				Assert.Equal(3, Engine.CurrentScene);
-				Assert.Equal(LevelType.CatchNPC, LevelModelManager.Instance.type);
-				Skip(game);
-				PassTheRunner(game);
-				Assert.True(Find("BearGameRunPanel/m_objectRedPaper").activeSelf);
-				Assert.Equal("红包:0元", Text("BearGameRunPanel/m_labelEndless"));
-				// The red envelope lies in a buff prop's place on a side lane: the player goes for it past the rocks,
-				// ahead of the runner to catch, which would end the race.
-				BaseBuffProp envelope = null;
-				for (int i = 0; i < 60 && (envelope == null || PlayerControl.Instance.trans.position.z < 400); i++)
-				{
-					game.Do("wait 0.5");
-					foreach (BaseBuffProp prop in Object.FindObjectsOfType<BaseBuffProp>())
-						if (prop.isReward)
-							envelope = prop;
-				}
-				game.Do(envelope.transform.position.x < 0 ? "swipe left" : "swipe right");
-				for (int i = 0; i < 20 && Amount == 0; i++)
-					game.Do("wait 0.5");
-				int amount = Amount;
-				Assert.True(amount > 0);
+				int amount = TakeARedEnvelope(game);
 				game.Do("wait 1.5");
 				Assert.Equal("红包:" + amount + "元", Text("BearGameRunPanel/m_labelEndless"));
 				Assert.Equal(amount + "元", Text("BearGameRunPanel/m_listRank3/labelMoney"));
@@ -311,6 +318,25 @@ namespace Tests
 				Assert.Equal("result_lose", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
 				Assert.True(Find("ModelLevelResultPanel/m_objectRed").activeSelf);
 				Assert.Equal(amount, Count(2008));
+				Assert.Empty(Exceptions);
+			});
+		}
+
+		[Fact]
+		public void The_all_star_race_run_to_its_end_keeps_its_red_envelopes_and_writes_no_map_progress()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = Boot();
+				TakeARedEnvelope(game);
+				// Back on the middle lane, clear of the rocks, to the race's distance.
+				game.Do(PlayerControl.Instance.trans.position.x < 0 ? "swipe right" : "swipe left");
+				RunLevel(game, 60);
+				Assert.Equal(GameState.LevelComplete, Master.GameState);
+				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				Assert.Equal(Amount, Count(2008));
+				Assert.Equal(0, ModelLevelCompleteManager.instance.GetStarNum(6));
+				Assert.Equal(0, Count(ItemID.CUR_OPEN_LEVEL_ID));
 				Assert.Empty(Exceptions);
 			});
 		}

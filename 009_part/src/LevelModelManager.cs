@@ -50,7 +50,9 @@ public class LevelModelManager : MonoBehaviour
 			targetValue = message.targetValue;
 			limitTime = message.completeType == 1 ? message.limitTime : 0;
 		}
-		GameDataManager.setVal(G_DataType.Level_CurrentModelLevelGameType, 3);
+		// The red envelope race (the all-star race) is an endless race (play mode 1, its results not
+		// saved); a level entered on the map is a challenge (3).
+		GameDataManager.setVal(G_DataType.Level_CurrentModelLevelGameType, GameDataManager.getVali(G_DataType.ENDLESS_GAME) == (int)EndlessType.RedpaperEndless ? 1 : 3);
 		GameDataManager.setVal(G_DataType.CUR_MODELLEVELTYPE, (int)EModelLevelType.PZDZ);
 		isLevelStart = false;
 		isComplete = false;
