@@ -110,9 +110,9 @@ public partial class UI_ModelLevelGamePanel : MonoBehaviour {
 
     private bool CalcTime()
     {
-        // levelType 5 never shows a timer even when it is time-based. Types 1, 2, 3 and 7 always
-        // do.
-        if ((levelMessage.completeType == 1 && levelMessage.levelType != 5) || levelMessage.levelType == 7 || levelMessage.levelType == 1 || levelMessage.levelType == 3 || levelMessage.levelType == 2)
+        // levelType 5 never shows a timer even when it is time-based. Types 1, 2 and 7 always do;
+        // the boss war (3) counts down neither a time nor a distance.
+        if ((levelMessage.completeType == 1 && levelMessage.levelType != 5) || levelMessage.levelType == 7 || levelMessage.levelType == 1 || levelMessage.levelType == 2)
         {
             return true;
         }
@@ -150,6 +150,8 @@ public partial class UI_ModelLevelGamePanel : MonoBehaviour {
                 RefreshLeftAsBufferRaceDistance(point);
                 break;
             case LevelType.BossWar:
+                // The health left, which scores the level.
+                mUI.mTopProgress.labProgress.text = (int)point + levelMessage.Unit;
                 break;
             case LevelType.CatchNPC:
                 break;

@@ -301,6 +301,12 @@ public class Ground : MonoBehaviour
 
     void CheckOutScene()
     {
+        // A racer short of the segment's end (the runner the player has passed) still runs on it:
+        // the check repeats a second later.
+        if (CharacterManager.Instance != null)
+            foreach (NPCControl racer in CharacterManager.Instance.npcs)
+                if (racer != null && Vector3.Dot(EndPoint.position - racer.trans.position, EndPoint.forward) > 0f)
+                    return;
         // Cancelling first turns the repeating invoke into a single check one second later. The
         // squared threshold of 100 means 10 units from EndPoint.
         CancelInvoke("CheckOutScene");
