@@ -162,7 +162,7 @@ namespace Tests
 				Privilege prize = PrivilegeManage.instance.getPrivilegeAward();
 				Assert.Equal(won, Total(prize));
 				PrivilegeManage.instance.UsePrivilege();
-				Assert.Equal(new[] { prize.coinNumber, prize.diamondNumber, prize.collectNumber }, new[] { GameDataManager.getVali(G_DataType.JINBI), GameDataManager.getVali(G_DataType.MONEY), GameDataManager.getVali(G_DataType.COLLECTION) });
+				Assert.Equal(new[] { prize.coinNumber, 500 + prize.diamondNumber, prize.collectNumber }, new[] { GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND), Count(ItemID.Diamond), GameDataManager.getVali(G_DataType.COLLECTION) });
 
 				// Opened again, level 1 has only the first tier's free spin; level 2 has its two.
 				game.Do("send UI Root/PrivilegePanel onClickClose");

@@ -66,10 +66,14 @@ namespace Tests
 				Assert.Equal("收集金币 X个", Text("ModelLevelGamePanel/mProgress/labTarget"));
 				Assert.Equal(GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND) + "/10", Text(top + "rlLeftInfo/labProgress"));
 
+				int coins = Count(ItemID.COIN);
 				RunLevel(game, 40);
 				Assert.Equal(GameState.LevelComplete, Master.GameState);
 				Assert.Equal(30, (int)ModelLevelManager.instance.getPoint());
 				Assert.Equal("result_win", Sprite("ModelLevelResultPanel/winOrLoseLabel"));
+				// Completion 50, first clear 500, stars 100 and 200, and the run's coins as the result counts them.
+				game.Do("wait 0.5");
+				Assert.Equal(coins + 850 + int.Parse(Text("ModelLevelResultPanel/labCoin")), Count(ItemID.COIN));
 				Assert.Equal("ye_light_1", Sprite("ModelLevelResultPanel/starts2/spLogo"));
 				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(3));
 				Assert.Equal(3, Count(ItemID.CUR_OPEN_LEVEL_ID));

@@ -87,10 +87,13 @@ public class PrivilegeManage
     public void UsePrivilege()
     {
         Privilege pri = getPrivilegeAward();
-        // Only coins, diamonds and collectibles are added here; the magnet, shield and double-coin
-        // counts are stored but not credited by this method.
+        // Only coins, diamonds and collectibles are added here (the run's coins, the player's
+        // diamonds, the run's collectibles), once; the magnet, shield and double-coin counts are
+        // stored but not credited by this method.
         GameDataManager.addVal(G_DataType.JINBI, pri.coinNumber);
-        GameDataManager.addVal(G_DataType.MONEY, pri.diamondNumber);
+        ItemManager.instance.AddItem(ItemID.MONEY, pri.diamondNumber);
         GameDataManager.addVal(G_DataType.COLLECTION, pri.collectNumber);
+        pri.coinNumber = pri.diamondNumber = pri.collectNumber = 0;
+        setPrivilegeAward(pri);
     }
 }

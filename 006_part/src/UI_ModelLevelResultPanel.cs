@@ -289,6 +289,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
 		ModelLevelUIController.ModelLevelImpl.SendGameOverLog (isWin);
 
 		int to = ModelLevelUIController.ModelLevelImpl.GetCoinAdd (true);
+		// The run's coins as counted here are the player's, as an endless run's game over adds its
+		// own (GameOverUI.AddReward).
+		ItemManager.instance.AddItem(ItemID.COIN, to);
 
 		int from = ModelLevelUIController.ModelLevelImpl.GetCoinAdd (false);
 		// coinCollection is the base shown before the animated tally adds from on top, so the

@@ -20,8 +20,8 @@
 /// run) is the game over's GameLevelPassCount; the model level played (MODEL_LEVEL_VALUE, -999 from
 /// the menu on) is the one entered on the map (ModelLevel) or raced among the all-stars
 /// (CurModelLevel); the run's coins (G_ENCRYPT_COINS_ROUND, which the runner counts) are also the
-/// HUD's COLLECTION_COIN and the pause page's CURRENT_COINS; the run's revivals
-/// (PLAYER_RESURRECTION) are the revive price's G_resurrection_times.
+/// HUD's COLLECTION_COIN, the pause page's CURRENT_COINS and the privilege wheel's coins (JINBI);
+/// the run's revivals (PLAYER_RESURRECTION) are the revive price's G_resurrection_times.
 /// </para>
 /// </summary>
 public enum G_DataType
@@ -59,7 +59,6 @@ public enum G_DataType
 	I_GuideIndex,
 	I_PositionFC,
 	I_RiderId,
-	JINBI,
 	JUST_SHOW_MAP,
 	LAST_LEVEL_TYPE,
 	LEVEL,
@@ -68,7 +67,6 @@ public enum G_DataType
 	Level_CurrentModelLevelGameType,
 	MODEL_LEVEL,
 	MODEL_LEVEL_SEED,
-	MONEY,
 	Map,
 	MapType,
 	ModelLevelDataPurchased,
@@ -108,6 +106,7 @@ public enum G_DataType
 	ExcitingEventsUI_ModeIndex = ENDLESS_GAME,
 	COLLECTION_COIN = G_ENCRYPT_COINS_ROUND,
 	CURRENT_COINS = G_ENCRYPT_COINS_ROUND,
+	JINBI = G_ENCRYPT_COINS_ROUND,
 	GameLevelPassCount = G_level,
 	JumpCallsNumber = EndlessRun,
 	G_resurrection_times = PLAYER_RESURRECTION,

@@ -70,7 +70,7 @@ public static class GameDataManager
 	{
 		G_DataType.CURRENT_COINS, G_DataType.COLLECTION_COIN, G_DataType.G_ENCRYPT_COINS_ROUND,
 		G_DataType.ACTIVITY_PICK, G_DataType.PLAYER_RESURRECTION, G_DataType.G_resurrection_times,
-		G_DataType.JINBI, G_DataType.MONEY, G_DataType.COLLECTION, G_DataType.EndlessRun,
+		G_DataType.COLLECTION, G_DataType.EndlessRun,
 	};
 
 	static Dictionary<Key, string> values;
