@@ -84,6 +84,28 @@ namespace Tests
 			});
 		}
 	
+		[Fact]
+		public void A_collect_level_counts_what_its_goal_names_its_pickups_not_its_metres()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(2);
+				Assert.Equal(LevelType.GetPickup, LevelModelManager.Instance.type);
+				Skip(game);
+				game.Do("wait 3");
+				Assert.Equal(GameState.Running, Master.GameState);
+				// The level road's pickups are its coins.
+				int pickups = GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND);
+				Assert.Equal(pickups + "/10", Text("ModelLevelGamePanel/mTopProgress/rlLeftInfo/labProgress"));
+				RunLevel(game, 60);
+				Assert.Equal(GameState.LevelComplete, Master.GameState);
+				Assert.Equal(30, (int)ModelLevelManager.instance.getPoint());
+				Assert.Equal(30, GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND));
+				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(2));
+				Assert.Empty(Exceptions);
+			});
+		}
+
 		internal static void Skip(Session game)
 		{
 			game.Do("wait 0.5");

@@ -3,9 +3,11 @@ using UnityEngine;
 /// <summary>
 /// The level being played on a level scene: its id and kind (from ModelLevelManager's current
 /// level), its progress once its UI is up (the run's distance or time, the coins of the round, the
-/// boss war's health left), shown on the level HUD (ModelLevelManager.UpdateGameUI). A level run is
-/// a challenge (play mode 3: the HUD shows and the result is saved) of an ordinary level (PZDZ: a
-/// won level ends in the card draw). Reaching the level's target wins it (GameState.LevelComplete,
+/// run's collectibles, the boss war's health left), shown on the level HUD
+/// (ModelLevelManager.UpdateGameUI). The run's collectibles (G_DataType.COLLECTION, with the
+/// privilege wheel's) are what the level's kind collects: the pickups, the props or the obstacles
+/// knocked away (Collect), or the bosses beaten. A level run is a challenge (play mode 3: the HUD
+/// shows and the result is saved) of an ordinary level (PZDZ: a won level ends in the card draw). Reaching the level's target wins it (GameState.LevelComplete,
 /// the result panel); in a level to catch an NPC, catching it wins with the time it took (its
 /// distance on the HUD meanwhile); a boss war ends by its host's messages (BossWarTest). Running out
 /// of a timed level's time or a fall ends it with the points made; a death offers the revive page
@@ -107,6 +109,11 @@ public class LevelModelManager : MonoBehaviour
 				return DynamicData.RunTime - startTime;
 			case LevelType.GetCoin:
 				return GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND);
+			case LevelType.GetPickup:
+			case LevelType.GetProp:
+			case LevelType.GetObstacle:
+			case LevelType.KillBoss:
+				return GameDataManager.getVali(G_DataType.COLLECTION);
 			case LevelType.CatchNPC:
 				return 0f;
 			case LevelType.BossWar:
@@ -114,6 +121,13 @@ public class LevelModelManager : MonoBehaviour
 			default:
 				return DynamicData.RunDistance;
 		}
+	}
+
+	/// <summary>The player took one of what a level of that kind collects: one more of the run's collectibles.</summary>
+	public static void Collect(LevelType kind)
+	{
+		if (instance != null && instance.type == kind)
+			GameDataManager.addVal(G_DataType.COLLECTION, 1);
 	}
 
 	/// <summary>The runner to catch (the scene's first NPC) shown with its distance on the HUD; true once the player is on it.</summary>

@@ -36,6 +36,7 @@ public class PickupSpawn : MonoBehaviour
 
 	private void Collect()
 	{
+		LevelModelManager.Collect(LevelType.GetPickup);
 		GroundManager ground = GroundManager.instance;
 		if (isInvitation || telephoneFare > 0)
 		{

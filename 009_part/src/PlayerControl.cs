@@ -384,6 +384,7 @@ public class PlayerControl : CharacterControl
 
 	public override void onGotBuffProp(BuffPropInfo prop){
 		base.onGotBuffProp (prop);
+		LevelModelManager.Collect(LevelType.GetProp);
 		if (UIManager.instance != null) UIManager.instance.GetPanel("BearGameRunPanel").SendMessage("SetPropInfo", CharacterManager.Instance.getPropSpriteName((int)prop.type), SendMessageOptions.DontRequireReceiver);
 	}
 	
@@ -548,6 +549,7 @@ public class PlayerControl : CharacterControl
 	/// 破坏障碍物通知
 	/// </summary>
 	public override void OnDestroyObstacle(bool isHurt, bool isEffect) {
+		LevelModelManager.Collect(LevelType.GetObstacle);
 		// A hit that hurt the player breaks the obstacle without adding to the combo.
 		if (!isHurt) {
 			characterData.onGotComboObj(ComboType.DestoryObstacle);

@@ -30,6 +30,7 @@ public class PropSpawn : SpawnBase
 		CharacterControl ctrl = other.GetComponentInParent<CharacterControl>();
 		if (ctrl == null || !ctrl.IsPlayer() || SkillManager.Instance == null)
 			return;
+		LevelModelManager.Collect(LevelType.GetProp);
 		SkillManager.Instance.UseProp(propType, duration > 0f ? duration : 10f);
 		if (SpawnManager.Instance != null)
 			SpawnManager.Instance.PutbackSpawnObject(gameObject);
