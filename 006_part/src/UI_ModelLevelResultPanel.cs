@@ -289,6 +289,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
 		ModelLevelUIController.ModelLevelImpl.SendGameOverLog (isWin);
 
 		int to = ModelLevelUIController.ModelLevelImpl.GetCoinAdd (true);
+		// The run's coins as counted here are the player's, as an endless run's game over adds its
+		// own (GameOverUI.AddReward).
+		ItemManager.instance.AddItem(ItemID.COIN, to);
 
 		int from = ModelLevelUIController.ModelLevelImpl.GetCoinAdd (false);
 		// coinCollection is the base shown before the animated tally adds from on top, so the
@@ -732,6 +735,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
     void ShowPage(GameOverMessage message) {
         // Cleared on every showing so a lock left from an earlier run cannot block closing.
         lockPanel = false;
+        // The level has ended: its result (the chest, the cards, the stars) runs in time, whatever
+        // paused the run before it (the item offer, the revive page).
+        Time.timeScale = 1f;
         ModelLeveLDebugLog.SendPageLog(ModelLevelPageID.关卡结算界面);
         rlFinger.SetActive(ModelLevelUIController.ModelLevelImpl.ShowFingerInButton());
         this.message = message;
