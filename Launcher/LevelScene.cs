@@ -8,7 +8,8 @@ namespace Launcher
 	/// scene files would hold them: the run's scene (Launcher/RunScene.cs) with GameControl in level
 	/// mode, the level's driver (LevelModelManager) and, under the ground manager, each level's map
 	/// list (the child "Level&lt;id&gt;", GroundManager.InitLevelModel): the coin road with the prop
-	/// race's buff props (Resources/Roads/Scene1/Road3), then the obstacle road; and its reward
+	/// race's buff props (Resources/Roads/Scene1/Road3), in a level to beat the boss a boss stretch
+	/// (GroundManager's special entry 1, Resources/Roads/Boss), then the obstacle road; and its reward
 	/// activity (RewardItem: the red envelopes of the red envelope race, one every 100 to 200 m). The
 	/// racers' manager (CharacterManager) holds, in a level to catch an NPC, the runner to catch,
 	/// ahead on the middle lane; in a prop race its racers. A boss war level holds the boss game's
@@ -43,7 +44,8 @@ namespace Launcher
 			{
 				GameObject list = new GameObject("Level" + id);
 				list.transform.parent = game.transform;
-				list.AddComponent<MapRandom>().mapConfigs = new[] { Map(3), Map(1) };
+				list.AddComponent<MapRandom>().mapConfigs = ModelLevelManager.instance.getModelLevelMessage(id).levelType == (int)LevelType.KillBoss
+					? new[] { Map(3), new MapConfig { type = MapType.Special, mapID = 1 }, Map(1) } : new[] { Map(3), Map(1) };
 				RewardItem redEnvelopes = list.AddComponent<RewardItem>();
 				redEnvelopes.minDistance = 100;
 				redEnvelopes.maxDistance = 200;

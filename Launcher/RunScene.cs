@@ -4,7 +4,7 @@ namespace Launcher
 {
 	/// <summary>
 	/// Scene 2, the endless run (009_part), as its scene file would hold it: the run's managers
-	/// (GameControl with GroundManager and its two map lists, AssetManager, SpawnManager,
+	/// (GameControl with GroundManager and its two map lists, AssetManager, BossManager, SpawnManager,
 	/// SkillManager, the old boat's PlayerFlags and PowerupManager, TutorialManager,
 	/// CharacterEventReceiver), the first road under "Grounds", the "Player" (PlayerControl,
 	/// ShipsControl with its containers, Healthy, and the old boat's ObstacleManager), the intro
@@ -53,6 +53,7 @@ namespace Launcher
 			for (int i = 0; i < 2; i++)
 				g.AddComponent<MapRandom>().mapConfigs = new[] { Map(1), Map(2) };
 			g.AddComponent<AssetManager>();
+			g.AddComponent<BossManager>();
 			g.AddComponent<SpawnManager>();
 			g.AddComponent<SkillManager>();
 			game.playerFlags = g.AddComponent<PlayerFlags>();

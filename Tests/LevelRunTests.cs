@@ -106,6 +106,22 @@ namespace Tests
 			});
 		}
 
+		[Fact]
+		public void A_level_to_beat_the_boss_counts_the_boss_stretches_got_through()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = EnterLevel(10);
+				Skip(game);
+				game.Do("wait 3");
+				Assert.Equal("0次", Text("ModelLevelGamePanel/mTopProgress/rlLeftInfo/labProgress"));
+				RunLevel(game, 180);
+				Assert.Equal(GameState.LevelComplete, Master.GameState);
+				Assert.Equal(3, ModelLevelCompleteManager.instance.GetStarNum(10));
+				Assert.Empty(Exceptions);
+			});
+		}
+
 		internal static void Skip(Session game)
 		{
 			game.Do("wait 0.5");

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The boss stretch of an endless run (GroundManager lays boss roads after a map list's boss
-/// entry): after bossRoadCount boss roads the ground goes back to the map list. Init starts a run
-/// with no boss met.
+/// entry): after bossRoadCount boss roads the ground goes back to the map list, the boss beaten (a
+/// level to beat the boss counts it). Init starts a run with no boss met.
 /// </summary>
 public class BossManager : MonoBehaviour
 {
@@ -35,6 +35,7 @@ public class BossManager : MonoBehaviour
 		{
 			bossRoads = 0;
 			ground.groundType = GroundType.Normal;
+			LevelModelManager.Collect(LevelType.KillBoss);
 		}
 	}
 }
