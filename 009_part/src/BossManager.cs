@@ -3,13 +3,15 @@ using UnityEngine;
 /// <summary>
 /// The boss stretch of an endless run (GroundManager lays boss roads after a map list's boss
 /// entry): after bossRoadCount boss roads the ground goes back to the map list, the boss beaten (a
-/// level to beat the boss counts it). Init starts a run with no boss met.
+/// level to beat the boss counts them). Init starts a run with no boss met.
 /// </summary>
 public class BossManager : MonoBehaviour
 {
 	public static BossManager instance;
 
 	public int bossRoadCount = 3;
+	[HideInInspector]
+	public int beaten;
 
 	private int bossRoads;
 	private Ground lastRoad;
@@ -22,6 +24,7 @@ public class BossManager : MonoBehaviour
 	public void Init()
 	{
 		bossRoads = 0;
+		beaten = 0;
 		lastRoad = null;
 	}
 
@@ -35,7 +38,7 @@ public class BossManager : MonoBehaviour
 		{
 			bossRoads = 0;
 			ground.groundType = GroundType.Normal;
-			LevelModelManager.Collect(LevelType.KillBoss);
+			beaten++;
 		}
 	}
 }

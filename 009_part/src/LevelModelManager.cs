@@ -3,10 +3,10 @@ using UnityEngine;
 /// <summary>
 /// The level being played on a level scene: its id and kind (from ModelLevelManager's current
 /// level), its progress once its UI is up (the run's distance or time, the coins of the round, the
-/// run's collectibles, the boss war's health left), shown on the level HUD
+/// run's collectibles, the bosses beaten, the boss war's health left), shown on the level HUD
 /// (ModelLevelManager.UpdateGameUI). The run's collectibles (G_DataType.COLLECTION, with the
 /// privilege wheel's) are what the level's kind collects: the pickups, the props or the obstacles
-/// knocked away (Collect), or the bosses beaten. A level run is a challenge (play mode 3: the HUD
+/// knocked away (Collect); the bosses beaten are BossManager's. A level run is a challenge (play mode 3: the HUD
 /// shows and the result is saved) of an ordinary level (PZDZ: a won level ends in the card draw). Reaching the level's target wins it (GameState.LevelComplete,
 /// the result panel); in a level to catch an NPC, catching it wins with the time it took (its
 /// distance on the HUD meanwhile); a boss war ends by its host's messages (BossWarTest). Running out
@@ -112,8 +112,9 @@ public class LevelModelManager : MonoBehaviour
 			case LevelType.GetPickup:
 			case LevelType.GetProp:
 			case LevelType.GetObstacle:
-			case LevelType.KillBoss:
 				return GameDataManager.getVali(G_DataType.COLLECTION);
+			case LevelType.KillBoss:
+				return BossManager.instance.beaten;
 			case LevelType.CatchNPC:
 				return 0f;
 			case LevelType.BossWar:
