@@ -63,6 +63,8 @@ namespace Tests
 			{
 				AndroidStubs.PaymentJoy.MusicOn = false;
 				Session game = StartBoss(true, 17);
+				// The previous run's coins, which the war's start clears as a run's start does.
+				GameDataManager.setVal(G_DataType.G_ENCRYPT_COINS_ROUND, 69);
 				game.Do("wait 0.5");
 				Assert.Equal(17, NpcManager.instance.curNpcBathManagerObj.GetComponent<NpcBathManager>().curNum);
 				Assert.Equal(SoundState.CLOSE, GameManager.instence.soundState);
@@ -77,6 +79,7 @@ namespace Tests
 				Assert.Equal(GameState.START, GameManager.gameState);
 				Assert.False(GameManager.instence.gameScene.activeSelf);
 				Assert.True(Playing);
+				Assert.Equal(0, GameDataManager.getVali(G_DataType.G_ENCRYPT_COINS_ROUND));
 				Assert.True(AvatarPlayer.instance.transform.position.z > 0);
 				Assert.Equal(0f, AvatarPlayer.instance.playSound.volume);
 			});

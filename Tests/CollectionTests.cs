@@ -290,17 +290,15 @@ namespace Tests
 				Assert.Equal(new[] { "5", "46" }, PaymentJoy.Charges.ToArray());
 				Assert.Equal(2, Level(850));
 
-				// The third is sold for fragments only, its price shown in them.
+				// The third is sold for 10 fragments (its price shown in them), else 50 diamonds.
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				game.Do("click UI Root/EquipmentUI/NextButton");
 				Assert.Equal("x10", Text("EquipmentUI/m_buyObject/m_buttonBuy/labCost"));
-				Assert.Equal("equip_fragment", Sprite("EquipmentUI/m_buyObject/m_buttonBuy/spKind"));
+				Assert.Equal("magnet_fragment", Sprite("EquipmentUI/m_buyObject/m_buttonBuy/spKind"));
+				ItemManager.instance.AddItem(1040, 9);
+				ItemManager.instance.AddItem(ItemID.Diamond, 50);
 				game.Do("click UI Root/EquipmentUI/m_buyObject/m_buttonBuy");
-				Assert.Equal("碎片不足", Text("AlertTip/Label"));
-				Assert.Equal(0, Count(852));
-				ItemManager.instance.AddItem(860, 10);
-				game.Do("click UI Root/EquipmentUI/m_buyObject/m_buttonBuy");
-				Assert.Equal(new[] { 1, 0 }, new[] { Count(852), Count(860) });
+				Assert.Equal(new[] { 1, 9, 0 }, new[] { Count(852), Count(1040), Count(ItemID.Diamond) });
 
 				// The fourth's model: no network, then fetched from the role's bundle.
 				game.Do("click UI Root/EquipmentUI/NextButton");

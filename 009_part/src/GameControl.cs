@@ -101,6 +101,8 @@ public class GameControl : MonoBehaviour
         }
         else if (BossWarTest.instance != null)
         {
+            // The boss war's scene has no GroundManager, whose Awake clears a run's counters.
+            GameDataManager.ResetInGame();
             BossWarTest.instance.Init(OnPlayerCreated);
         }
     }

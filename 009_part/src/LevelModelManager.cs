@@ -7,7 +7,7 @@ using UnityEngine;
 /// (ModelLevelManager.UpdateGameUI). The run's collectibles (G_DataType.COLLECTION, with the
 /// privilege wheel's) are what the level's kind collects: the pickups, the props or the obstacles
 /// knocked away (Collect); the bosses beaten are BossManager's. A level run is a challenge (play mode 3: the HUD
-/// shows and the result is saved) of an ordinary level (PZDZ: a won level ends in the card draw). Reaching the level's target wins it (GameState.LevelComplete,
+/// shows and the result is saved) of an ordinary level (PZDZ: its result, won or lost, ends in the card draw). Reaching the level's target wins it (GameState.LevelComplete,
 /// the result panel); in a level to catch an NPC, catching it wins with the time it took (its
 /// distance on the HUD meanwhile); a boss war ends by its host's messages (BossWarTest). Running out
 /// of a timed level's time or a fall ends it with the points made; a death offers the revive page
