@@ -354,12 +354,14 @@ namespace Tests
 				game.Do("wait 1");
 				Assert.Equal(z, AvatarPlayer.instance.transform.position.z);
 				Assert.Equal(at, monkey.transform.position);
+				Assert.Equal(0f, AvatarPlayer.instance.playSound.volume);
 
 				GameManager.instence.GameResume();
 				game.Do("wait 0.5");
 				Assert.Equal(GameState.START, GameManager.gameState);
 				Assert.True(AvatarPlayer.instance.transform.position.z > z);
 				Assert.NotEqual(at, monkey.transform.position);
+				Assert.Equal(1f, AvatarPlayer.instance.playSound.volume);
 
 				GameManager.instence.CheckSound(SoundState.CLOSE);
 				game.Do("wait 0.1");

@@ -260,6 +260,15 @@ public class AvatarPlayer : AvatarManager
         }
         playSound.Play();
     }
+    void LateUpdate()
+    {
+        // CopyToUpdate runs only while play is running (AvatarManager.Update), so the car is
+        // muted here whenever it is not, as BossCar mutes its own.
+        if (GameManager.gameState != GameState.START)
+        {
+            playSound.volume = 0f;
+        }
+    }
     // Update is called once per frame
     public override void CopyToUpdate()
     {
@@ -274,7 +283,7 @@ public class AvatarPlayer : AvatarManager
         {
             playSound.volume = 0f;
         }
-        if (GameManager.instence.soundState == SoundState.CLOSE)
+        else if (GameManager.instence.soundState == SoundState.CLOSE)
         {
             playSound.volume = 0f;
         }
