@@ -37,6 +37,7 @@ public class BossRock : MonoBehaviour
     {
 
         attackValueList = new List<int>();
+        isQTERight = new List<int>();
         curTestFireTime = 0;
         fallPoint = new List<Transform>();
         for (int i = 0; i < FireManager.instance.BossBulletFallPoint.Count; i++)
@@ -135,11 +136,11 @@ public class BossRock : MonoBehaviour
                             
                     }
                    
-                    // The queues advance together: one volley entry and one QTE result are dropped
-                    // per settlement.
+                    // One volley entry and all of that volley's QTE results are dropped per
+                    // settlement.
                     BulletRock.Clear();
                     attackValueList.RemoveAt(0);
-                    isQTERight.RemoveAt(0);
+                    isQTERight.Clear();
                     isFire = false;
                 }
 
@@ -171,13 +172,13 @@ public class BossRock : MonoBehaviour
     }
 
     /// <summary>
-    /// Results are appended in order, but only the oldest one decides whether live rocks explode
+    /// Results are appended in order, and the newly reported one decides whether live rocks explode
     /// and the boss is hurt.
     /// </summary>
     public void IsQTERight(int _isQTERight)
     {
         isQTERight.Add(_isQTERight);
-        if (isQTERight[0] == 2)
+        if (_isQTERight == 2)
         {
             for (int i = 0; i < BulletRock.Count; i++)
             {
