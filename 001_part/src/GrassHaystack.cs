@@ -11,9 +11,8 @@ public class GrassHaystack : Bullet {
                 if (collider.GetComponent<NpcEnermy>().enermyKind == EnermyKind.SIR || collider.GetComponent<NpcEnermy>().enermyKind == EnermyKind.BOSSCAR) {
                     collider.GetComponent<NpcEnermy>().boolChangeRoad = true;
                 }
-                // Compares after damage minus attack again, so an enemy left with up to
-                // curAtt.attack health also dies.
-                if (collider.GetComponent<NpcEnermy>().curAtt.health - curAtt.attack <= 0) {
+                // Compares health after damage, so the enemy dies once it reaches zero.
+                if (collider.GetComponent<NpcEnermy>().curAtt.health <= 0) {
                     collider.transform.parent = null;
                     collider.GetComponent<NpcEnermy>().model.PlayGrassDead();
                     collider.GetComponent<NpcEnermy>().npcState = EnermyState.DEAD_BY_GRASS;
