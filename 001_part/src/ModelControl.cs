@@ -419,7 +419,7 @@ public class ModelControl : MonoBehaviour {
 	public void PlayWalk() {
 		// Picks controller 0 without a boss car on the scene and 1 with one, so aniController
 		// needs two entries. Other enemy kinds keep their current controller.
-		if (GetComponent<NpcEnermy>().enermyKind == EnermyKind.NORMOL) {
+		if (transform.parent.GetComponent<NpcEnermy>().enermyKind == EnermyKind.NORMOL) {
 			if (!NpcManager.instance.isBossCarOnScene)
 				ani.runtimeAnimatorController = aniController[0];
 			else
