@@ -569,6 +569,7 @@ public class NpcManager : MonoBehaviour
 			isBossCarDead=true;
 			break;
 		case EnermyKind.BOSSROCK:
+			curNpcGenBath.curNpcBossRockCount--;
 			BossStopBox.instence.boxEnable=true;
 			isRockBoss=false;
 			break;
