@@ -59,7 +59,7 @@ public class SoldItem : MonoBehaviour
 	
 	public void ShowPointPoint(Weapon _weapon)
 	{
-		Vector3 pointPosition = Vector3.zero;
+		Vector3 pointPosition = curPoint.transform.parent != null ? curPoint.transform.parent.position : Vector3.zero;
 		
 		// Boom, DoubleBullet and SmallAtom map to buttons 0, 1 and 2; any other weapon leaves the
 		// hand at zero.
@@ -78,7 +78,7 @@ public class SoldItem : MonoBehaviour
 			    break;
 		}
 		
-		curPoint.transform.localPosition = pointPosition;
+		curPoint.transform.position = pointPosition;
 		
 		curTimes = 0;
 		curTime = 0.0f;
