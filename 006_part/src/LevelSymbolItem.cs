@@ -25,12 +25,13 @@ class LevelSymbolItem : MonoBehaviour
     {
         num.text = "" + message.id;
         // Renderer.materials returns a copy, so assigning into its elements does not change the
-        // renderer; only the material assignment below does.
+        // renderer; only the material assignments below do.
         for (int i = 0; i < body.materials.Length; i++)
         {
             if (message.isOpen)
             {
                 body.materials[i] = lightBody;
+                body.material = lightBody;
             }
             else
             {
