@@ -7,6 +7,7 @@ public class ModelLevelGameMessage
     public ModelLevelGameMessage(ModelLevelMessage message)
     {
         this.starConditions = new int[message.getStarCondition().Length];
+        System.Array.Copy(message.getStarCondition(), this.starConditions, this.starConditions.Length);
 
         this.iconSpriteName = message.iconSpriteName;
 
