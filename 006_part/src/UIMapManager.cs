@@ -66,7 +66,7 @@ public class UIMapManager : MonoBehaviour {
 
         lastUnlockLevelId = PlayerUtils.GetInt("lastUnlockLevelIdInMap", 0);
         int curId = ModelLevelManager.instance.CurBearStandAt;
-        curId = Mathf.Min(0, curId);
+        curId = Mathf.Max(0, curId);
         // Checked before ShowPanel because ShowPanel creates the panel on first use, and that
         // would make this test always false.
         bool isFirstTime = UIManager.instance.GetPanel(panelName) == null;
