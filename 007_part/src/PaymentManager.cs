@@ -256,6 +256,7 @@ public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
 		}
 		
 		int count = item.content.Count;
+		curInfo = item.content[0];
 		
 		for( int i = 0 ; i < count ; i++ )
 		{
@@ -267,7 +268,7 @@ public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
 		
 		curItem = item;
 
-		StartPayment( item.content[0].chargeId , requestCode ,false , true);
+		StartPayment( curInfo.chargeId , requestCode ,false , true);
 		
 		return true;
 
@@ -287,6 +288,7 @@ public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
 			UnityEngine.Debug.Log ("StartPay : "+itemId+"__"+nums + "_花费_"+configs[curInfo.chargeId].money+"_元_");
 		} else {
 			UnityEngine.Debug.Log ("StartPay : "+type);
+			return false;
 		}
 		StartPayment( curInfo.chargeId , requestCode ,false , true);
 		return true;
