@@ -59,6 +59,7 @@ public class PetModelCtrl : MonoBehaviour
             }
         }
 
+        if (petAttr == null) return;
         if (!quick)
         {
             // The target scale is eased toward in Update. quick mode sets the current scale
@@ -101,6 +102,7 @@ public class PetModelCtrl : MonoBehaviour
             }
         }
 
+        if (petAttr == null) return;
         if (!quick)
         {
             destScale = 1.0f - (2 - petAttr.m_EvoLevel) * 0.15f;
@@ -165,8 +167,8 @@ public class PetModelCtrl : MonoBehaviour
     {
         Transform modelTrans = transform.GetChild(0);
         // This expects the first child to contain pet/level1..level5. A missing node makes
-        // .gameObject throw. An existing LevelModels array shorter than MaxPetLevel overflows.
-        if (LevelModels == null) LevelModels = new GameObject[MaxPetLevel];
+        // .gameObject throw. An existing non-empty LevelModels array shorter than MaxPetLevel overflows.
+        if (LevelModels == null || LevelModels.Length == 0) LevelModels = new GameObject[MaxPetLevel];
         for (int i = 0; i < MaxPetLevel; i++)
         {
             LevelModels[i] = modelTrans.Find("pet/level" + (i + 1)).gameObject;
