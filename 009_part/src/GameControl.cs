@@ -185,7 +185,8 @@ public class GameControl : MonoBehaviour
         playerControl.character.healthy.gameObject.SetActive(true);
         playerControl.character.healthy.Resurrection();
         Master.GameState = GameState.Running;
-        LevelModelManager.Instance.Initialize();
+        if (LevelModelManager.Instance != null)
+            LevelModelManager.Instance.Initialize();
 
         if (PlayerControl.Instance != null)
             GameEventDispatcher.dispatcherEvent(PlayerControl.Instance, new AnimatorEvent(AnimatorEventType.Run));
