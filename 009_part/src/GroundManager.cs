@@ -354,7 +354,7 @@ public class GroundManager : MonoBehaviour
         {
             // characterCtrl is whatever the last GetMoveDirection call passed in. isEquipRoad
             // limits this to one equipment segment until cleared.
-            if (characterCtrl.characterModelCtrl.equipModeInfo != null && GameDataManager.getVali(G_DataType.CanUseEquip) == 0 && !isEquipRoad)
+            if (characterCtrl != null && characterCtrl.characterModelCtrl.equipModeInfo != null && GameDataManager.getVali(G_DataType.CanUseEquip) == 0 && !isEquipRoad)
             {
                 isEquipRoad = true;
                 nextMap = AssetManager.instance.getEquipRoad();
@@ -519,6 +519,7 @@ public class GroundManager : MonoBehaviour
     {
         this.characterCtrl = characterCtrl;
         Ground.serchNum = 0;
+        if (curGround == null) return trackInfo;
         if (curGround != null && curGround.MoveDirection(position, ref trackInfo, changeCurGround))
             return trackInfo;
         else if (GetMoveDirectionByGround(position, curGround.nextGround, changeCurGround))
@@ -540,8 +541,8 @@ public class GroundManager : MonoBehaviour
         {
             if (ground.MoveDirection(position, ref trackInfo, changeCurGround))
             {
-                // Needs a non-null characterCtrl from GetMoveDirection.
-                characterCtrl.roadWidth = roadWidth[ground.sceneID - 1];
+                // Road width is set only when GetMoveDirection passed a character controller.
+                if (characterCtrl != null) characterCtrl.roadWidth = roadWidth[ground.sceneID - 1];
                 ChangeCurGround(ground, changeCurGround);
                 return true;
             }
