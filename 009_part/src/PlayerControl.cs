@@ -146,16 +146,24 @@ public class PlayerControl : CharacterControl
 		// early.
 		if (targetTrackId == character.trackId) return;
 		character.trackId = targetTrackId;
+		StopCoroutine("doMoveToTargetTrack");
 		StartCoroutine("doMoveToTargetTrack", turnSpeed);
 	}
 	
+	private float savedShiftSpeed;
+	private bool isShiftOverride = false;
+
 	IEnumerator doMoveToTargetTrack(float turnSpeed)
 	{
 		// Swaps in turnSpeed for 0.2 s, then restores the saved shift speed.
-		float temp = characterState.shiftSpeed;
+		if (!isShiftOverride) {
+			savedShiftSpeed = characterState.shiftSpeed;
+			isShiftOverride = true;
+		}
 		characterState.shiftSpeed = turnSpeed;
 		yield return new WaitForSeconds(0.2f);
-		characterState.shiftSpeed = temp;
+		characterState.shiftSpeed = savedShiftSpeed;
+		isShiftOverride = false;
 	}
 
 	
