@@ -61,7 +61,8 @@ public class StartCGCtrl : MonoBehaviour
                 //剩下的时间
                 yield return new WaitForSeconds(actionTime * 0.5f);
 
-                CameraFollow.Instance.StopPropMatchShow();
+                if (CameraFollow.Instance != null)
+                    CameraFollow.Instance.StopPropMatchShow();
                 SkillManager.Instance.canUseSkill = true;
                 GameControl.instance.StartGame();
                 CharacterManager.Instance.characterStartRun();
