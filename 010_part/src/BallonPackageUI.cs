@@ -267,14 +267,14 @@ public class BallonPackageUI : MonoBehaviour
 }
 public class BallonTimeSystem
 {
-    static ShipTimeSystem s_instance;
-    public static ShipTimeSystem instance
+    static BallonTimeSystem s_instance;
+    public static BallonTimeSystem instance
     {
         get
         {
             if (s_instance == null)
             {
-                s_instance = new ShipTimeSystem();
+                s_instance = new BallonTimeSystem();
             }
             return s_instance;
         }
