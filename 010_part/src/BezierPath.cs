@@ -41,6 +41,7 @@ public class BezierPath : MonoBehaviour {
         if (n<0)
         {
             Debug.LogError("n<0");
+            return 1;
         }
         if(n==0)
             return 1;
