@@ -100,6 +100,7 @@ public class CallsManager
         // The update callback reloads through these same methods. A duplicate ID makes
         // Dictionary.Add throw.
         FileUtil.loadConfig<List<CallsItem>>(c_calls_attrs_name, ref list, OnCfgUpdateResult, false);
+        m_dicCallsItems.Clear();
 
         foreach (CallsItem s in list)
         {
@@ -112,6 +113,7 @@ public class CallsManager
     {
         List<RedPaperItem> redPaperItems = new List<RedPaperItem>();
         FileUtil.loadConfig<List<RedPaperItem>>(c_redPaper_attrs_name, ref redPaperItems, OnCfgUpdateResult, false);
+        m_dicRedPaperItems.Clear();
 
         foreach (RedPaperItem s in redPaperItems)
         {
@@ -123,6 +125,7 @@ public class CallsManager
     {
         List<RedPaperDistance> redPaperItems = new List<RedPaperDistance>();
         FileUtil.loadConfig<List<RedPaperDistance>>(c_redPaperDistance_attrs_name, ref redPaperItems, OnCfgUpdateResult, false);
+        m_dicRedPaperDistance.Clear();
 
         foreach (RedPaperDistance s in redPaperItems)
         {
