@@ -34,13 +34,12 @@ public class EquipmentManage
     private void loadEquipmentAttrs()
     {
         List<Equipment> equipmentAttrs = new List<Equipment>();
-        // OnCfgUpdateResult may run a load again. Dictionary.Add throws if an ID is already in the
-        // map.
+        // OnCfgUpdateResult may run a load again; an ID already in the map is replaced.
         FileUtil.loadConfig(c_equipment_attrs_name, ref equipmentAttrs, OnCfgUpdateResult, false);
         foreach (Equipment equipmentAttr in equipmentAttrs)
         {
             equipmentAttr.init();
-            equimentMap.Add(equipmentAttr.equipmentID, equipmentAttr);
+            equimentMap[equipmentAttr.equipmentID] = equipmentAttr;
         }
     }
 
@@ -51,7 +50,7 @@ public class EquipmentManage
         foreach (EquipmentLevel levelAttr in levelAttrs)
         {
             levelAttr.init();
-            equipmentLevelMap.Add(levelAttr.levelID, levelAttr);
+            equipmentLevelMap[levelAttr.levelID] = levelAttr;
         }
     }
 
@@ -129,7 +128,7 @@ public class EquipmentManage
             foreach (int r in pair.Value.exclusive)
             {
                 if (r == roleID)
-                    break;
+                    return true;
             }
         }
         return false;
