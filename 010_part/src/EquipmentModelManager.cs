@@ -90,6 +90,7 @@ public class EquipmentModelManager : MonoBehaviour {
 					// The asset name inside the bundle is one higher than the file number; for
 					// example, exclusive[0] = 101 loads "Player_2" from "Player1.unity3d".
 					m_equipmentDic[equipID] = m_equipmentAssetFromWWW.assetBundle.Load("Player_"+(equipment.exclusive[0]+1-100)) as GameObject;
+					m_equipmentAssetFromWWW.assetBundle.Unload(false);
 				} else {
 					Debug.LogError("LoadFromCache------------>"+url+" Error. "+m_equipmentAssetFromWWW.error);
 				}
@@ -107,6 +108,7 @@ public class EquipmentModelManager : MonoBehaviour {
 			}
 			Equipment equipment = EquipmentManage.instance.getEquipment(equipID);
 			m_equipmentDic[equipID] = m_equipmentAssetFromWWW.assetBundle.Load("Player_"+(equipment.exclusive[0]+1-100)) as GameObject;
+			m_equipmentAssetFromWWW.assetBundle.Unload(false);
 		} else {
 			// The version is bumped only while online, so a failure with no connection does not
 			// throw away a good cached bundle.
@@ -115,6 +117,8 @@ public class EquipmentModelManager : MonoBehaviour {
 			}
 			Debug.LogError("LoadFromCache------>http://cdn.example/u3d/232/"+GetEquipmentAssetBundleFileName (equipID)+" Error. "+m_equipmentAssetFromWWW.error);
 		}
+		m_equipmentAssetFromWWW.Dispose();
+		m_equipmentAssetFromWWW = null;
 	}
 	public GameObject getModel(int equipmentID){
 		// Throws KeyNotFoundException for an ID that initialization never added, and returns null
