@@ -231,6 +231,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void A_world_tour_s_game_over_lists_the_country_s_cards_collected()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = RunTests.StartRun(1);
+				PlayerUtils.Save("free_resurrect_count", 2);
+				game.Do("wait 5");
+				game.Do("swipe left");
+				RunToDeath(game, 245);
+				// The tour of Egypt (2002), with three of its cards picked up and no box.
+				GameDataManager.setVal(G_DataType.CurEndlessType, (int)GameLevelType.ENDLESS_OTHER);
+				CallsManager.instance.setCountryID(2002);
+				GameDataManager.setVal(G_DataType.JumpCallsNumber, 3);
+				// The revive asked for (unpaid) ends the first death's guide; the refusal ends the run.
+				game.Do("click UI Root/PushPanel/btnContinue");
+				game.Do("wait 0.5");
+				game.Do("click UI Root/PushPanel/rlClose");
+				game.Do("wait 0.5");
+				GameOverUI over = Panel("GameOverPanel").GetComponent<GameOverUI>();
+				Assert.Equal(ItemManager.instance.GetItem(2002).name + "X3", over.itemNumLabel[1].text);
+			});
+		}
+
+		[Fact]
 		public void The_in_run_offers_of_equipment_the_relay_and_an_upgrade_charge_unpaid_and_a_paid_relay_takes_the_run_over()
 		{
 			Isolated.Run(() =>

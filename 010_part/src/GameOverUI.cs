@@ -544,7 +544,7 @@ public class GameOverUI : MonoBehaviour, IOpenTresureBox
                 switch (m_endlessType)
                 {
                     case (int)GameLevelType.ENDLESS_OTHER:
-                        Item it = ItemManager.instance.CloneItem(sItem.itemId, 1);
+                        Item it = ItemManager.instance.CloneItem(CallsManager.instance.getCountryID(), 1);
                         it.Count = cards;
                         m_itemList.Add(it);
                         break;
