@@ -62,6 +62,13 @@ namespace Tests
 				Assert.Equal(0, Count(ItemID.DIAMOND));
 				Assert.Equal(0, Count(ItemID.MAGNET));
 				Assert.Equal(GameState.Running, Master.GameState);
+
+				// A random mission's prop: the one shown flies to its button and is added.
+				GameRunUI.instance.ShowRandomMissionAward(RandomMissionType.PropItem);
+				ItemID shown = System.Array.Find(new[] { ItemID.MAGNET, ItemID.SHIELD, ItemID.SHARK }, id => ItemManager.instance.GetItem(id).spriteName == GameRunUI.instance.propItemSprite.spriteName);
+				game.Do("wait 3");
+				Assert.Equal(1, Count(shown));
+				Assert.Equal(0, Count(ItemID.DIAMOND));
 			});
 		}
 

@@ -1673,8 +1673,8 @@ public class GameRunUI : MonoBehaviour
         }
         propItemSprite.gameObject.SetActive(false);
 
-        // The type number is passed as the item id to add.
-        ItemManager.instance.AddItem(type, 1);
+        // The item id of the prop shown for this type is added.
+        ItemManager.instance.AddItem(type == 1 ? ItemID.MAGNET : (type == 2 ? ItemID.SHIELD : ItemID.SHARK), 1);
         Flush();
         yield return new WaitForSeconds(0.2f);
     }
