@@ -218,13 +218,17 @@ public class PetAtlasUI : MonoBehaviour
     }
 
     /// <summary>
-    /// petId indexes petModels directly as a slot on the current page.
+    /// petId is a global id; it maps to a slot only when the pet is on the current page.
     /// </summary>
     public void UpdatePetModel(int petId)
     {
-        if (petModels[petId] != null)
+        int slot = petId - (curPage - 1) * 6;
+        if (petModels == null || slot < 0 || slot >= petModels.Length)
         {
-            var ctrl = petModels[petId].GetComponent<PetModelCtrl>();
+        }
+        else if (petModels[slot] != null)
+        {
+            var ctrl = petModels[slot].GetComponent<PetModelCtrl>();
             if (ctrl != null)
                 ctrl.UpdatePetModel();
         
