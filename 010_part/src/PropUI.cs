@@ -30,6 +30,8 @@ public class PropUI : MonoBehaviour
 	
 	private PropPageConfig propConfig;
 	
+	private PropPageConfig nextConfig;
+	
 	private GameObject sepicalObj;
 	
 	public UIButton btnStart;
@@ -95,6 +97,7 @@ public class PropUI : MonoBehaviour
 				depth = UIManager.instance.GetTopPanelZ() + 500;
 			}
 			UIManager.instance.ShowPanel(Name, depth);
+			instance.nextConfig = propC;
 			instance.ShowPage();
 		}
 		
@@ -111,7 +114,7 @@ public class PropUI : MonoBehaviour
 		PropPageConfig prev = propConfig;
 		GameEventDispatcher.addListener(OnPetModelDownloadedEvent.EVENT_TYPE, OnPetDownloaded);
 		GameEventDispatcher.addListener(OnRiderModelDownloadedEvent.EVENT_TYPE, OnRiderDownloaded);
-		propConfig = PropPageManager.getRandomPropConfig(GameDataManager.getVali(G_DataType.LEVEL));
+		propConfig = nextConfig;
 		
 		if ((prev != null) && (prev.id != propConfig.id))
 		{
