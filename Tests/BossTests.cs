@@ -305,7 +305,9 @@ namespace Tests
 				Assert.Equal(WeaponUI.instance.weaponButton[1].transform.localPosition, WeaponUI.instance.ChooseParticle.transform.localPosition);
 
 				// An empty weapon offers the prop gift through DataController's pay dialog, the game
-				// paused; unpaid, nothing is added, and closing goes on.
+				// paused; unpaid, nothing is added, and closing goes on. The calls race's screen, opened
+				// and closed before, leaves its endless type, which only a revive page's layout follows.
+				GameDataManager.setVal(G_DataType.ENDLESS_GAME, 1);
 				game.Do("click BossUI/WeaponUI/Weapon2");
 				Assert.Equal(0f, Time.timeScale);
 				game.Do("click UI Root/PushPanel/btnBuy");
@@ -314,6 +316,7 @@ namespace Tests
 				Assert.Equal(1, Count(ItemID.PLASTIC));
 				Assert.Equal(0, Count(ItemID.GRASS));
 				game.Do("click UI Root/PushPanel/rlClose");
+				Assert.Null(Find("PushPanel"));
 				Assert.Equal(1f, Time.timeScale);
 				Assert.Equal(1, FireManager.instance.weaponIndex);
 

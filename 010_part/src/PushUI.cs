@@ -2051,8 +2051,9 @@ public class PushUI : MonoBehaviour {
 		}
 	
 	/// <summary>
-	/// Order matters: the guide blocks closing on revive pages, the layout matching the endless
-	/// type is hidden, and only then does control go to resume, revive refusal or the menu.
+	/// Order matters: the guide blocks closing on revive pages, the layout this page was shown on is
+	/// hidden (the second one only for revive pages in endless types 1 and 2), and only then does
+	/// control go to resume, revive refusal or the menu.
 	/// </summary>
 	public void OnClose(){
         if (test) return;
@@ -2066,7 +2067,7 @@ public class PushUI : MonoBehaviour {
 		
 		// Cancels a pending ShowCloseBtn invoke so the close row is not shown on a hidden panel.
 		CancelInvoke("ShowCloseBtn");
-        switch (m_endlessType)
+        switch (mPageType == PushPageType.Resurrect ? m_endlessType : 0)
         {
             case 1:
             case 2:
