@@ -225,7 +225,7 @@ public class RiderModelManager : MonoBehaviour
     {
         m_LoadModelcb = callBack;
 
-        StartCoroutine(DownLoadAllRider());
+        StartCoroutine("DownLoadAllRider");
     }
 
     public int GetLoadIndex()
@@ -290,8 +290,9 @@ public class RiderModelManager : MonoBehaviour
                 rider.defaultObj.BindPet(riderId);
             }
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {            
+            Debug.LogException(e);
         }
     
         return rider;
