@@ -145,7 +145,8 @@ public class SelectModelUI : MonoBehaviour
     {
         labPlayerID.text = "ID:" + AldeniaManager.instance.aldeniaSDK.getUid();
         // Null when no "Start" object exists, which makes StartGame fall back to MainUI.
-        sceneCtrl = GameObject.Find("Start").GetComponent<StartSceneCtrl>();
+        GameObject startObj = GameObject.Find("Start");
+        sceneCtrl = startObj != null ? startObj.GetComponent<StartSceneCtrl>() : null;
         // Listeners are cleared before adding because OnEnable runs every time the panel is shown;
         // without the clear, each reopen would stack another handler and one click would fire
         // several starts.
