@@ -100,6 +100,7 @@ public class SevenDayRewardUI :MonoBehaviour {
 		string[] datas = str.Split("_"[0]);
 
 		loginDay = int.Parse (datas [1]);
+		isGet = true;
 
 		//这个判断是为了跨日的判断，day不等
 		if(int.Parse (datas [0]) != DateTime.Now.Day){
