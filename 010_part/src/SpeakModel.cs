@@ -37,11 +37,12 @@ public class SpeakSystem
     {
         List<SpeakItem> speaks = new List<SpeakItem>();
         FileUtil.loadConfig(c_speak_attrs_name, ref speaks, OnCfgUpdateResult, false);
+        m_dicSpeakItems.Clear();
         foreach (SpeakItem item in speaks)
         {
             item.init();
-            // Dictionary.Add throws on a duplicate ID, and a reload through OnCfgUpdateResult adds
-            // onto the existing entries without clearing them, so a repeated ID also throws.
+            // Dictionary.Add throws on a duplicate ID within one load; a reload through
+            // OnCfgUpdateResult clears the existing entries first.
             m_dicSpeakItems.Add(item.ID, item);
         }
     }
@@ -50,6 +51,7 @@ public class SpeakSystem
     {
         List<SpeakModelLevel> models = new List<SpeakModelLevel>();
         FileUtil.loadConfig(c_speak_model_level_name, ref models, OnCfgUpdateResult, false);
+        m_dicSpeakModel.Clear();
         foreach (SpeakModelLevel item in models)
         {
             item.init();
