@@ -110,6 +110,8 @@ public class StartSceneCtrl : MonoBehaviour
 
     int m_oldRoleSkin = -1;
 
+    int m_oldSkinRoleIndex = -1;
+
     int m_equipmentOldID = -1;
 
     GameObject m_equipmentObj;
@@ -318,7 +320,7 @@ public class StartSceneCtrl : MonoBehaviour
         {
             // 创建皮肤
             // 新老皮肤一致时跳过
-            if (m_oldRoleSkin == skinIndex && this.playerSkin != null)
+            if (m_oldRoleSkin == skinIndex && m_oldSkinRoleIndex == roleIndex && this.playerSkin != null)
             {
                 this.playerSkin.SendMessage("playSelectRoleAni", RoleManager.instance.getOldRoleID(roleIndex), SendMessageOptions.DontRequireReceiver);
                 this.playerSkin.SendMessage("hideWaterParticle", SendMessageOptions.DontRequireReceiver);
@@ -327,6 +329,7 @@ public class StartSceneCtrl : MonoBehaviour
             }
 
             m_oldRoleSkin = skinIndex;
+            m_oldSkinRoleIndex = roleIndex;
 
             //销毁旧的物品：
             GameObject.Destroy(this.playerSkin);
@@ -845,9 +848,9 @@ public class StartSceneCtrl : MonoBehaviour
             q = Quaternion.Lerp(q, m_quaRotation, Time.deltaTime * m_delatTime);
             m_objectStage.transform.localRotation = q;
 
-            // Arrival compares Euler angles. The summed squared difference must be at most 0.01,
-            // so a single axis off by 0.1 degree just passes.
-            if (isClose(m_objectStage.transform.localRotation.eulerAngles, m_quaRotation.eulerAngles))
+            // Arrival compares the angle between the two rotations, which must be at most 0.1
+            // degree.
+            if (Quaternion.Angle(m_objectStage.transform.localRotation, m_quaRotation) <= 0.1f)
             {
                 m_isRotation = false;
                 // Snap to the exact target so the next turn starts from a clean rotation and not
