@@ -342,6 +342,10 @@ public class UISpeak : MonoBehaviour {
 		}
 		
 		m_model = model;
+		if(model == null)
+		{
+			return;
+		}
 		// The UI layer lets the model render together with the panel.
 		NGUITools.SetLayer(model, LayerMask.NameToLayer("UI"));
 		model.transform.parent = tranModelContainer;
