@@ -69,9 +69,9 @@ public class UIStoryGuidPanel : MonoBehaviour {
 
 	//动画效果
 	public void OnClickShowContent () {
-		// Assumes the mask animation exists; the info part then animates in, or shows directly
+		// Hides the mask; the info part then animates in, or shows directly
 		// without animation.
-		animaMask.gameObject.SetActive(false);
+		rlMask.SetActive(false);
 		if (animaInfo != null) {
 			animaInfo.startIntro(false);
 		} else {
