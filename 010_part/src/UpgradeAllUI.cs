@@ -320,7 +320,7 @@ public class UpgradeAllUI : MonoBehaviour
                 
                 RoleAttr swimRole = RoleManager.instance.getRoleAttr(upgradeItem.itemId);
                 if (upgradeItem.Level < swimRole.minLevel) {
-                    ItemManager.instance.UpgradeItemTo(upgradeItem.Level, swimRole.minLevel);
+                    ItemManager.instance.UpgradeItemTo(upgradeItem.itemId, swimRole.minLevel);
                 }
             }
         }
