@@ -35,6 +35,7 @@ public class UpgradeMaxUI : MonoBehaviour
 		if (roleId < 100)
 			roleId += 100;
 		mRole = ItemManager.instance.GetItem(roleId);
+		ShowUserMaxAttr();
 		Flush();
 	}
 
@@ -134,7 +135,7 @@ public class UpgradeMaxUI : MonoBehaviour
 	}
 
 	public void OnMaxUpgrade () {
-		Item role = ItemManager.instance.GetItem(roleId);
+		Item role = ItemManager.instance.GetItem(roleId < 100 ? roleId + 100 : roleId);
 		LogSender.SaveIntentPayInfo(PayReason.OneKeyLV,role.itemId,role.Level,3,PayPos.MAXLVPANEL,"");
 		// Buys the top level while below it (the role's quick upgrade); the panel closes through the upgrade event.
 		if (role.Level < LTUIInterface.instance.GetRoleMaxLevel()) {
