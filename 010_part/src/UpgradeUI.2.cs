@@ -345,7 +345,7 @@ public class UpgradeUI : MonoBehaviour
     }
     public void OnClickSkill(GameObject  obj)
     {
-        Item mItem = ItemManager.instance.GetItem(RoleManager.instance.curRoleID);
+        Item mItem = ItemManager.instance.GetItem(roleId);
         RoleAttr roleAttr = RoleManager.instance.getRoleAttr(mItem.itemId);
         if (obj == m_skillButton[0].gameObject)
         {
