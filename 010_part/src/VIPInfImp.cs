@@ -171,11 +171,11 @@ public class VIPInfImp : VIPInf
             obj.SendMessage("playSelectRoleAni", 5, SendMessageOptions.DontRequireReceiver);
             obj.SendMessage("hideWaterParticle", SendMessageOptions.DontRequireReceiver);
         }
-        else if (itemObj.tag == "pet")
+        else if (itemObj.tag == "pet" && obj != null)
         {
             obj.SendMessage("playIdleAni", SendMessageOptions.DontRequireReceiver);
         }
-        else if (itemObj.tag == "rider")
+        else if (itemObj.tag == "rider" && obj != null)
         {
             obj.SendMessage("PlaySelectAnima", SendMessageOptions.DontRequireReceiver);
         }
