@@ -188,6 +188,10 @@ public class ModelLevelHelper : MonoBehaviour
             Destroy(m_model);
         }
         m_model = model;
+        if (model == null)
+        {
+            return;
+        }
         NGUITools.SetLayer(model, LayerMask.NameToLayer("UI"));
         model.transform.parent = tranModelContainer;
         model.transform.localPosition = posInfo.pos;

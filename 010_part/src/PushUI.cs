@@ -1380,6 +1380,10 @@ public class PushUI : MonoBehaviour {
 			Destroy(this.model);
 		}
 		this.model = model;
+		if (model == null)
+		{
+			return;
+		}
 		// NGUITools.SetLayer applies to the whole hierarchy, so child renderers land on the UI
 		// layer as well.
 		NGUITools.SetLayer(model, LayerMask.NameToLayer("UI"));
