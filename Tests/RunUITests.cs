@@ -62,6 +62,13 @@ namespace Tests
 				Assert.Equal(0, Count(ItemID.DIAMOND));
 				Assert.Equal(0, Count(ItemID.MAGNET));
 				Assert.Equal(GameState.Running, Master.GameState);
+
+				// A random mission's prop: the one shown flies to its button and is added.
+				GameRunUI.instance.ShowRandomMissionAward(RandomMissionType.PropItem);
+				ItemID shown = System.Array.Find(new[] { ItemID.MAGNET, ItemID.SHIELD, ItemID.SHARK }, id => ItemManager.instance.GetItem(id).spriteName == GameRunUI.instance.propItemSprite.spriteName);
+				game.Do("wait 3");
+				Assert.Equal(1, Count(shown));
+				Assert.Equal(0, Count(ItemID.DIAMOND));
 			});
 		}
 
@@ -227,6 +234,30 @@ namespace Tests
 				game.Do("wait 2");
 				Assert.Equal(1, Application.loadedLevel);
 				Assert.True(Shown("MainPanel"));
+			});
+		}
+
+		[Fact]
+		public void A_world_tour_s_game_over_lists_the_country_s_cards_collected()
+		{
+			Isolated.Run(() =>
+			{
+				Session game = RunTests.StartRun(1);
+				PlayerUtils.Save("free_resurrect_count", 2);
+				game.Do("wait 5");
+				game.Do("swipe left");
+				RunToDeath(game, 245);
+				// The tour of Egypt (2002), with three of its cards picked up and no box.
+				GameDataManager.setVal(G_DataType.CurEndlessType, (int)GameLevelType.ENDLESS_OTHER);
+				CallsManager.instance.setCountryID(2002);
+				GameDataManager.setVal(G_DataType.JumpCallsNumber, 3);
+				// The revive asked for (unpaid) ends the first death's guide; the refusal ends the run.
+				game.Do("click UI Root/PushPanel/btnContinue");
+				game.Do("wait 0.5");
+				game.Do("click UI Root/PushPanel/rlClose");
+				game.Do("wait 0.5");
+				GameOverUI over = Panel("GameOverPanel").GetComponent<GameOverUI>();
+				Assert.Equal(ItemManager.instance.GetItem(2002).name + "X3", over.itemNumLabel[1].text);
 			});
 		}
 
