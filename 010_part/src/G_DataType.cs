@@ -1,13 +1,13 @@
 /// <summary>
 /// Keys of GameDataManager's values (its int and text slots).
 /// <para>
-/// PushUI reads three keys by number; those members keep the numbers, as the code's other reads
-/// of the same values show: 55 = EndlessRun (the endless calls / red-envelope amount, read with
-/// sub-key 0 there as UI_ModelLevelResultPanel reads EndlessRun), 105 = MODEL_LEVEL_VALUE (MainUI
+/// Four members hold fixed numbers, as the code's reads of the same values show: 55 = EndlessRun
+/// (the endless calls / red-envelope amount, read with sub-key 0 as UI_ModelLevelResultPanel reads
+/// EndlessRun), 105 = MODEL_LEVEL_VALUE (MainUI
 /// sets it to -999 when endless mode starts; PushUI takes a value &gt;= 0 as a model level) and
 /// 125 = ENDLESS_GAME (the endless type, as PauseUI reads it); 98 = ModelLevelPoint, the level's
 /// points when its player died (which a refused revival ends the level with). The other members
-/// start at 200, clear of every number the code casts.
+/// start at 200, clear of those.
 /// </para>
 /// <para>
 /// One value read under several names shares one member: the endless type (-1 a plain run, 0 the

@@ -593,7 +593,7 @@ public class MainUI : MonoBehaviour {
         mButtonInfo.rlNums.SetActive(false);
         //current not buy the role
         bool free = false;
-        ItemID itemId = (ItemID)0;
+        ItemID itemId = ItemID.None;
         int num = 0;
         if (mPayItem.priceInCoin > 0)
         {

@@ -593,7 +593,7 @@ public class PropUI : MonoBehaviour
 			}
 		}
 		
-		ItemID _id = (ItemID)0;
+		ItemID _id = ItemID.None;
 		int _c = 0;
 		if (config.priceInCoin > 0)
 		{
@@ -608,7 +608,7 @@ public class PropUI : MonoBehaviour
 		
 		// _id stays 0 when neither a coin nor a diamond price is set. In that case spending is
 		// skipped.
-		if (_id != (ItemID)0 && ItemManager.instance.UseItem(_id, _c))
+		if (_id != ItemID.None && ItemManager.instance.UseItem(_id, _c))
 		{
 			OnBuyResult(true, -1, -1);
 		}

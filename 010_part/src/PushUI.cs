@@ -127,7 +127,7 @@ public class PushUI : MonoBehaviour {
         // whatever is open.
         if (depth < 0)
         { depth = UIManager.instance.GetTopPanelZ() + 500; }
-        int endlessType = GameDataManager.getVali((G_DataType)125, false);
+        int endlessType = GameDataManager.getVali(G_DataType.ENDLESS_GAME, false);
 
         // Only revive pages in endless types 1 and 2 use the second layout and ShowPage1. Every
         // other combination uses the standard panel and ShowPage.
@@ -171,7 +171,7 @@ public class PushUI : MonoBehaviour {
                 bg.enabled = false;
             }
         }
-        m_endlessType = GameDataManager.getVali((G_DataType)125, false);
+        m_endlessType = GameDataManager.getVali(G_DataType.ENDLESS_GAME, false);
         this.isWin = isWin;
         LTUIInterface.instance.SaveGameStateAndPause();
         this.isPayDialog = isPayDialog;
@@ -230,7 +230,7 @@ public class PushUI : MonoBehaviour {
         m_spriteReward.gameObject.SetActive(true);
         m_spriteReward.spriteName = "activity3_icon";
         m_labelInfo.text = itemCalls.description;
-        int endlessNumber = GameDataManager.getVali((G_DataType)55, 0);
+        int endlessNumber = GameDataManager.getVali(G_DataType.EndlessRun, 0);
         m_labeltitleNumber.text = endlessNumber + "元";
         // Progress toward m_CardsMoney: 37 accumulated against the default 100 gives a slider
         // value of 0.37 and the text "37/100". The float cast keeps the division from truncating
@@ -271,7 +271,7 @@ public class PushUI : MonoBehaviour {
 
     private void ShowRedPapperPanel()
     {
-        int endlessNumber = GameDataManager.getVali((G_DataType)55, 0);
+        int endlessNumber = GameDataManager.getVali(G_DataType.EndlessRun, 0);
         // The reward tier, and so the goal, follows the current amount. An amount of 30 against a
         // goal of 50 sets the slider to 0.6 and shows "30/50".
         RedPaperItem item = CallsManager.instance.getRedPerReward(endlessNumber);
@@ -382,7 +382,7 @@ public class PushUI : MonoBehaviour {
                 bg.enabled = true;
             }
         }
-        m_endlessType = GameDataManager.getVali((G_DataType)125, false);
+        m_endlessType = GameDataManager.getVali(G_DataType.ENDLESS_GAME, false);
         this.isWin = isWin;
         LTUIInterface.instance.SaveGameStateAndPause();
         this.isPayDialog = isPayDialog;
@@ -420,7 +420,7 @@ public class PushUI : MonoBehaviour {
                 // Level type 10 with neither item 806 nor 807 owned turns the page into the prop
                 // gift. isResurrectPropGift then makes a successful purchase grant the revive
                 // skill and revive at once in OnGiftResult.
-                if (GameDataManager.getVali((G_DataType)105, false) >= 0){
+                if (GameDataManager.getVali(G_DataType.MODEL_LEVEL_VALUE, false) >= 0){
                     ModelLevelMessage mlm = ModelLevelManager.instance.getModelLevelMessage();
                     if (mlm.levelType == 10){
                         Item item = ItemManager.instance.GetItem(806);
@@ -525,10 +525,10 @@ public class PushUI : MonoBehaviour {
         // type or id does not check out.
         if (!isFree && ((int)type == 0 || itemId <= 0 || !ValidateTypeAndItem(type, itemId)))
         {
-            if (GameDataManager.getVali((G_DataType)105, false) >= 0)
+            if (GameDataManager.getVali(G_DataType.MODEL_LEVEL_VALUE, false) >= 0)
             {
                 if (!isPayDialog)
-                { message = PushManager.getPushItem(GameDataManager.getVali((G_DataType)105, false), isWin, pageType == PushPageType.Resurrect); }
+                { message = PushManager.getPushItem(GameDataManager.getVali(G_DataType.MODEL_LEVEL_VALUE, false), isWin, pageType == PushPageType.Resurrect); }
             }
             if (message != null)
             {
@@ -1348,13 +1348,13 @@ public class PushUI : MonoBehaviour {
     /// </summary>
     void BackFromResurrect()
     {
-        // Refusing to revive ends the run. When type 105 reads non-negative, the run is settled as
+        // Refusing to revive ends the run. When MODEL_LEVEL_VALUE reads non-negative, the run is settled as
         // a failed challenge through ModelLevelManager. Otherwise the game-over panel opens and
         // the score and distance are recorded.
         UIManager.instance.HidePanel("BearGameRunPanel", false);
         UI_ModelLevelGamePanel.Hide(true,false);
-		if (GameDataManager.getVali((G_DataType)105, false) >= 0){
-			int currentMessagePoint = GameDataManager.getVali((G_DataType)98, false);
+		if (GameDataManager.getVali(G_DataType.MODEL_LEVEL_VALUE, false) >= 0){
+			int currentMessagePoint = GameDataManager.getVali(G_DataType.ModelLevelPoint, false);
             Debug.LogError("point === " + currentMessagePoint);
 			ChallengeFailedResultMessage challengeFinishedMessage = ModelLevelManager.instance.challengeFailed(currentMessagePoint);
 			GameOverMessage gameOverMessage = ModelLevelManager.instance.gameOverAndGetReward(challengeFinishedMessage.targetPoint, m_endlessType == 3,false);

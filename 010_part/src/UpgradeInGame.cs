@@ -168,7 +168,7 @@ public class UpgradeInGame : MonoBehaviour
 
         PayConfigItem item = PayConfigManager.getPayConfig(payConfigItemId);
 
-        ItemID priceId = (ItemID)0;
+        ItemID priceId = ItemID.None;
         int priceNum = 0;
         bool isFree = false;
 

@@ -361,9 +361,9 @@ public class UpgradeUI : MonoBehaviour
             // Price precedence is coin, then diamond, then real money. With no currency price,
             // isOwned is true and only a fragment price or a bare upgrade caption is shown.
             bool isOwned = false;
-            // (ItemID)0 marks a real-money price. It has no currency sprite, so the caption
+            // ItemID.None marks a real-money price. It has no currency sprite, so the caption
             // replaces the price label.
-            ItemID myItemID = (ItemID)0;
+            ItemID myItemID = ItemID.None;
             int price = 0;
             if (mPayItem.priceInCoin > 0)
             {
@@ -377,7 +377,7 @@ public class UpgradeUI : MonoBehaviour
             }
             else if (mPayItem.priceInMoney > 0)
             {
-                myItemID = (ItemID)0;
+                myItemID = ItemID.None;
                 price = mPayItem.priceInMoney;
             }
             else
@@ -403,7 +403,7 @@ public class UpgradeUI : MonoBehaviour
                     mPropertyInfo.mPayInfo.rlPay2.SetActive(true);
                     mPropertyInfo.mPayInfo.labPay2Price.text = mPayItem.priceInFragment.ToString();
                     mPropertyInfo.mPayInfo.spPay2Logo.spriteName = ItemManager.instance.GetItem(mPayItem.buyInFragmentId).spriteName;
-                    if (myItemID == (ItemID)0)
+                    if (myItemID == ItemID.None)
                     {            
                         mPropertyInfo.mPayInfo.labMoney.gameObject.SetActive(true);
                         mPropertyInfo.mPayInfo.labNote.gameObject.SetActive(false);
@@ -436,7 +436,7 @@ public class UpgradeUI : MonoBehaviour
                 }
                 else
                 {
-                    if (myItemID == (ItemID)0)
+                    if (myItemID == ItemID.None)
                     {
                         mPropertyInfo.mPayInfo.labMoney.gameObject.SetActive(true);
                         mPropertyInfo.mPayInfo.labNote.gameObject.SetActive(false);
