@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The prize wheel view the manager holds (mInf); the wheel panel is one. OpenShop, from the
-/// interface copy in UIBigWheelInf.2.cs, opens the shop for an item the player lacks.
+/// interface copy in UIBigWheelInf.Interface.cs, opens the shop for an item the player lacks.
 /// </summary>
 public abstract class UIBigWheelInf : BaseUI {
 
