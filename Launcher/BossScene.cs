@@ -5,7 +5,7 @@ using static Launcher.RunScene;
 namespace Launcher
 {
 	/// <summary>
-	/// The boss war (001_part, 003_part), as a boss war level's scene holds it (Launcher/LevelScene.cs):
+	/// The boss war, as a boss war level's scene holds it (Launcher/LevelScene.cs):
 	/// the host (BossWarTest), the game's managers on the car, the intro, the UI, the wave tables
 	/// and the pool's prefabs (Resources/Boss/*.prefab). The car drives along +z; the monkeys and the
 	/// bosses come from behind (-z), where the game camera on the car looks.
@@ -188,7 +188,7 @@ namespace Launcher
 			ui.SetActive(true);
 		}
 
-		// ---- the UI (003_part) ----
+		// ---- the UI ----
 		static GameObject BuildUI(AvatarPlayer player, NpcManager npc, HurtPoints hurtPoints, Camera camera)
 		{
 			GameObject ui = new GameObject("BossUI");

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Launcher
 {
 	/// <summary>
-	/// Scene 2, the endless run (009_part), as its scene file would hold it: the run's managers
+	/// Scene 2, the endless run, as its scene file would hold it: the run's managers
 	/// (GameControl with GroundManager and its two map lists, AssetManager, BossManager, SpawnManager,
 	/// SkillManager, the old boat's PlayerFlags and PowerupManager, TutorialManager,
 	/// CharacterEventReceiver), the first road under "Grounds", the "Player" (PlayerControl,

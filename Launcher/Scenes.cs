@@ -61,7 +61,7 @@ namespace Launcher
 				new MapInfo { Name = "LevelMap2", fromLevel = 10 },
 			};
 			GameObject uiRoot = BuildUIRoot();
-			// The debug panel (004 Test, "TestPanel"): the way into the guess game.
+			// The debug panel (Test, "TestPanel"): the way into the guess game.
 			Engine.CreateSceneObject(Test.Name, uiRoot.transform, typeof(UIPanel), typeof(Test));
 			// The loading screen: its bar (the slider) follows the menu's load, then it opens the home screen.
 			Engine.CreateSceneObject("LoadingGameUI", uiRoot.transform, typeof(UIPanel), typeof(LoadingGameUI));

@@ -7,7 +7,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The boss war (001_part, 003_part), from a boss war level entered on the map, to the level's result.</summary>
+	/// <summary>The boss war, from a boss war level entered on the map, to the level's result.</summary>
 	public class BossTests
 	{
 		/// <summary>The boss war level entered on the map (7: two waves of monkeys, then the rock boss;

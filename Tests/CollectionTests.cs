@@ -8,7 +8,7 @@ using static Tests.Ui;
 namespace Tests
 {
 	/// <summary>
-	/// The menu's collection screens (010_part), from the home screen: pets (PetChooseUIV2, the pet
+	/// The menu's collection screens, from the home screen: pets (PetChooseUIV2, the pet
 	/// atlas), riders (RiderUI), skins, the swimsuit offer and the all-star race (SkinUI, SwinsuitUI,
 	/// AllStarUI), equipment (EquipmentUI). The role screen's buttons turn the stage ("Start") to the
 	/// pet, the rider or the role's stand, which opens the screen; its back button turns it back.

@@ -5,7 +5,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The guess big-or-small game and the prize wheel (004_part, the guess files of 010_part).</summary>
+	/// <summary>The guess big-or-small game and the prize wheel.</summary>
 	public class GuessWheelTests
 	{
 		const string TestPanel = "UI Root/TestPanel";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The iOS SDK and StoreKit jobs (002_part), through the first scene's objects.</summary>
+	/// <summary>The iOS SDK and StoreKit jobs, through the first scene's objects.</summary>
 	public class IOSTests
 	{
 		const string Goods = "com.aldenia.xdkptw.goods";

@@ -9,7 +9,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The level mode's gifts (006_part): the map's drop box, the chapter gift, the task cards, the online reward.</summary>
+	/// <summary>The level mode's gifts: the map's drop box, the chapter gift, the task cards, the online reward.</summary>
 	public class LevelGiftTests
 	{
 		// The player comes back to the map from the menu and taps the box when one has dropped;

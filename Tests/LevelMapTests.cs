@@ -9,7 +9,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The level mode's map guide and scrolling, level details, privilege wheel and stamina widget (006_part).</summary>
+	/// <summary>The level mode's map guide and scrolling, level details, privilege wheel and stamina widget.</summary>
 	public class LevelMapTests
 	{
 		// The level interface with the guide's speech: each speech runs until the test ends it.

@@ -6,11 +6,11 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The level mode's run and its end (006_part): the HUD, the level's end, the results, the cards, the reward popup.</summary>
+	/// <summary>The level mode's run and its end: the HUD, the level's end, the results, the cards, the reward popup.</summary>
 	public class LevelResultTests
 	{
-		// Boots as LevelTests does and sets what a level run's start must set (its driver, LevelModelManager
-		// of 009, is not in the build): play mode 3 (a level challenge, whose results are saved), the
+		// Boots as LevelTests does and sets what a level run's start sets (as its driver,
+		// LevelModelManager, does in a run): play mode 3 (a level challenge, whose results are saved), the
 		// kind of level (PZDZ: a card draw after a win) and an owned role.
 		static Session Start(EModelLevelType kind)
 		{

@@ -7,7 +7,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The level mode's jobs (006_part): level data, entering a level, the world map.</summary>
+	/// <summary>The level mode's jobs: level data, entering a level, the world map.</summary>
 	public class LevelTests
 	{
 		// What the engine logged as thrown (the frame loop logs a message's exception and goes on).

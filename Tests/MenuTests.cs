@@ -7,7 +7,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The home screen's other screens (010_part): the shop, tasks, the daily rewards, rank and nickname, the events, the exchanges and the player level.</summary>
+	/// <summary>The home screen's other screens: the shop, tasks, the daily rewards, rank and nickname, the events, the exchanges and the player level.</summary>
 	public class MenuTests
 	{
 		static string Charges() { return string.Join(",", AndroidStubs.PaymentJoy.Charges); }

@@ -8,7 +8,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The first scene's start chain and the payment jobs (005_part, 007_part).</summary>
+	/// <summary>The first scene's start chain and the payment jobs.</summary>
 	public class PaymentTests
 	{
 		[Fact]

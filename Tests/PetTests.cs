@@ -8,7 +8,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The pet jobs (008_part): data, the carried pet, feeding, levelling and evolving, the pet gift, the egg, food and download panels, the model.</summary>
+	/// <summary>The pet jobs: data, the carried pet, feeding, levelling and evolving, the pet gift, the egg, food and download panels, the model.</summary>
 	public class PetTests
 	{
 

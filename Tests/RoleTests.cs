@@ -7,7 +7,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The role screen (MainUI), the role's upgrades, the gift packs and the menu's stage (010_part).</summary>
+	/// <summary>The role screen (MainUI), the role's upgrades, the gift packs and the menu's stage.</summary>
 	public class RoleTests
 	{
 		/// <summary>The game from its start to the role screen: the first start's map, closed.</summary>

@@ -6,7 +6,7 @@ using static Tests.Ui;
 namespace Tests
 {
 	/// <summary>
-	/// The endless run (009_part, scene 2), from the home screen: its mode button opens the map,
+	/// The endless run (scene 2), from the home screen: its mode button opens the map,
 	/// whose endless button starts the run. The road (Resources/Roads/Scene1): the scene's first
 	/// road from z 0, then from the map list Road1 at 150 (coins on the middle lane at 160-180, a
 	/// shield at 190, rocks on the right lane at 210 and the left at 245) and Road2 at 300 (the

@@ -7,7 +7,7 @@ using static Tests.Ui;
 namespace Tests
 {
 	/// <summary>
-	/// The run's screens (010_part) over the endless run (scene 2), from the home screen
+	/// The run's screens over the endless run (scene 2), from the home screen
 	/// (RunTests.StartRun): the HUD's props and skills, the pause page, the revive page and the game
 	/// over, the buys a run offers, the new player's tutorial and the story dialogue.
 	/// </summary>

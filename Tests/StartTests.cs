@@ -6,7 +6,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The game's own start (010_part): the loading screen, DataController's boot, the home screen and its screens, going to a run and back.</summary>
+	/// <summary>The game's own start: the loading screen, DataController's boot, the home screen and its screens, going to a run and back.</summary>
 	public class StartTests
 	{
 		[Fact]

@@ -6,7 +6,7 @@ using static Tests.Ui;
 
 namespace Tests
 {
-	/// <summary>The VIP jobs (011_part): the table, the VIP screen, its claim and purchase, revives, the upsell dialogs, VipManager2.</summary>
+	/// <summary>The VIP jobs: the table, the VIP screen, its claim and purchase, revives, the upsell dialogs, VipManager2.</summary>
 	public class VIPTests
 	{
 		static Session Boot(int vipLevel)

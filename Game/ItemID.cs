@@ -50,7 +50,7 @@ public enum ItemID
 	// The egg a real-money egg purchase grants and OpenEggUI spends at once (pay/item id 1160).
 	TenCieldEgg = 1160,
 
-	// The level mode (006_part): stamina, spent 8 a level (ModelLevelManager, PhysicalSystem), and
+	// The level mode: stamina, spent 8 a level (ModelLevelManager, PhysicalSystem), and
 	// the player's progress, the count of levels opened past level 1, held four times over as the
 	// screens read it (ModelLevelCompleteManager writes all four).
 	PHYSICAL = 900,

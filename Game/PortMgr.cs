@@ -9,7 +9,7 @@ public enum Weapon
     BOOM,
     GRASS,
     NONE,
-    // The UI (003_part) names the same three weapons Boom, DoubleBullet and SmallAtom.
+    // The boss shooter's UI names the same three weapons Boom, DoubleBullet and SmallAtom.
     Boom = STONE,
     DoubleBullet = BOOM,
     SmallAtom = GRASS
@@ -41,7 +41,7 @@ public enum BloodBarType
     NONE,
     NPC,
     NPCBULLET,
-    // The UI's (003_part) names for the same two.
+    // The boss shooter's UI's names for the same two.
     NpcEnermy = NPC,
     BossBullet = NPCBULLET
 }
@@ -96,10 +96,10 @@ public enum GameState
     START,
     PAUSE,
     END,
-    // The UI (003_part) calls the state of play RUN and GameReady.
+    // The boss shooter's UI calls the state of play RUN and GameReady.
     RUN = START,
     GameReady = START,
-    // The runner (009_part, Master.GameState) calls the wait before the run Start, the run Running
+    // The runner (Master.GameState) calls the wait before the run Start, the run Running
     // and the pause Pause; a death and a won level are its own.
     Start = PREPARE,
     Running = START,

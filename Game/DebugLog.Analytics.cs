@@ -1,5 +1,5 @@
 /// <summary>
-/// The analytics half of DebugLog (the runner's overlay half is in 009_part): page views and
+/// The analytics half of DebugLog (the runner's overlay half is in DebugLog.cs): page views and
 /// button presses of the menu and run screens, sent by their number as VIPDebugLog sends the VIP
 /// screen's, with a button's detail (the level played) beside it.
 /// </summary>
