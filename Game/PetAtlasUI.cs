@@ -225,6 +225,7 @@ public class PetAtlasUI : MonoBehaviour
         int slot = petId - (curPage - 1) * 6;
         if (petModels == null || slot < 0 || slot >= petModels.Length)
         {
+            // Not on the current page: no model shown to refresh.
         }
         else if (petModels[slot] != null)
         {

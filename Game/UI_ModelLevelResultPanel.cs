@@ -381,8 +381,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Pays one star reward per call and reschedules itself every half second until nextRewardIndex
-	/// reaches starNumber; only then is lockPanel released. Example: best 1, stars 3 gives two
+	/// Marks one newly earned star reward as got per call (ModelLevelManager pays them at the level's
+	/// end) and reschedules itself every half second until nextRewardIndex reaches starNumber; only
+	/// then is lockPanel released. Example: best 1, stars 3 gives two
 	/// passes (index 1, then 2) before unlocking.
 	/// </summary>
 	void CheckRewardResult() {
