@@ -43,8 +43,6 @@ public class UpgradeMaxUI : MonoBehaviour
 		instance = this;
 		//添加道具升级事件监听
 		GameEventDispatcher.addListener("ItemUpgradeEvent", OnRoleUpgradeEvent);
-		// Runs in Awake, before Show sets roleId, so it reads the field's value at creation.
-		ShowUserMaxAttr();
 	}
 
 	void OnDestroy () {
@@ -135,7 +133,7 @@ public class UpgradeMaxUI : MonoBehaviour
 	}
 
 	public void OnMaxUpgrade () {
-		Item role = ItemManager.instance.GetItem(roleId < 100 ? roleId + 100 : roleId);
+		Item role = mRole;
 		LogSender.SaveIntentPayInfo(PayReason.OneKeyLV,role.itemId,role.Level,3,PayPos.MAXLVPANEL,"");
 		// Buys the top level while below it (the role's quick upgrade); the panel closes through the upgrade event.
 		if (role.Level < LTUIInterface.instance.GetRoleMaxLevel()) {
