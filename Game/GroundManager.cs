@@ -520,7 +520,7 @@ public class GroundManager : MonoBehaviour
         this.characterCtrl = characterCtrl;
         Ground.serchNum = 0;
         if (curGround == null) return trackInfo;
-        if (curGround != null && curGround.MoveDirection(position, ref trackInfo, changeCurGround))
+        if (curGround.MoveDirection(position, ref trackInfo, changeCurGround))
             return trackInfo;
         else if (GetMoveDirectionByGround(position, curGround.nextGround, changeCurGround))
             return trackInfo;
