@@ -97,8 +97,8 @@ public class CallsManager
     private void loadCallsItemsAttrs()
     {
         List<CallsItem> list = new List<CallsItem>();
-        // The update callback reloads through these same methods. A duplicate ID makes
-        // Dictionary.Add throw.
+        // The update callback reloads through these same methods; each load clears its table
+        // first, so only a duplicate ID within one load makes Dictionary.Add throw.
         FileUtil.loadConfig<List<CallsItem>>(c_calls_attrs_name, ref list, OnCfgUpdateResult, false);
         m_dicCallsItems.Clear();
 
