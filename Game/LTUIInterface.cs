@@ -475,11 +475,12 @@ public class LTUIInterface : MonoBehaviour
 		PayConfigItem config = PayConfigManager.getPayConfig(item.price);
 
 		int itemCost = 0;
-		// Coin price is used first and diamond price only when there is no coin price, but the
-		// amount is always charged in diamonds.
+		ItemID currency = ItemID.ITEM_DIAMOND;
+		// Coin price is used first, in coins, and diamond price only when there is no coin price.
 		if (config.priceInCoin > 0)
 		{
 			itemCost = config.priceInCoin;
+			currency = ItemID.ITEM_COIN;
 		}
 		else if (config.priceInDiamond > 0)
 		{
@@ -495,7 +496,7 @@ public class LTUIInterface : MonoBehaviour
 			itemNum = GameDataManager.getVali(G_DataType.G_GOLD_MAGNET_NUM);
 
 		// 支付道具
-		if (ItemManager.instance.UseItem (ItemID.ITEM_DIAMOND, itemCost))
+		if (ItemManager.instance.UseItem (currency, itemCost))
 		{
 			ItemManager.instance.AddItem((int)type, itemNum);
 			// 使用一枚道具

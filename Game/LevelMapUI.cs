@@ -73,7 +73,6 @@ public class LevelMapUI : MonoBehaviour
     public int level = 0;
 
 	private int preLevelItemId = -1;
-	[ContextMenu("播放动画")]
 	private int preDownLevel;
 	private int preJumpLevel;//fromLevel~toLevel
 	private MapRoleAni curJumpAni;
@@ -877,8 +876,7 @@ public class LevelMapUI : MonoBehaviour
 			m_mapFlag = s_mapFlagActive;
 		}
         int curLevel = ItemManager.instance.GetItem(ItemID.item_level).Count;
-		// This range assumes ten items per page, while ShowPage uses items.Count.
-		if (curLevel >= fromLevel && curLevel < fromLevel + 10)
+		if (curLevel >= fromLevel && curLevel < fromLevel + items.Count)
 		{
 			items[curLevel - fromLevel].sync_mapFlag();
 		}

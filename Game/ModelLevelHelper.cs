@@ -365,8 +365,13 @@ public class ModelLevelHelper : MonoBehaviour
                 string tishiStr = "恭喜你获得" + item.name;
                 UIManager.instance.showAlertTip(tishiStr);
             }
-            // Any gear or rider upgrade event for the shown item always moves to a new pick.
+            // Any gear or rider upgrade event for the shown item always moves to a new pick, or
+            // to the current role when nothing is left to offer.
             m_item = getItem();
+            if (m_item == null)
+            {
+                m_item = ItemManager.instance.GetItem(GameDataManager.getCurrentRoleId());
+            }
             refreshModel();
             refreshButton();
         }

@@ -504,7 +504,11 @@ public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
 	/// <param name="nums">Nums.</param>
 	public ChargeItem  getChargeItemInfo( int itemId , int nums )
 	{
-		return findNearestChargeItem (itemId, nums, ChargeType.ALL);
+		// findNearestChargeItem sets curInfo, which a pending payment's result reads.
+		ChargeItemContent pendingInfo = curInfo;
+		ChargeItem item = findNearestChargeItem (itemId, nums, ChargeType.ALL);
+		curInfo = pendingInfo;
+		return item;
 	}
 
 	/// <summary>
@@ -836,7 +840,9 @@ public class PaymentManager : MonoBehaviour, OnConfirmPaymentListener
 	public bool HasChargeInfo(ChargeType type, ItemID itemId,int count)
 	{
 		ChargeItem item = null;
+		ChargeItemContent pendingInfo = curInfo;
 		item = findNearestChargeItem ((int)itemId, count, type);
+		curInfo = pendingInfo;
 
 		if (item != null) {
 			ChargeItemContent content;

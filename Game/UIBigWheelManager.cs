@@ -207,11 +207,14 @@ public class UIBigWheelManager : MonoBehaviour {
 			
 			//加载赛事配置信息
 			int i = 0;
-			// Every row is visited and both lists are rebuilt each pass, so afterwards they hold
-			// the last row's values. A piece such as the empty one in "1,,2" makes int.Parse
-			// throw. For example, "3,5" gives [3,5].
+			// Both lists are rebuilt from cv's row, and stay empty when cv has none. A piece such as
+			// the empty one in "1,,2" makes int.Parse throw. For example, "3,5" gives [3,5].
+			freeitemidList = new List<int>();
+			freeitemuseNumList = new List<int>();
 			for(;i<competitionConfigList.Count;i++)
 			{
+				if(competitionConfigList[i].competition_id!=cv)
+					continue;
 				string str = competitionConfigList[i].freeitem_ids;
 				string[] arr = str.Split(',');
 				freeitemidList = new List<int>();

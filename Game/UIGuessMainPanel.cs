@@ -146,8 +146,9 @@ public class UIGuessMainPanel : MonoBehaviour
 	private void CreateFiveStars(int fCount,FivestarsDir dir)
 	{
 		// Destroy takes effect at the end of the frame, so the old stars are still children while
-		// the new ones are named. RefreshFiveStars finds stars by name.
+		// the new ones are named. RefreshFiveStars finds stars by name, so the old ones lose theirs.
 		foreach (Transform child in fivestarObj.transform) {
+			child.name = "";
 			Destroy(child.gameObject);	
 		} 
 		float move = 40.0f;//移动位置
@@ -407,8 +408,8 @@ public class UIGuessMainPanel : MonoBehaviour
 	//重置奖励物品按钮按下，会进行需要支付的钻石扣除和重置奖品操作
 	public void OnRefreshClick()
 	{
-		// The reroll is blocked while a guess result is still being shown.
-		if(guessState == GuessState.Choosed)//如果已经猜完尚在显示未开的灯动画的时候，则不让执行操作
+		// The reroll is blocked while a guess result is still being shown or a reroll is running.
+		if(guessState == GuessState.Choosed || guessState == GuessState.Refreshing)//如果已经猜完尚在显示未开的灯动画的时候，则不让执行操作
 			return;
 		int curdaibi = ItemManager.instance.GetItem((ItemID)((int)ItemID.Diamond)).Count;
 		if(curdaibi < RefreshCostNum){//如果钻石不够就什么都不做

@@ -154,6 +154,7 @@ namespace Tests
 			{
 				Session game = Session.Start();
 				ItemManager.instance.AddItem(ItemID.Diamond, 15);
+				PlayerUtils.Save("GuessManager.0", 2);
 				UIGuessMainPanel panel = OpenGuess(game);
 				game.Do("click " + Guess + "/RefreshLine/RefreshButton");
 				game.Do("wait 2");
@@ -164,6 +165,16 @@ namespace Tests
 				game.Do("wait 2");
 				Assert.Equal(5, Count(1));
 				Assert.Equal(2, UIGuessManager.instance.guessCfgId);
+
+				// A second tap while the refresh runs is not charged.
+				ItemManager.instance.AddItem(ItemID.Diamond, 20);
+				game.Do("click " + Guess + "/RefreshLine/RefreshButton");
+				game.Do("click " + Guess + "/RefreshLine/RefreshButton");
+				game.Do("wait 2");
+				Assert.Equal(15, Count(1));
+				// Back on the first config, its row shows its saved stars.
+				Assert.Equal(1, UIGuessManager.instance.guessCfgId);
+				Assert.Equal(2, LitStars(panel));
 			});
 		}
 
@@ -176,6 +187,10 @@ namespace Tests
 				UIBigWheelManager wheel = UIBigWheelManager.instance;
 				wheel.init((int)UIBigWheelUserInterface.MainGame, 2, false);
 				Assert.Equal(1, wheel.bigWheelCfgId);
+				Assert.Equal(new[] { 2001 }, wheel.freeitemidList);
+				// The free items are the version's own row, not the table's last.
+				wheel.competitionConfigList.Add(new CompetitionConfig { competition_id = 2, freeitem_ids = "2002", freeitem_needNums = "3" });
+				wheel.init((int)UIBigWheelUserInterface.MainGame, 2, false);
 				Assert.Equal(new[] { 2001 }, wheel.freeitemidList);
 				wheel.init(0, 4, 1);
 				Assert.Equal(4, wheel.bigWheelCfgId);

@@ -65,6 +65,8 @@ namespace Tests
 
 				PaymentJoy.PaidByTest = true;
 				pay.StartBuyItem(1, (int)ItemID.COIN, 20000, Record);
+				// A query while the purchase is pending leaves what it credits alone.
+				Assert.True(pay.HasChargeInfo(ChargeType.ITEM, ItemID.DIAMOND, 70));
 				game.Do("wait 0.1");
 				Assert.Equal("True 2 30000", results[1]);
 				Assert.Equal(30000, Count(ItemID.COIN));

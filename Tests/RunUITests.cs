@@ -69,6 +69,16 @@ namespace Tests
 				game.Do("wait 3");
 				Assert.Equal(1, Count(shown));
 				Assert.Equal(0, Count(ItemID.DIAMOND));
+
+				// A prop priced in coins is paid in coins.
+				ItemManager.instance.GetItem(ItemID.DOUBLE_COIN).price = 2;
+				ItemManager.instance.UseItem(ItemID.DOUBLE_COIN, 3);
+				ItemManager.instance.AddItem(ItemID.COIN, 1000);
+				ItemManager.instance.AddItem(ItemID.DIAMOND, 1000);
+				int coins = Count(ItemID.COIN);
+				game.Do("click " + Hud + "rlProps/DoubleCoinButton");
+				Assert.Equal(coins - 1000, Count(ItemID.COIN));
+				Assert.Equal(1000, Count(ItemID.DIAMOND));
 			});
 		}
 

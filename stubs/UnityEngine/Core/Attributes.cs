@@ -15,7 +15,7 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)] // Unity 4 didn't restrict it; the game puts one on a field
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute
 	{
 		public readonly string menuItem;
